@@ -1,0 +1,7 @@
+public class AndroidUnityIAPProvider : UnityIAPProvider
+{
+    protected override string GetFullGameProductID(UnityIAPData data)
+    {
+        return data.androidFullGameProductID;
+    }
+}

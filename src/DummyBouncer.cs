@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DummyBouncer : MonoBehaviour
+{
+    private const string bounceSprite = "Lonk_Damaged";
+    private SpriteRenderer sprite;
+    private IHeroSkinsService skins;
+
+    private void Awake()
+    {
+        sprite = GetComponent<SpriteRenderer>();
+        skins = Bridavia.Core.Get<IHeroSkinsService>();
+        // Follows skin changes so the bounce pose always uses the current skin.
+        skins.onSpritesChange += SetSprite;
+    }
+
+    private void OnEnable()
+    {
+        SetSprite(skins.Current.Sprites);
+    }
+
+    private void SetSprite(Dictionary<string, Sprite> sprites)
+    {
+        if(sprite != null)
+        {
+            // Throws if the current skin has no sprite under this key.
+            sprite.sprite = sprites[bounceSprite];
+        }
+    }
+
+    private void OnDestroy()
+    {
+        sprite.sprite = null;
+        skins.onSpritesChange -= SetSprite;
+    }
+
+    void LateUpdate()
+    {
+        // Pins the hero to this object after other updates each frame.
+        Hero.instance.transform.position = transform.position;
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Shows nothing.
+/// </summary>
+public class DummyControllerConnectionPopupProvider : IControllerConnectionPopupService
+{
+    public void Show()
+    {
+        
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A default instance holds the zero value of EndingTypes.
+/// </summary>
+public struct E_EndingTriggered
+{
+    public EndingTypes ending;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// visible is false unless the sender sets it explicitly.
+/// </summary>
+public struct E_SetSkipButton
+{
+    public bool visible;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A default instance holds the zero values of both enum fields.
+/// </summary>
+public struct E_UIInputActivateAnimation
+{
+    public UIInputAnimation animation;
+    public UIInputType inputType;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// visible reads false in a default instance.
+/// </summary>
+public struct E_VisibleCameraZone
+{
+    public bool visible;
+}

@@ -1,0 +1,7 @@
+public interface INarrrationInteraction
+{
+    /// <summary>
+    /// Returns an array of NarrationInteractionData.
+    /// </summary>
+    NarrationInteractionData[] GetInteractions();
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Hero is the only skinnable type.
+/// </summary>
+public enum SkinnableTypes
+{
+    Hero
+}
+
+public enum SkinSourceType
+{
+    Unlockable,
+    Created,
+    Subscribed,
+    Unsubscribed
+}

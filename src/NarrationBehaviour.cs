@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Controls how a narration sequence advances.
+/// </summary>
+public enum NarrationBehaviour
+{
+    Secuential,
+    WithEvents,
+    EndOnInput
+}

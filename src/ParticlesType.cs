@@ -1,0 +1,12 @@
+/// <summary>
+/// Undefined is 0, meaning no particle chosen.
+/// </summary>
+public enum ParticlesType
+{
+	Undefined,
+    Blood,
+    SplashWater,
+    InWater,
+    SplashLava,
+    InLava
+}

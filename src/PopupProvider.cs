@@ -1,0 +1,40 @@
+/// <summary>
+/// Maps an error request to a popup event: None and WithButton go to the plain popup, WithTimeout
+/// goes to the retry countdown.
+/// </summary>
+public class PopupProvider : IPopupService
+{
+    public void Error(ErrorPopupData data)
+    {
+        switch (data.type)
+        {
+            case ErrorPopupType.None:
+            case ErrorPopupType.WithButton:
+                TriggerError(data);
+                break;
+            case ErrorPopupType.WithTimeout:
+                TriggerErrorRetry(data);
+                break;
+        }
+    }
+
+    static void TriggerErrorRetry(ErrorPopupData data)
+    {
+        Events.Trigger(new E_PopupErrorRetry
+        {
+            message = data.message,
+            onTimeout = data.action,
+            time = data.time,
+        });
+    }
+
+    static void TriggerError(ErrorPopupData data)
+    {
+        Events.Trigger(new E_PopupError
+        {
+            message = data.message,
+            onButtonPressed = data.action,
+            displayButton = data.type == ErrorPopupType.WithButton,
+        });
+    }
+}

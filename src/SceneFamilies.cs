@@ -1,0 +1,8 @@
+/// <summary>
+/// Separates main-game scenes from prototype scenes.
+/// </summary>
+public enum SceneFamilies
+{
+    Main,
+    Prototype
+}

@@ -1,0 +1,10 @@
+using Bridavia.Services.Bootstrapper;
+
+public class SteamAchievementsProvider : DummyAchievementsProvider
+{
+	public SteamAchievementsProvider()
+	{
+		// Warns that this build falls back to the no-op provider.
+		Utils.WarningWrongService<SteamAchievementsProvider , DummyAchievementsProvider>();
+	}
+}

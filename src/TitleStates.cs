@@ -1,0 +1,12 @@
+/// <summary>
+/// States of the title menu flow.
+/// </summary>
+public enum TitleStates
+{
+    None,
+    WaitForPlayerStart,
+    SelectSaveFile,
+    LoadingSaveFile,
+    QuitWarning,
+    Quit
+}
