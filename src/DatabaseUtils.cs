@@ -3,10 +3,10 @@ public static class DatabaseUtils
     private static readonly string IdFormat = "db_{0}";
 
     /// <summary>
-    /// Services are resolved the first time this class is used, so they must already be registered.
+    /// Services are resolved on each use, so the databases registered last are the ones persisted.
     /// </summary>
-    private static IDataBase dataBase = Bridavia.Core.Get<IDataBase>();
-    private static IOptionsDatabase optionsDataBase = Bridavia.Core.Get<IOptionsDatabase>();
+    private static IDataBase dataBase => Bridavia.Core.Get<IDataBase>();
+    private static IOptionsDatabase optionsDataBase => Bridavia.Core.Get<IOptionsDatabase>();
 
     /// <summary>
     /// "coins" becomes "db_coins".

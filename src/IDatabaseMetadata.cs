@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the data that tells a database where its storage lives.
+/// </summary>
+public interface IDatabaseMetadata
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The database that holds options; it has every IDataBase member.
+/// </summary>
+public interface IOptionsDatabase : IDataBase
+{
+}
