@@ -23,7 +23,12 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
     private string backupPath => metadata.folder + Path.DirectorySeparatorChar + backupFolder;
 
     public BinaryFileDatabase(string path, bool usesOverlay = false) : 
-        base(new BinaryMetadata { path = path }, usesOverlay: usesOverlay) { }
+        base(new BinaryMetadata { path = path }, usesOverlay: usesOverlay)
+    {
+        // Every save is encoded as UTF-8, so the marker goes into the cache before the first save
+        // takes its bytes, and later loads decode it that way.
+        SetCacheOnly(encodingKey, utf8Tag);
+    }
 
     protected override void OnPreLoad()
     {
@@ -107,8 +112,6 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
     {
         // Writes to a temporary file first so a failed write leaves the current file as it was.
         var provisionalName = metadata.folder + Path.DirectorySeparatorChar + Path.GetRandomFileName();
-        // Every new save is marked UTF-8 so later loads decode it that way.
-        SetCacheOnly(encodingKey, utf8Tag);
         WriteFile(provisionalName, Convert.ToBase64String(data));
         ChangeToOriginalFilename(provisionalName);
     }

@@ -39,9 +39,10 @@ namespace UnityEngine
         static IEnumerable<(MethodInfo method, RuntimeInitializeLoadType type)> RuntimeInitializeMethods()
         {
             try { Assembly.Load("Game"); } catch (System.IO.IOException) { }
+            var engine = typeof(Engine).Assembly.GetName().Name;
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (assembly.IsDynamic) continue;
+                if (assembly.IsDynamic || !assembly.GetReferencedAssemblies().Any(r => r.Name == engine)) continue;
                 Type[] types;
                 try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                 foreach (var type in types)
