@@ -15,11 +15,12 @@ public abstract class CharacterItem : MonoBehaviour
 
     public ItemTypes ItemType => itemType;
     public bool InUse { get; private set; }
+    public GameObject ActiveGameObject => activeGameObject;
 
     /// <summary>
-    /// Carried items hang from their owner's item container.
+    /// The hero carrying the item: carried items hang from their owner's item container.
     /// </summary>
-    protected Transform owner => transform.parent;
+    protected Hero owner => GetComponentInParent<Hero>();
 
     protected virtual void Awake()
     {

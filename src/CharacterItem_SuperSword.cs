@@ -15,7 +15,7 @@ public class CharacterItem_SuperSword : CharacterItem
 
     private Damage damage;
 
-    protected void Start()
+    protected override void Start()
     {
         base.Start();
         swordCollider = GetComponent<BoxCollider2D>();

@@ -41,7 +41,7 @@ public class TilemapManager : MonoBehaviour
     /// </summary>
     static public List<Vector3Int> GetCurrentRemovedTiles()
     {
-        return new List<Vector3Int>(instance?.removedTiles);
+        return new List<Vector3Int>(instance?.removedTiles ?? new List<Vector3Int>());
     }
 
     #region MonoBehaviour

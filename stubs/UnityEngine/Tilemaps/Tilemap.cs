@@ -17,6 +17,8 @@ namespace UnityEngine.Tilemaps
     {
         readonly Dictionary<Vector3Int, TileBase> tiles = new Dictionary<Vector3Int, TileBase>();
 
+        public Color color { get; set; } = Color.white;
+
         public Vector3Int WorldToCell(Vector3 worldPosition) => Vector3Int.FloorToInt(worldPosition - transform.position);
         public Vector3 CellToWorld(Vector3Int cellPosition) => transform.position + (Vector3)cellPosition;
 

@@ -1,0 +1,3 @@
+public struct E_UITimer_Hide
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// One interaction a narration offers.
+/// </summary>
+public class NarrationInteractionData
+{
+}
