@@ -22,7 +22,7 @@ public abstract class TriggerArea : SerializedMonoBehaviour
     void OnTriggerEnter2D(Collider2D collider)
     {
         enterTime = Time.time;
-        if ((TriggerType.Enter == triggerType) && requirementsAreMet)
+        if ((TriggerType.EnterAndExit == triggerType) && requirementsAreMet)
         {
             OnTriggerEnterAction(collider);
         }
@@ -34,7 +34,7 @@ public abstract class TriggerArea : SerializedMonoBehaviour
         // crossing.
         enterTime = Time.time;
         // Exit actions run only for Enter-type areas; Stay-type areas never get an exit callback.
-        if (TriggerType.Enter == triggerType && requirementsAreMet)
+        if (TriggerType.EnterAndExit == triggerType && requirementsAreMet)
         {
             OnTriggerExitAction(collider);
         }

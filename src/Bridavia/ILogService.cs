@@ -1,4 +1,4 @@
-namespace Bridavia
+namespace Bridavia.Services
 {
     /// <summary>
     /// Levels from least to most severe: Debug, Info, Notice, Warning, Error.
@@ -6,6 +6,7 @@ namespace Bridavia
     public interface ILogService
     {
         void Debug(string message);
+        void Debug(string format, params object[] args);
         void Info(string message);
         void Notice(string message);
         void Warning(string message);

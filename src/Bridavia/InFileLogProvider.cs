@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Bridavia.Services;
 
 namespace Bridavia
 {
@@ -16,6 +17,7 @@ namespace Bridavia
         }
 
         public void Debug(string message) => Write("Debug", message);
+        public void Debug(string format, params object[] args) => Debug(string.Format(format, args));
         public void Info(string message) => Write("Info", message);
         public void Notice(string message) => Write("Notice", message);
         public void Warning(string message) => Write("Warning", message);

@@ -1,3 +1,5 @@
+using Bridavia.Services;
+
 namespace Bridavia
 {
     /// <summary>
@@ -6,6 +8,7 @@ namespace Bridavia
     public class UnityLogProvider : ILogService
     {
         public void Debug(string message) => UnityEngine.Debug.Log("[Debug] " + message);
+        public void Debug(string format, params object[] args) => Debug(string.Format(format, args));
         public void Info(string message) => UnityEngine.Debug.Log("[Info] " + message);
         public void Notice(string message) => UnityEngine.Debug.Log("[Notice] " + message);
         public void Warning(string message) => UnityEngine.Debug.LogWarning(message);

@@ -100,6 +100,7 @@ namespace UnityEngine
         public static Color blue => new Color(0, 0, 1);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color clear => new Color(0, 0, 0, 0);
+        public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
         public static Color Lerp(Color x, Color y, float t)
         {
             t = Mathf.Clamp01(t);

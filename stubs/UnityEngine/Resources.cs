@@ -65,6 +65,8 @@ namespace UnityEngine
             var json = JToken.Parse(File.ReadAllText(file));
             bool prefabType = type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type);
             if (json is JArray && !prefabType) return null;
+            // An asset that does not name its class cannot be read as an abstract type.
+            if (json is JObject && json["m_Script"] == null && type.IsAbstract) return null;
             Object asset;
             if (json is JArray list) asset = LoadPrefab(list);
             else if (typeof(ScriptableObject).IsAssignableFrom(type) || json["m_Script"] != null) asset = LoadScriptableObject((JObject)json, type);

@@ -33,6 +33,50 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
 			Register<IResourceService>(new ResourceProvider());
+
+			Register<IAnalyticsService>(new UnityAnalyticsService());
+			Register<IStatisticService>(new SimulatedStatisticProvider());
+			Register(CreateAchievements(tags.achievements));
+			Register<IProgressionService>(new ProgressionProvider());
+			Register<IOptionalProgressionService>(new OptionalProgressionProvider());
+			Register<ISessionService>(new SessionProvider());
+			Register<IIAPService>(new DummyIAPProvider());
+			Register<ILifeService>(new InfiniteLifeProvider());
+			Register(CreateSceneProvider(tags.sceneProvider));
+			Register<ILifeSceneService>(new LifeSceneProvider());
+			Register<IEndingService>(new EndingProvider());
+		}
+
+		private static IAchievementService CreateAchievements(AchievementsType type)
+		{
+			switch (type)
+			{
+				case AchievementsType.Steam:
+					return new SteamAchievementsProvider();
+				case AchievementsType.GOG:
+					return new GOGAchievementsProvider();
+				case AchievementsType.Android:
+					return new GPGSStandarAchievementsProvider();
+				case AchievementsType.AndroidFree:
+					return new GPGSFreeModeAchievementsProvider();
+				case AchievementsType.IOS:
+					return new IOSAchievementsProvider();
+				default:
+					return new DummyAchievementsProvider();
+			}
+		}
+
+		private static ISceneService CreateSceneProvider(SceneProviderType type)
+		{
+			switch (type)
+			{
+				case SceneProviderType.ArcadeMode:
+					return new ArcadeModeSceneProvider();
+				case SceneProviderType.FreeGame:
+					return new FreeGameSceneProvider();
+				default:
+					return new SceneProvider();
+			}
 		}
 
 		private static IDataBase CreateDatabase(DatabaseType type)
