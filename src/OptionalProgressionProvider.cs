@@ -22,6 +22,8 @@ public class OptionalProgressionProvider : IOptionalProgressionService
 
 
         Bridavia.Core.Get<ISaveSlotService>().onSlotChange += ProcessData;
+        // The legacy and prototype sets copy progression, which reloads after the slot changes.
+        Bridavia.Core.Get<IProgressionService>().onProgressionLoaded += ProcessData;
 
     }
 

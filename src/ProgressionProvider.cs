@@ -328,7 +328,10 @@ public class ProgressionProvider : IProgressionService
     {
         var index = lastHintIndex + 1;
 
-        // Throws out of range once lastHintIndex already equals the ending count.
+        // Every ending already has its hint.
+        if (index > EndingsCache.Count)
+            return;
+
         var endingType = GetEndingByNumber(index).endingType;
 
         while (IsEndingUnlocked(endingType) && index < EndingsCache.Count)
