@@ -56,6 +56,9 @@ public class FTUXController : MonoBehaviour
 
     private void FTUXEventHandler(E_FTUX e)
     {
+        // The subscription outlives the removed component, so it forwards only during a first play.
+        if (State != FTUXPlayerDataStates.FirstTime)
+            return;
         // Pressing play in the gallery is the last tracked step and ends tracking.
         SendEvent(e.type, e.type == FTUXEventTypes.PressPlayInGallery);
     }

@@ -10,7 +10,7 @@ public static class InsideGameTime
 	/// <summary>
 	/// Caps the formatted value so the hours keep to three digits (999:59:59 at most).
 	/// </summary>
-	private const int MaxSecondsToHourFormat = 3599819;
+	private const int MaxSecondsToHourFormat = 3599999;
 
 	public static int ToYears(int days) => days / 360;
 	public static int ToMonths(int days) => days / 30;

@@ -170,6 +170,7 @@ public class ProgressionProvider : IProgressionService
             unlockedEndingsCache.Add(ending);
             // Same key as unlockedEndingsKey.
             saveService.Save(saveService.CurrentSlot, "unlockedEndingsList", unlockedEndingsCache);
+            achievements.UnlockAchievement(ending);
             onEndingUnlocked?.Invoke(GetEndingData(ending));
             TriggerProgressionValueChanged();
         }
