@@ -1,5 +1,6 @@
-namespace Reventure.Saving {}
-namespace TMPro { class _x {} }
-namespace I2.Loc { class _x {} }
-namespace Galaxy.Api { class _x {} }
-namespace UnityEngine.UI { class _x {} }
+// Temporary: the namespaces of stand-ins that issue 3 writes (TextMeshPro, I2, UnityEngine.UI),
+// which src/SceneProvider.cs, SessionProvider.cs, ILifeService.2.cs and SteamManagerInstancer.cs
+// import without using any type. To be dropped once issue 3's stand-ins are merged.
+namespace TMPro { }
+namespace I2.Loc { }
+namespace UnityEngine.UI { }
