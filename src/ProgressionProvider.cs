@@ -170,6 +170,7 @@ public class ProgressionProvider : IProgressionService
             unlockedEndingsCache.Add(ending);
             // Same key as unlockedEndingsKey.
             saveService.Save(saveService.CurrentSlot, "unlockedEndingsList", unlockedEndingsCache);
+            achievements.UnlockAchievement(ending);
             onEndingUnlocked?.Invoke(GetEndingData(ending));
             TriggerProgressionValueChanged();
         }
@@ -328,7 +329,10 @@ public class ProgressionProvider : IProgressionService
     {
         var index = lastHintIndex + 1;
 
-        // Throws out of range once lastHintIndex already equals the ending count.
+        // Every ending already has its hint.
+        if (index > EndingsCache.Count)
+            return;
+
         var endingType = GetEndingByNumber(index).endingType;
 
         while (IsEndingUnlocked(endingType) && index < EndingsCache.Count)
