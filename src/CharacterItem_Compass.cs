@@ -78,7 +78,7 @@ public class CharacterItem_Compass : CharacterItem
         // any other frame resets it to zero.
         if (Hero.instance.character.Velocity == Vector2.zero && 
             Hero.instance.Interactable == null &&
-            Hero.instance.InputState == GameInputState.Available)
+            Hero.instance.InputState == HeroInputState.Enabled)
         {
             stillTimer += Time.deltaTime;
         }

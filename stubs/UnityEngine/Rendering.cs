@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's 2D rendering (Renderer, SpriteRenderer, Sprite, Texture2D): plain
-// data holders. Sprites and textures are blank placeholders carrying only their name.
+// Stand-in for the Unity engine's 2D rendering (Renderer, SpriteRenderer, Texture2D): plain data
+// holders. Textures are blank placeholders carrying only their name.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -17,16 +17,7 @@ namespace UnityEngine
         public bool flipY { get; set; }
     }
 
-    public class Texture2D : Object
+    public class Texture2D : Texture
     {
-        public int width { get; }
-        public int height { get; }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        Texture2D() { }
-    }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; internal set; }
     }
 }
