@@ -12,6 +12,7 @@ using UnityEngine;
 /// interactable on the action button, or else uses the last item picked; and turns into the super
 /// form, which slashes with the super sword.
 /// </summary>
+[RequireComponent(typeof(Character))]
 public class Hero : MonoBehaviour
 {
     public enum GoreParticles
@@ -75,6 +76,7 @@ public class Hero : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        character = GetComponent<Character>();
         launchable = GetComponent<Launchable>();
         character.Input = manualInput;
         InputState = HeroInputState.Enabled;
@@ -83,7 +85,8 @@ public class Hero : MonoBehaviour
 
     private void Update()
     {
-        if (inputState == HeroInputState.Enabled && character.Input == manualInput && manualInput.ActionButton == ButtonState.BDown)
+        PlatformerPro.Input input = character.Input;
+        if (inputState == HeroInputState.Enabled && input != null && input == manualInput && input.ActionButton == ButtonState.BDown)
         {
             Act();
         }

@@ -53,7 +53,7 @@ public abstract class Pilotable : MonoBehaviour, IInteractable
             }
             previousHorizontalAxis = input.HorizontalAxisDigital;
 
-            if (input.ActionButton == ButtonState.Down || input.RunButton == ButtonState.Down || input.JumpButton == ButtonState.Down)
+            if (input.ActionButton == ButtonState.BDown || input.RunButton == ButtonState.BDown || input.JumpButton == ButtonState.BDown)
             {
                 ReturnControl();
             }

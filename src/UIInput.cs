@@ -28,18 +28,18 @@ public class UIInput : PlatformerPro.Input
         get
         {
             if (horizontalAxis == null)
-                return PlatformerPro.ButtonState.Released;
+                return PlatformerPro.ButtonState.BIdle;
 
-            // Checks run in order Pressed, Held, Up, Released, so a press in the same frame as a
-            // hold reports Pressed.
+            // Checks run in order BDown, BHeld, BUp, BIdle, so a press in the same frame as a
+            // hold reports BDown.
             if (horizontalAxis.Down)
-                return PlatformerPro.ButtonState.Pressed;
+                return PlatformerPro.ButtonState.BDown;
             else if (horizontalAxis.Value != 0)
-                return PlatformerPro.ButtonState.Held;
+                return PlatformerPro.ButtonState.BHeld;
             else if (horizontalAxis.Up)
-                return PlatformerPro.ButtonState.Up;
+                return PlatformerPro.ButtonState.BUp;
 
-            return PlatformerPro.ButtonState.Released;
+            return PlatformerPro.ButtonState.BIdle;
         }
     }
 
@@ -54,7 +54,7 @@ public class UIInput : PlatformerPro.Input
 
     /// <summary>
     /// The run input is driven by the on-screen action button; ActionButton itself always reads
-    /// Released.
+    /// BIdle.
     /// </summary>
     public override PlatformerPro.ButtonState RunButton
     {
@@ -68,7 +68,7 @@ public class UIInput : PlatformerPro.Input
 
     public override PlatformerPro.ButtonState ActionButton
     {
-        get { return PlatformerPro.ButtonState.Released; }
+        get { return PlatformerPro.ButtonState.BIdle; }
     }
 
     public override bool AnyKey
@@ -79,22 +79,22 @@ public class UIInput : PlatformerPro.Input
     }
     public override PlatformerPro.ButtonState GetActionButtonState(int buttonIndex)
     {
-        return PlatformerPro.ButtonState.Released;
+        return PlatformerPro.ButtonState.BIdle;
     }
 
     PlatformerPro.ButtonState GetState (UIInputButton button)
     {
         if (button == null)
-            return PlatformerPro.ButtonState.Released;
+            return PlatformerPro.ButtonState.BIdle;
 
         if (button.Down)
-            return PlatformerPro.ButtonState.Pressed;
+            return PlatformerPro.ButtonState.BDown;
         else if (button.Pressed)
-            return PlatformerPro.ButtonState.Held;
+            return PlatformerPro.ButtonState.BHeld;
         else if (button.Up)
-            return PlatformerPro.ButtonState.Up;
+            return PlatformerPro.ButtonState.BUp;
 
-        return PlatformerPro.ButtonState.Released;
+        return PlatformerPro.ButtonState.BIdle;
     }
     #endregion
 
@@ -117,7 +117,7 @@ public class UIInput : PlatformerPro.Input
 
     public override int VerticalAxisDigital { get { return 0; } }
 
-    public override PlatformerPro.ButtonState VerticalAxisState { get { return PlatformerPro.ButtonState.Released; } }
+    public override PlatformerPro.ButtonState VerticalAxisState { get { return PlatformerPro.ButtonState.BIdle; } }
 
     #endregion
 
@@ -208,7 +208,7 @@ public class UIInput : PlatformerPro.Input
         get
         {
             Debug.LogError("UITouchInput does not support the alternate axis.");
-            return PlatformerPro.ButtonState.Released;
+            return PlatformerPro.ButtonState.BIdle;
         }
     }
 
@@ -235,7 +235,7 @@ public class UIInput : PlatformerPro.Input
         get
         {
             Debug.LogError("UITouchInput does not support the alternate axis.");
-            return PlatformerPro.ButtonState.Released;
+            return PlatformerPro.ButtonState.BIdle;
         }
     }
 

@@ -17,7 +17,7 @@ namespace Proto
         void Update() {
             if (Service.TryGetInput(out var input)) {
                 // Only the frame the pause button goes down opens the pause menu.
-                if (input.PauseButton == PlatformerPro.ButtonState.DOWN) {
+                if (input.PauseButton == PlatformerPro.ButtonState.BDown) {
                     this.Proto.DisplayPause();
                 }
             }
