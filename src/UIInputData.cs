@@ -32,6 +32,15 @@ public enum UIInputFunctionality
     Enable, Disable
 }
 
+/// <summary>
+/// The settings of the on-screen input overlay.
+/// </summary>
+[Serializable]
+public class UIInputData
+{
+    public UIInputMode mode;
+}
+
 public struct UIInputDataChangeEvent
 {
     public bool isDefaultData;

@@ -31,9 +31,9 @@ namespace PlatformerPro {
         /// </summary>
         public override ButtonState HorizontalAxisState {
             get {
-                return currentKey == AutomaticInputKey.Right ? ButtonState.BHeld :
-                       currentKey == AutomaticInputKey.Left ? ButtonState.BHeld :
-                       ButtonState.BIdle;
+                return currentKey == AutomaticInputKey.Right ? ButtonState.Held :
+                       currentKey == AutomaticInputKey.Left ? ButtonState.Held :
+                       ButtonState.Released;
             }
         }
 
@@ -55,9 +55,9 @@ namespace PlatformerPro {
 
         public override ButtonState VerticalAxisState {
             get {
-                return currentKey == AutomaticInputKey.Up ? ButtonState.BHeld :
-                       currentKey == AutomaticInputKey.Down ? ButtonState.BHeld :
-                       ButtonState.BIdle;
+                return currentKey == AutomaticInputKey.Up ? ButtonState.Held :
+                       currentKey == AutomaticInputKey.Down ? ButtonState.Held :
+                       ButtonState.Released;
             }
         }
 
@@ -78,7 +78,7 @@ namespace PlatformerPro {
 
         public override ButtonState AltHorizontalAxisState {
             get {
-                return ButtonState.BIdle;
+                return ButtonState.Released;
             }
         }
 
@@ -96,35 +96,35 @@ namespace PlatformerPro {
 
         public override ButtonState AltVerticalAxisState {
             get {
-                return ButtonState.BIdle;
+                return ButtonState.Released;
             }
         }
 
         /// <summary>
-        /// Jump reports BDown for as long as the key stays Jump, not only on the first frame.
+        /// Jump reports Pressed for as long as the key stays Jump, not only on the first frame.
         /// </summary>
         public override ButtonState JumpButton {
             get {
-                return currentKey == AutomaticInputKey.Jump ? ButtonState.BDown : ButtonState.BIdle;
+                return currentKey == AutomaticInputKey.Jump ? ButtonState.Pressed : ButtonState.Released;
             }
 
         }
 
         public override ButtonState ActionButton {
             get {
-                return currentKey == AutomaticInputKey.Action ? ButtonState.BHeld : ButtonState.BIdle;
+                return currentKey == AutomaticInputKey.Action ? ButtonState.Held : ButtonState.Released;
             }
         }
 
         public override ButtonState RunButton {
             get {
-                return currentKey == AutomaticInputKey.Run ? ButtonState.BHeld : ButtonState.BIdle;
+                return currentKey == AutomaticInputKey.Run ? ButtonState.Held : ButtonState.Released;
             }
         }
 
         public override PlatformerPro.ButtonState PauseButton {
             get {
-                return ButtonState.BIdle;
+                return ButtonState.Released;
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's audio: plain data holders. AudioClip is a blank placeholder
-// carrying its name; AudioSource holds the clip it would play.
+// carrying its name; AudioSource holds the clip it would play and whether it was told to.
 namespace UnityEngine
 {
     public class AudioClip : Object { }
@@ -7,5 +7,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = clip != null;
     }
 }

@@ -81,9 +81,13 @@ namespace UnityEngine
             RunDestroys();
         }
 
+        /// <summary>Raised by Reset, so other stand-ins drop their state too.</summary>
+        public static event Action Resetting;
+
         /// <summary>Destroys every object and clears time, scenes and pending work (for tests).</summary>
         public static void Reset()
         {
+            Resetting?.Invoke();
             foreach (var go in roots.ToList()) DestroyNow(go);
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear();
             Resources.ClearCache();
@@ -105,7 +109,9 @@ namespace UnityEngine
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var required in new[] { require.m_Type0, require.m_Type1 })
                     if (required != null && go.GetComponent(required) == null) AddComponent(go, required);
+            if (type == typeof(RectTransform)) return go.UseRectTransform();
             var component = (Component)Activator.CreateInstance(type, true);
+            FieldSerializer.InitializeFields(component);
             component.gameObject = go;
             go.components.Add(component);
             if (component is Behaviour b && !go.isAsset) behaviours.Add(b);
@@ -282,6 +288,7 @@ namespace UnityEngine
         {
             var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
             go.activeSelfValue = false;
+            if (source.transform is RectTransform) go.UseRectTransform();
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.SetParent(parent, false);
@@ -291,6 +298,7 @@ namespace UnityEngine
             foreach (var c in source.components.Where(c => !(c is Transform) && !c.destroyed))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                FieldSerializer.InitializeFields(copy);
                 copy.gameObject = go;
                 go.components.Add(copy);
                 if (copy is Behaviour b) { behaviours.Add(b); b.enabled = ((Behaviour)c).enabled; }

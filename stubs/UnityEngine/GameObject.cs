@@ -12,7 +12,7 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool persistent;
 
-        public Transform transform { get; }
+        public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
@@ -30,6 +30,18 @@ namespace UnityEngine
             this.components.Add(transform);
             if (!isAsset) Engine.roots.Add(this);
             foreach (var type in components) AddComponent(type);
+        }
+
+        /// <summary>Swaps the Transform for a RectTransform, keeping place, parent and children.</summary>
+        internal RectTransform UseRectTransform()
+        {
+            if (transform is RectTransform rect) return rect;
+            var old = transform;
+            rect = new RectTransform { gameObject = this, localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale };
+            rect.AdoptHierarchy(old);
+            components[components.IndexOf(old)] = rect;
+            transform = rect;
+            return rect;
         }
 
         public void SetActive(bool value) => Engine.SetActive(this, value);

@@ -19,6 +19,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            FieldSerializer.InitializeFields(instance);
             Engine.Send(instance, "Awake");
             Engine.Send(instance, "OnEnable");
             return instance;
@@ -80,6 +81,7 @@ namespace UnityEngine
         {
             var type = json["m_Script"] != null ? FindType((string)json["m_Script"]) : requested;
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            FieldSerializer.InitializeFields(instance);
             json.Remove("m_Script");
             JsonConvert.PopulateObject(json.ToString(), instance, FieldSerializer.Settings());
             Engine.Send(instance, "OnEnable");
@@ -122,10 +124,14 @@ namespace UnityEngine
             return objects.Values.First();
         }
 
+        /// <summary>The game's and the stand-ins' types are searched before any other assembly's.</summary>
         internal static Type FindType(string name) =>
-            AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(SafeTypes)
+            AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).OrderBy(a => IsGameAssembly(a) ? 0 : 1).SelectMany(SafeTypes)
                 .FirstOrDefault(t => t.FullName == name || t.Name == name)
             ?? throw new InvalidOperationException("Unknown type in asset: " + name);
+
+        static bool IsGameAssembly(System.Reflection.Assembly assembly) =>
+            assembly == typeof(Resources).Assembly || assembly.GetReferencedAssemblies().Any(r => r.Name == typeof(Resources).Assembly.GetName().Name);
 
         static IEnumerable<Type> SafeTypes(System.Reflection.Assembly assembly)
         {

@@ -30,9 +30,34 @@ namespace UnityEngine
         internal static JsonSerializerSettings Settings(Func<string, Type, Object> resolveReference = null) => new JsonSerializerSettings
         {
             ContractResolver = new UnityContractResolver(),
-            Converters = { new ObjectReferenceConverter(resolveReference ?? ((path, type) => Resources.Load(path, type))) },
+            Converters = { new ObjectReferenceConverter(resolveReference ?? ((path, type) => Resources.Load(path, type))), new PolymorphicConverter() },
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
+
+        /// <summary>
+        /// As Unity's serializer does for a new object: a serialized field left null gets an empty
+        /// string, list or array, or a new instance of its serializable class.
+        /// </summary>
+        internal static void InitializeFields(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (var field in SerializedFields(target.GetType()))
+            {
+                if (field.GetValue(target) != null) continue;
+                var type = field.FieldType;
+                object value = null;
+                if (type == typeof(string)) value = "";
+                else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
+                else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(type);
+                else if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
+                    && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    value = Activator.CreateInstance(type);
+                    InitializeFields(value, depth + 1);
+                }
+                if (value != null) field.SetValue(target, value);
+            }
+        }
 
         /// <summary>Copies serialized fields, deep-copying lists, arrays and serializable classes.</summary>
         internal static void CopyFields(object from, object to, Func<object, object> remap)
@@ -103,6 +128,29 @@ namespace UnityEngine
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) =>
                 writer.WriteValue(value is Object o && o ? o.name : null);
         }
+    }
+
+    /// <summary>
+    /// Odin's polymorphic fields: a value of an interface or abstract type is read from a JSON
+    /// object whose "$type" names its class.
+    /// </summary>
+    sealed class PolymorphicConverter : JsonConverter
+    {
+        public override bool CanWrite => false;
+
+        public override bool CanConvert(Type objectType) =>
+            (objectType.IsInterface || objectType.IsAbstract) && !typeof(Object).IsAssignableFrom(objectType) && !typeof(IEnumerable).IsAssignableFrom(objectType);
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            var json = Newtonsoft.Json.Linq.JToken.Load(reader);
+            if (!(json is Newtonsoft.Json.Linq.JObject item) || item["$type"] == null) return null;
+            var type = Resources.FindType((string)item["$type"]);
+            item.Remove("$type");
+            return item.ToObject(type, serializer);
+        }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new NotSupportedException();
     }
 
     public static class JsonUtility

@@ -49,6 +49,13 @@ namespace UnityEngine
             Engine.HierarchyActivationChanged(gameObject, wasActive);
         }
 
+        internal void AdoptHierarchy(Transform old)
+        {
+            parentValue = old.parentValue;
+            if (parentValue != null) parentValue.children[parentValue.children.IndexOf(old)] = this;
+            foreach (var child in old.children) { child.parentValue = this; children.Add(child); }
+        }
+
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
         public void SetSiblingIndex(int index)

@@ -33,6 +33,13 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
 			Register<IResourceService>(new ResourceProvider());
+			Register<ILocalizationService>(new LocalizationProvider());
+			Register<IInputService>(new RewiredInputProvider());
+			Register<IUIInputService>(new UIInputProvider());
+			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
+			Register<IStreamerService>(new DummyStreamerService());
+			Register(CreateOptions(tags.options)).LoadData();
+			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
 			Register<IStatisticService>(new SimulatedStatisticProvider());
@@ -76,6 +83,28 @@ namespace Bridavia.Services.Bootstrapper
 					return new FreeGameSceneProvider();
 				default:
 					return new SceneProvider();
+			}
+		}
+
+		private static IControllerConnectionPopupService CreateControllerConnectionPopup(ControllerConectionPopupType type)
+		{
+			switch (type)
+			{
+				case ControllerConectionPopupType.Switch:
+					return new RewiredSwitchAppletControllerConnectionPopupProvider();
+				default:
+					return new DummyControllerConnectionPopupProvider();
+			}
+		}
+
+		private static IOptionsService CreateOptions(OptionsType type)
+		{
+			switch (type)
+			{
+				case OptionsType.Console:
+					return new ConsoleOptionsProvider();
+				default:
+					return new StandaloneOptionsProvider();
 			}
 		}
 

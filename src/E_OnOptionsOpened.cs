@@ -1,0 +1,6 @@
+/// <summary>
+/// Raised when the options screen opens.
+/// </summary>
+public struct E_OnOptionsOpened
+{
+}

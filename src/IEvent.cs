@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an event payload, so a payload type can be chosen as data (AlterWithEvent keeps one).
+/// </summary>
+public interface IEvent
+{
+}

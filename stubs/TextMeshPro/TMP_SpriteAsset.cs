@@ -1,0 +1,5 @@
+// Stand-in for TextMeshPro's sprite asset (inline emote images): a blank placeholder.
+namespace TMPro
+{
+    public class TMP_SpriteAsset : UnityEngine.ScriptableObject { }
+}

@@ -1,0 +1,15 @@
+// Stand-in for TextMeshPro's text components (TMP_Text, TextMeshProUGUI): working text holders that
+// keep the text and colour they were given; nothing is rendered.
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public abstract class TMP_Text : Graphic
+    {
+        [UnityEngine.SerializeField] string m_text = "";
+
+        public virtual string text { get => m_text; set => m_text = value ?? ""; }
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine's AudioMixer: a data holder for its exposed parameters.
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            parameters[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value) => parameters.TryGetValue(name, out value);
+    }
+}

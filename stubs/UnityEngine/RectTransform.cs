@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's RectTransform: the Transform of a UI object. Adding it replaces
+// the object's Transform; the anchored position is the local position in the plane.
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition
+        {
+            get => new Vector2(localPosition.x, localPosition.y);
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's UI Image: a data holder for the sprite and colour it would draw.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        [SerializeField] Sprite m_Sprite;
+
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for the Unity engine's UI Selectable: working selection state and explicit navigation.
+// The stand-in lays nothing out, so a move only reaches the neighbour a FindSelectableOn* override
+// names.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler,
+        IPointerExitHandler, ISelectHandler, IDeselectHandler
+    {
+        protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
+
+        [SerializeField] bool m_Interactable = true;
+        [SerializeField] Graphic m_TargetGraphic;
+
+        bool hasSelection;
+        bool isPointerInside;
+
+        protected SelectionState currentSelectionState =>
+            !IsInteractable() ? SelectionState.Disabled : isPointerDown ? SelectionState.Pressed
+            : hasSelection ? SelectionState.Selected : isPointerInside ? SelectionState.Highlighted : SelectionState.Normal;
+        bool isPointerDown;
+
+        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
+        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
+
+        public virtual bool IsInteractable() => m_Interactable;
+
+        public virtual void Select()
+        {
+            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
+            EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        public virtual Selectable FindSelectableOnLeft() => null;
+        public virtual Selectable FindSelectableOnRight() => null;
+        public virtual Selectable FindSelectableOnUp() => null;
+        public virtual Selectable FindSelectableOnDown() => null;
+
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            Selectable next = null;
+            switch (eventData.moveDir)
+            {
+                case MoveDirection.Left: next = FindSelectableOnLeft(); break;
+                case MoveDirection.Right: next = FindSelectableOnRight(); break;
+                case MoveDirection.Up: next = FindSelectableOnUp(); break;
+                case MoveDirection.Down: next = FindSelectableOnDown(); break;
+            }
+            if (next != null && next.IsActive()) next.Select();
+        }
+
+        public virtual void OnSelect(BaseEventData eventData) => hasSelection = true;
+        public virtual void OnDeselect(BaseEventData eventData) => hasSelection = false;
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (!IsInteractable()) return;
+            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            isPointerDown = true;
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData) => isPointerDown = false;
+        public virtual void OnPointerEnter(PointerEventData eventData) => isPointerInside = true;
+        public virtual void OnPointerExit(PointerEventData eventData) => isPointerInside = false;
+
+        protected override void OnDisable()
+        {
+            isPointerDown = isPointerInside = hasSelection = false;
+            base.OnDisable();
+        }
+    }
+}
