@@ -86,7 +86,7 @@ public class Hero : MonoBehaviour
     private void Update()
     {
         PlatformerPro.Input input = character.Input;
-        if (inputState == HeroInputState.Enabled && input != null && input == manualInput && input.ActionButton == ButtonState.BDown)
+        if (inputState == HeroInputState.Enabled && input != null && input == manualInput && input.ActionButton == ButtonState.Pressed)
         {
             Act();
         }

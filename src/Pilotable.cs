@@ -53,7 +53,7 @@ public abstract class Pilotable : MonoBehaviour, IInteractable
             }
             previousHorizontalAxis = input.HorizontalAxisDigital;
 
-            if (input.ActionButton == ButtonState.BDown || input.RunButton == ButtonState.BDown || input.JumpButton == ButtonState.BDown)
+            if (input.ActionButton == ButtonState.Pressed || input.RunButton == ButtonState.Pressed || input.JumpButton == ButtonState.Pressed)
             {
                 ReturnControl();
             }

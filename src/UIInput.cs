@@ -28,18 +28,18 @@ public class UIInput : PlatformerPro.Input
         get
         {
             if (horizontalAxis == null)
-                return PlatformerPro.ButtonState.BIdle;
+                return PlatformerPro.ButtonState.Released;
 
-            // Checks run in order BDown, BHeld, BUp, BIdle, so a press in the same frame as a
-            // hold reports BDown.
+            // Checks run in order Pressed, Held, Up, Released, so a press in the same frame as a
+            // hold reports Pressed.
             if (horizontalAxis.Down)
-                return PlatformerPro.ButtonState.BDown;
+                return PlatformerPro.ButtonState.Pressed;
             else if (horizontalAxis.Value != 0)
-                return PlatformerPro.ButtonState.BHeld;
+                return PlatformerPro.ButtonState.Held;
             else if (horizontalAxis.Up)
-                return PlatformerPro.ButtonState.BUp;
+                return PlatformerPro.ButtonState.Up;
 
-            return PlatformerPro.ButtonState.BIdle;
+            return PlatformerPro.ButtonState.Released;
         }
     }
 
@@ -54,7 +54,7 @@ public class UIInput : PlatformerPro.Input
 
     /// <summary>
     /// The run input is driven by the on-screen action button; ActionButton itself always reads
-    /// BIdle.
+    /// Released.
     /// </summary>
     public override PlatformerPro.ButtonState RunButton
     {
@@ -68,7 +68,7 @@ public class UIInput : PlatformerPro.Input
 
     public override PlatformerPro.ButtonState ActionButton
     {
-        get { return PlatformerPro.ButtonState.BIdle; }
+        get { return PlatformerPro.ButtonState.Released; }
     }
 
     public override bool AnyKey
@@ -79,22 +79,22 @@ public class UIInput : PlatformerPro.Input
     }
     public override PlatformerPro.ButtonState GetActionButtonState(int buttonIndex)
     {
-        return PlatformerPro.ButtonState.BIdle;
+        return PlatformerPro.ButtonState.Released;
     }
 
     PlatformerPro.ButtonState GetState (UIInputButton button)
     {
         if (button == null)
-            return PlatformerPro.ButtonState.BIdle;
+            return PlatformerPro.ButtonState.Released;
 
         if (button.Down)
-            return PlatformerPro.ButtonState.BDown;
+            return PlatformerPro.ButtonState.Pressed;
         else if (button.Pressed)
-            return PlatformerPro.ButtonState.BHeld;
+            return PlatformerPro.ButtonState.Held;
         else if (button.Up)
-            return PlatformerPro.ButtonState.BUp;
+            return PlatformerPro.ButtonState.Up;
 
-        return PlatformerPro.ButtonState.BIdle;
+        return PlatformerPro.ButtonState.Released;
     }
     #endregion
 
@@ -117,7 +117,7 @@ public class UIInput : PlatformerPro.Input
 
     public override int VerticalAxisDigital { get { return 0; } }
 
-    public override PlatformerPro.ButtonState VerticalAxisState { get { return PlatformerPro.ButtonState.BIdle; } }
+    public override PlatformerPro.ButtonState VerticalAxisState { get { return PlatformerPro.ButtonState.Released; } }
 
     #endregion
 
@@ -208,7 +208,7 @@ public class UIInput : PlatformerPro.Input
         get
         {
             Debug.LogError("UITouchInput does not support the alternate axis.");
-            return PlatformerPro.ButtonState.BIdle;
+            return PlatformerPro.ButtonState.Released;
         }
     }
 
@@ -235,7 +235,7 @@ public class UIInput : PlatformerPro.Input
         get
         {
             Debug.LogError("UITouchInput does not support the alternate axis.");
-            return PlatformerPro.ButtonState.BIdle;
+            return PlatformerPro.ButtonState.Released;
         }
     }
 
