@@ -8,9 +8,9 @@ using UnityEngine;
 /// <summary>
 /// The player's character, one per gameplay scene. It drives the Platformer PRO character with the
 /// manual input or, in scripted moments, the automatic input; carries the items under
-/// ItemsContainer (picked, used, withdrawn and removed by type); interacts with the current
-/// interactable on the action button, or else uses the last item picked; and turns into the super
-/// form, which slashes with the super sword.
+/// ItemsContainer (picked, used, withdrawn and removed by type); on the action (run) button it
+/// interacts with the current interactable, or else uses the last item picked; and turns into the
+/// super form, which slashes with the super sword.
 /// </summary>
 [RequireComponent(typeof(Character))]
 public class Hero : MonoBehaviour
@@ -83,10 +83,13 @@ public class Hero : MonoBehaviour
         Events.Subscribe<E_SetItemPicked>(gameObject, OnSetItemPicked);
     }
 
+    /// <summary>
+    /// The action is on the run button, the one the touch input's action button drives.
+    /// </summary>
     private void Update()
     {
         PlatformerPro.Input input = character.Input;
-        if (inputState == HeroInputState.Enabled && input != null && input == manualInput && input.ActionButton == ButtonState.Pressed)
+        if (inputState == HeroInputState.Enabled && input != null && input == manualInput && input.RunButton == ButtonState.Pressed)
         {
             Act();
         }

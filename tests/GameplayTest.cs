@@ -37,6 +37,33 @@ public abstract class GameplayTest : TestGame
         Engine.Frame();
     }
 
+    /// <summary>Presses a touch button within a frame, before the hero reads his input.</summary>
+    class Presser : MonoBehaviour
+    {
+        public UIInputButton button;
+        void FixedUpdate() { button?.OnPointerDown(null); button = null; }
+    }
+
+    /// <summary>Gives the hero touch controls and returns their action button.</summary>
+    protected UIInputButton TouchControls()
+    {
+        var controls = new GameObject("Controls");
+        var input = controls.AddComponent<UIInput>();
+        input.actionButton = controls.AddComponent<UIInputButton>();
+        controls.AddComponent<Presser>();
+        hero.manualInput = input;
+        hero.ReturnPlayerControl();
+        Engine.Frame();
+        return input.actionButton;
+    }
+
+    protected void Press(UIInputButton button)
+    {
+        button.GetComponent<Presser>().button = button;
+        Engine.Frame();
+        button.OnPointerUp(null);
+    }
+
     protected T Carry<T>(ItemTypes type) where T : CharacterItem
     {
         Events.Trigger(new E_SetItemPicked { item = type });

@@ -52,4 +52,29 @@ public class HeroControlTests : GameplayTest
         Assert.True(hero.isSuperLonk);
         Assert.True(hero.HasItem(ItemTypes.SuperSword));
     }
+
+    [Fact]
+    public void TheActionButtonUsesTheLastItemPickedOrSlashesInTheSuperForm()
+    {
+        PlayGameplay();
+        var button = TouchControls();
+        var map = Carry<CharacterItem_Map>(ItemTypes.Map);
+        var sword = Carry<CharacterItem_Sword>(ItemTypes.Sword);
+
+        Press(button);
+        Assert.True(sword.InUse);
+        Assert.False(map.InUse);
+
+        hero.SetPlayerInputEnabled(false);
+        Engine.Run(0.5f);
+        Press(button);
+        Assert.False(sword.InUse);
+
+        hero.SetPlayerInputEnabled(true);
+        hero.TransformIntoSuperLonk();
+        Engine.Frame();
+        Press(button);
+        Assert.True(hero.GetItem(ItemTypes.SuperSword).GetComponent<BoxCollider2D>().enabled);
+        Assert.False(sword.InUse);
+    }
 }

@@ -159,14 +159,24 @@ public class ItemTests : GameplayTest
     }
 
     [Fact]
-    public void APizzaIsGivenAway()
+    public void APizzaRotsAfterItsTimeOrIsGivenAway()
     {
         PlayGameplay();
+        var narrated = new List<string>();
+        Events.Subscribe<E_Narrate>(new GameObject("listener"), e => narrated.Add(e.text));
+        Carry<CharacterItem_Pizza>(ItemTypes.Pizza);
+        Engine.Run(59);
+        Assert.True(hero.HasItem(ItemTypes.Pizza));
+        Engine.Run(1.1f);
+
+        Assert.False(hero.HasItem(ItemTypes.Pizza));
+        Assert.Equal(new[] { "The pizza went bad." }, narrated);
+        Assert.Equal(new Vector2(2, 3), Object.FindObjectOfType<Rigidbody2D>().Forces.Single());
+
         var pizza = Carry<CharacterItem_Pizza>(ItemTypes.Pizza);
         var to = new GameObject("Princess").transform;
         to.position = new Vector3(4, 0);
         bool given = false;
-
         pizza.Give(to).Done(() => given = true);
         Engine.Run(1.5f);
         Assert.False(given);
@@ -174,6 +184,7 @@ public class ItemTests : GameplayTest
 
         Assert.True(given);
         Assert.False(hero.HasItem(ItemTypes.Pizza));
+        Assert.Single(narrated);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Bridavia;
 using UnityEngine;
 using UnityEngine.Analytics;
+using UnityEngine.Events;
 using Xunit;
 
 public class RunTests : GameplayTest
@@ -50,6 +51,32 @@ public class RunTests : GameplayTest
         Assert.Empty(endings);
         Engine.Run(0.2f);
         Assert.Equal(new[] { EndingTypes.FallIntoLava }, endings);
+    }
+
+    [Fact]
+    public void ActingOnAnActionableEndingRunsItsActionAndLaunchesIt()
+    {
+        PlayGameplay();
+        var button = TouchControls();
+        var end = new GameObject("Bed");
+        end.SetActive(false);
+        var actionable = end.AddComponent<ActionableEnding>();
+        end.AddComponent<EndLauncher>().ending = EndingTypes.TakeTheDayOff;
+        var onAction = new UnityEvent();
+        int actions = 0;
+        onAction.AddListener(() => actions++);
+        Set(actionable, "onAction", onAction);
+        Set(actionable, "dissapearHero", true);
+        end.SetActive(true);
+        Engine.Frame();
+
+        end.SendMessage("OnTriggerEnter2D", heroCollider);
+        Press(button);
+
+        Assert.Equal(1, actions);
+        Assert.False(hero.Visible);
+        Engine.Frame();
+        Assert.Equal(new[] { EndingTypes.TakeTheDayOff }, endings);
     }
 
     /// <summary>Two whistle pedestals under their manager; the second respawns at (7, 2).</summary>
