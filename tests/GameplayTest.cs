@@ -48,9 +48,14 @@ public abstract class GameplayTest : TestGame
     protected UIInputButton TouchControls()
     {
         var controls = new GameObject("Controls");
+        controls.SetActive(false);
         var input = controls.AddComponent<UIInput>();
         input.actionButton = controls.AddComponent<UIInputButton>();
+        input.horizontalAxis = controls.AddComponent<UIInputAxis>();
+        input.horizontalAxis.negative = Child(controls, "Left").AddComponent<UIInputButton>();
+        input.horizontalAxis.positive = Child(controls, "Right").AddComponent<UIInputButton>();
         controls.AddComponent<Presser>();
+        controls.SetActive(true);
         hero.manualInput = input;
         hero.ReturnPlayerControl();
         Engine.Frame();
