@@ -8,7 +8,8 @@ using UnityEngine.Tilemaps;
 
 /// <summary>
 /// A run in the gameplay scene, built as the scene would hold it: the hero (character, automatic
-/// input, sprite, item container), the director, and a camera whose exit transitions end at once.
+/// input, sprite, direction facer, item container), the director, and a camera whose exit
+/// transitions end at once.
 /// </summary>
 public abstract class GameplayTest : TestGame
 {
@@ -26,6 +27,7 @@ public abstract class GameplayTest : TestGame
         hero = heroObject.AddComponent<Hero>();
         hero.automaticInput = heroObject.AddComponent<AutomaticInput>();
         hero.spriteRenderer = heroObject.AddComponent<SpriteRenderer>();
+        heroObject.AddComponent<UnitySpriteDirectionFacer>();
         Set(hero, "itemsContainer", Child(heroObject, "Items").transform);
         Set(hero, "exclamation", Child(heroObject, "Exclamation"));
         heroObject.SetActive(true);

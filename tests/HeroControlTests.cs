@@ -12,6 +12,7 @@ public class HeroControlTests : GameplayTest
         hero.automaticInput.currentKey = AutomaticInputKey.Right;
         Engine.Run(1);
         Assert.Equal(5f, hero.transform.position.x, 1);
+        Assert.Equal(1f, hero.transform.localScale.x);
 
         hero.SetPlayerInputEnabled(false);
         Engine.Run(1);
@@ -29,6 +30,7 @@ public class HeroControlTests : GameplayTest
         hero.automaticInput.currentKey = AutomaticInputKey.Left;
         Engine.Run(2);
         Assert.Equal(-5f, hero.transform.position.x, 1);
+        Assert.Equal(-1f, hero.transform.localScale.x);
     }
 
     [Fact]
