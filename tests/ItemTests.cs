@@ -236,4 +236,22 @@ public class ItemTests : GameplayTest
         Assert.Equal(new[] { ItemTypes.Sword }, hero.currentItems.Select(i => i.ItemType));
         Assert.True(map == null);
     }
+
+    [Fact]
+    public void TheBagCollectsEachRupeeItTouchesOnce()
+    {
+        PlayGameplay();
+        var bag = Carry<CharacterItem_Bag>(ItemTypes.Bag);
+        var rupee = new GameObject("Rupee");
+        var collider = rupee.AddComponent<BoxCollider2D>();
+        rupee.AddComponent<Rupee>();
+        Engine.Frame();
+
+        bag.SendMessage("OnTriggerEnter2D", collider);
+        bag.SendMessage("OnTriggerEnter2D", collider);
+        Engine.Run(0.6f);
+
+        Assert.Equal(1, bag.CurrentAmount);
+        Assert.True(rupee == null);
+    }
 }

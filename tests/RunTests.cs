@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Bridavia;
+using PlatformerPro;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Events;
@@ -32,6 +33,19 @@ public class RunTests : GameplayTest
         Assert.Equal(new[] { EndingTypes.JumpOffTheCliff }, endings);
         Assert.True(Core.Get<IProgressionService>().IsEndingUnlocked(EndingTypes.JumpOffTheCliff));
         Assert.Equal(2f, (float)Assert.Single(Analytics.SentEvents).parameters["playing_time"], 1);
+    }
+
+    [Fact]
+    public void AnEnemyHurtingTheHeroLaunchesItsEnding()
+    {
+        PlayGameplay();
+        var minion = new GameObject("Minion");
+        minion.AddComponent<EndLauncher>().ending = EndingTypes.KilledByMinion;
+
+        hero.OnHurt(this, new DamageInfoEventArgs(new DamageInfo { DamageCauser = minion.AddComponent<Enemy>() }));
+        Engine.Frame();
+
+        Assert.Equal(new[] { EndingTypes.KilledByMinion }, endings);
     }
 
     [Fact]
