@@ -130,17 +130,14 @@ public class OptionSelectable : Selectable
     {
         if (!initialized)
         {
+            this.initialized = true;
             this.InitializeOptionList(elements);
+            localizedValueComponent = this.optionSelectedText.GetComponent<Localize>();
             // Index 0 is skipped here, so no value-changed event fires for a default of zero.
             if (initialElement > 0) this.SetElement(initialElement);
 
             AddListeners();
             Selected = false;
-            // Looked up after SetElement, so the ChangeText call above still sees a null Localize
-            // component for a localized term.
-            localizedValueComponent = this.optionSelectedText.GetComponent<Localize>();
-
-            this.initialized = true;
         }
     }
 
@@ -291,6 +288,7 @@ public class OptionSelectable : Selectable
     {
         // Matches on the exact static type T; any other type throws. A value not in the list makes
         // FindIndex return -1, which wraps to the last element.
+        TryInitialize();
         Type elementType = typeof(T);
 
         if (elementType.Equals(typeof(int)))

@@ -229,9 +229,12 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.isAsset) return;
-                bool active = go.activeInHierarchy;
-                foreach (var g in Subtree(go).Reverse().ToList())
-                    foreach (var c in g.components.ToList()) DestroyComponent(c, active && g.activeInHierarchy);
+                // As in Unity, the whole hierarchy is disabled before any of it is destroyed.
+                var doomed = Subtree(go).Reverse().SelectMany(g => g.components.Select(c => (g, c))).ToList();
+                if (go.activeInHierarchy)
+                    foreach (var (g, c) in doomed)
+                        if (g.activeInHierarchy && c is Behaviour b && b.enabled && c.awoken && !c.destroyed) Send(c, "OnDisable");
+                foreach (var (g, c) in doomed) DestroyComponent(c, false);
                 foreach (var g in Subtree(go).ToList()) g.destroyed = true;
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 roots.Remove(go);
