@@ -20,8 +20,14 @@ public class SessionTests : TestGame
         Assert.False(Session.IsInitialTextReaded(EndingTypes.FindTreasure));
         Assert.True(Session.IsHintDiscovered(EndingTypes.CrushedByOwnStuff));
         Assert.False(Session.IsHintDiscovered(EndingTypes.DestroyAllPots));
+        var introText = Session.GetCinematicText();
         Session.SetCinematicTextReaded(EndingTypes.FindTreasure);
+        Session.LastEndingViewedIsUnlocked(true);
+        Core.Get<ISceneService>().GoToEnding();
+        Core.Get<ISceneService>().GoToGameplay();
         Assert.True(Session.IsInitialTextReaded(EndingTypes.FindTreasure));
+        Assert.Equal(Progression.EndingUnlockedInLastRun.NextIntroText, introText);
+        Assert.NotEqual(introText, Session.GetCinematicText());
 
         Progression.UnlockEnding(EndingTypes.HugBoulder);
         Assert.False(Session.HasAllEndingsUnlockedDiscovered());
