@@ -102,6 +102,8 @@ public class GameplayDirector : MonoBehaviour
 
         DOTween.Sequence().AppendInterval(delay).AppendCallback(() =>
         {
+            // The run's time joins the time played that the slot keeps.
+            Core.Get<IProgressionService>().AddTimePlaying(CurrentRunTime);
             Core.Get<IEndingService>().FinalizeRun(CurrentRunTime, new EndingCinematicConfiguration { ending = ending });
         });
     }

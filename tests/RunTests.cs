@@ -33,6 +33,7 @@ public class RunTests : GameplayTest
         Assert.Equal(new[] { EndingTypes.JumpOffTheCliff }, endings);
         Assert.True(Core.Get<IProgressionService>().IsEndingUnlocked(EndingTypes.JumpOffTheCliff));
         Assert.Equal(2f, (float)Assert.Single(Analytics.SentEvents).parameters["playing_time"], 1);
+        Assert.Equal(2f, Core.Get<IProgressionService>().GetCurrentTimePlaying(), 1);
     }
 
     [Fact]
