@@ -272,6 +272,9 @@ public class Hero : MonoBehaviour
         });
     }
 
+    /// <summary>
+    /// E_SetItemPicked hands the hero an item without the pick show (as the respawn does).
+    /// </summary>
     private void OnSetItemPicked(E_SetItemPicked e)
     {
         Carry(e.item);
