@@ -119,9 +119,10 @@ public class LocalizationParametersProvider : ILocalizationParametersService
         {
             // Undefined never loads from the save. Its placeholder is inserted only once, so later
             // reloads keep the existing entry.
-            if (enumKey == LocalizationParameterKeys.Undefined && !parameters.ContainsKey(LocalizationParameterKeys.Undefined))
+            if (enumKey == LocalizationParameterKeys.Undefined)
             {
-                InsertParameter(enumKey, "PARAM ERROR");
+                if (!parameters.ContainsKey(LocalizationParameterKeys.Undefined))
+                    InsertParameter(enumKey, "PARAM ERROR");
                 continue;
             }
             SaveSlotService.Load(SaveSlotService.CurrentSlot, enumKey.ToString(), "").Done(value =>
