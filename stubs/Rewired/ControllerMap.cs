@@ -1,4 +1,4 @@
-// Stand-in for Rewired's controller maps: the bindings of actions to controller elements (by element
+// Stand-in for Rewired's controller maps: plain stand-in. The bindings of actions to controller elements (by element
 // name; a keyboard element is named after its KeyCode), as the input manager data lists them. Maps
 // can be re-bound at run time.
 using System;

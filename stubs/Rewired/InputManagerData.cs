@@ -1,4 +1,4 @@
-// Stand-in for Rewired's input manager data: the actions, layouts and default maps set up for the
+// Stand-in for Rewired's input manager data: plain stand-in. The actions, layouts and default maps set up for the
 // game, read from the Resources asset "Rewired/InputManager".
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's KeyCode: the keys the game and its input stand-in name.
+// Stand-in for the Unity engine's KeyCode: plain stand-in, the keys the game and its input stand-in name.
 namespace UnityEngine
 {
     public enum KeyCode

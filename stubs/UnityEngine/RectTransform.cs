@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's RectTransform: the Transform of a UI object. Adding it replaces
+// Stand-in for the Unity engine's RectTransform: plain stand-in, the Transform of a UI object. Adding it replaces
 // the object's Transform; the anchored position is the local position in the plane.
 namespace UnityEngine
 {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AudioMixer: a data holder for its exposed parameters.
+// Stand-in for the Unity engine's AudioMixer: plain stand-in, a data holder for its exposed parameters.
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio

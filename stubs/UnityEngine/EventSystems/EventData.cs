@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI event data: the payloads ExecuteEvents hands to handlers.
+// Stand-in for the Unity engine's UI event data: plain stand-in, the payloads ExecuteEvents hands to handlers.
 namespace UnityEngine.EventSystems
 {
     public enum MoveDirection { Left, Up, Right, Down, None }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI event handler interfaces.
+// Stand-in for the Unity engine's UI event handler interfaces: plain stand-in, the interfaces themselves.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UIBehaviour: the base of UI components, whose lifecycle messages
+// Stand-in for the Unity engine's UIBehaviour: plain stand-in, the base of UI components, whose lifecycle messages
 // are virtual so UI classes can extend them.
 namespace UnityEngine.EventSystems
 {

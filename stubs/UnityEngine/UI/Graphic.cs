@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI Graphic: a data holder for the colour it would draw with.
+// Stand-in for the Unity engine's UI Graphic: plain stand-in, a data holder for the colour it would draw with.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

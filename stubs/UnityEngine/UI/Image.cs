@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI Image: a data holder for the sprite and colour it would draw.
+// Stand-in for the Unity engine's UI Image: plain stand-in, a data holder for the sprite and colour it would draw.
 namespace UnityEngine.UI
 {
     public class Image : Graphic

@@ -15,11 +15,11 @@ namespace UnityEngine.UI
 
         bool hasSelection;
         bool isPointerInside;
+        bool isPointerDown;
 
         protected SelectionState currentSelectionState =>
             !IsInteractable() ? SelectionState.Disabled : isPointerDown ? SelectionState.Pressed
             : hasSelection ? SelectionState.Selected : isPointerInside ? SelectionState.Highlighted : SelectionState.Normal;
-        bool isPointerDown;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
