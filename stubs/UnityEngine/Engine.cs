@@ -24,15 +24,23 @@ namespace UnityEngine
         public const float DefaultFrameSeconds = 1f / 60f;
 
         /// <summary>
-        /// Runs every [RuntimeInitializeOnLoadMethod] of the game (BeforeSceneLoad first), loads the
-        /// first scene when one is named, then runs the AfterSceneLoad ones.
+        /// Runs every [RuntimeInitializeOnLoadMethod] of the game: BeforeSceneLoad ones once the
+        /// first scene (when one is named) is active, the others after it is loaded.
         /// </summary>
         public static void Boot(string firstScene = null)
         {
             var methods = RuntimeInitializeMethods().ToList();
-            foreach (var m in methods.Where(m => m.type == RuntimeInitializeLoadType.BeforeSceneLoad)) m.method.Invoke(null, null);
-            if (firstScene != null) SceneManager.LoadScene(firstScene);
-            SceneManager.ProcessPendingLoad();
+            // As in Unity, BeforeSceneLoad runs once the first scene is active but before it is announced.
+            Action beforeSceneLoad = () =>
+            {
+                foreach (var m in methods.Where(m => m.type == RuntimeInitializeLoadType.BeforeSceneLoad)) m.method.Invoke(null, null);
+            };
+            if (firstScene == null) beforeSceneLoad();
+            else
+            {
+                SceneManager.LoadScene(firstScene);
+                SceneManager.ProcessPendingLoad(beforeSceneLoad);
+            }
             foreach (var m in methods.Where(m => m.type != RuntimeInitializeLoadType.BeforeSceneLoad)) m.method.Invoke(null, null);
         }
 

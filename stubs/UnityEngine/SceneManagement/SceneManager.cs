@@ -48,7 +48,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
 
         /// <summary>Loads the oldest requested scene whose activation is allowed.</summary>
-        internal static void ProcessPendingLoad()
+        internal static void ProcessPendingLoad(Action beforeLoaded = null)
         {
             foreach (var request in pending.ToList())
             {
@@ -64,6 +64,7 @@ namespace UnityEngine.SceneManagement
                 if (!loadedNames.Contains(request.name)) loadedNames.Add(request.name);
                 active = new Scene(request.name, loadedNames.IndexOf(request.name));
                 Time.LevelLoaded();
+                beforeLoaded?.Invoke();
                 Debug.Log("Scene loaded: " + request.name);
                 request.operation.Complete();
                 sceneLoaded?.Invoke(active, LoadSceneMode.Single);
