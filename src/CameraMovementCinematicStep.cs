@@ -96,8 +96,8 @@ public class CameraMovementCinematicStep : CinematicStepBase {
     /// </summary>
     private void TweenCamera(CameraMovementWaypoint wayPoint) {
         sequence
-            .Append(camera.transform.DOMove(wayPoint.transform.position, wayPoint.time)).SetEase(wayPoint.ease)
-            .Join(camera.GameCamera.DOOrthoSize(wayPoint.size, wayPoint.time)).SetEase(wayPoint.ease);
+            .Append(camera.transform.DOMove(wayPoint.transform.position, wayPoint.time).SetEase(wayPoint.ease))
+            .Join(camera.GameCamera.DOOrthoSize(wayPoint.size, wayPoint.time).SetEase(wayPoint.ease));
     }
 
     public override void EndStep(CinematicManager manager) {

@@ -29,6 +29,8 @@ public class ConditionalCinematicStep : CinematicStepBase {
         if (passToNextStep)
             return;
 
+        // The wrapped step's own clock starts with this one, for the steps that time themselves.
+        cinematicStep.startTime = startTime;
         cinematicStep.RunStep(manager);
     }
 

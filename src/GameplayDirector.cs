@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Bridavia;
 using DG.Tweening;
@@ -5,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Directs a run in the gameplay scene: times it, starts it at the respawn point a whistle
-/// pedestal saved, keeps the run's flags (pause, disabled endings, fairy massacre count, dark
+/// pedestal saved (or else with the initial cinematic), keeps the run's flags (pause, disabled endings, fairy massacre count, dark
 /// stone) and ends it by launching an ending through IEndingService.
 /// </summary>
 public class GameplayDirector : MonoBehaviour
@@ -45,6 +46,20 @@ public class GameplayDirector : MonoBehaviour
         {
             Respawn(session);
         }
+        else
+        {
+            StartCoroutine(TriggerInitialCinematic());
+        }
+    }
+
+    /// <summary>
+    /// A run that does not respawn opens with the initial cinematic, once every object of the scene
+    /// has started.
+    /// </summary>
+    private IEnumerator TriggerInitialCinematic()
+    {
+        yield return null;
+        Events.Trigger(new E_TriggerInitialCinematic());
     }
 
     /// <summary>

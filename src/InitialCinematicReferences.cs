@@ -40,7 +40,7 @@ public class InitialCinematicReferences : MonoBehaviour
         kingdomAmbient.enabled = false;
         fullBed.SetActive(true);
 
-        initialCinematic.Play();
+        initialCinematic.PlayCinematic(() => Events.Trigger(new E_InitialCinematicEnded()));
         // The timer runs on a tween, not on this component's Update, so it keeps going after
         // enabled is set to false and is stopped only by a kill.
         triggerEndingSequence = DOTween.Sequence().InsertCallback(triggerEndingPast, () =>

@@ -91,7 +91,8 @@ namespace DG.Tweening
             if (started) Apply(0f, 0);
         }
 
-        public void Kill(bool complete = false)
+        // Internal, so the game's calls reach the null-safe extension methods, as in DOTween.
+        internal void Kill(bool complete = false)
         {
             if (killed) return;
             if (complete && !completed) Goto(LoopsDuration, true);
@@ -101,7 +102,7 @@ namespace DG.Tweening
             onKill?.Invoke();
         }
 
-        public void Complete()
+        internal void Complete()
         {
             if (!killed && !completed) Goto(LoopsDuration, true);
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Raised when a cinematic starts playing.
+/// </summary>
+public struct E_CinematicTriggered
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Raised when the game is unpaused.
+/// </summary>
+public struct E_OnGameUnpaused
+{
+}

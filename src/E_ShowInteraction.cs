@@ -1,0 +1,6 @@
+/// <summary>
+/// Shows the interaction prompt of the narration on screen.
+/// </summary>
+public struct E_ShowInteraction
+{
+}
