@@ -171,7 +171,7 @@ public class DisplayChat : SerializedMonoBehaviour
     {
         // Only bubbles at or below this importance are hidden, so more important messages stay on
         // screen.
-        if (chatData != null && chatData.importance <= ChatImportances.AlmostLowFakeAIResponse) {
+        if (chatData != null && chatData.importance <= ChatImportances.Signpost) {
             ChatManager.HideMessage(GetChatData()); 
         }
     }

@@ -166,8 +166,8 @@ public class TwitchService : IStreamerService
         }
         else
         {
-            JoinChannel(channelName);
             options.TwitchEnabled = true;
+            JoinChannel(channelName);
             TriggerTwitchConnection();
         }
     }
@@ -203,10 +203,9 @@ public class TwitchService : IStreamerService
 
     private void OnConnected(object sender, OnConnectedArgs e)
     {
+        // The flag is set first, as JoinChannel joins only while enabled.
+        options.TwitchEnabled = true;
         JoinChannel(channelName);
-        // Set after joining so the setter sees a connected bot; if already enabled the setter does
-        // nothing and only the event below fires.
-        enabled = true;
         TriggerTwitchConnection();
     }
 

@@ -14,7 +14,7 @@ namespace Proto
             // ignored.
             if (collision.gameObject.name == "Hero")
             {
-                ChatManager.DisplayMessage(textToDisplay, gameObject);
+                ChatManager.DisplayMessage(new WithoutTimeReadingChatData(gameObject, textToDisplay));
             }
         }
 

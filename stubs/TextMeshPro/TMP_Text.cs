@@ -1,5 +1,5 @@
 // Stand-in for TextMeshPro's text components (TMP_Text, TextMeshProUGUI): working text holders that
-// keep the text and colour they were given; nothing is rendered.
+// keep the text, colour and sprite asset they were given; nothing is rendered.
 using UnityEngine.UI;
 
 namespace TMPro
@@ -9,6 +9,7 @@ namespace TMPro
         [UnityEngine.SerializeField] string m_text = "";
 
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
+        public TMP_SpriteAsset spriteAsset { get; set; }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI Image: plain stand-in, a data holder for the sprite and colour it would draw.
+// Stand-in for the Unity engine's UI Image: plain stand-in, a data holder for the sprite, colour and fill amount it would draw.
 namespace UnityEngine.UI
 {
     public class Image : Graphic
@@ -6,5 +6,6 @@ namespace UnityEngine.UI
         [SerializeField] Sprite m_Sprite;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public float fillAmount { get; set; } = 1f;
     }
 }

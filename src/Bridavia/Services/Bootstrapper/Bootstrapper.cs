@@ -37,8 +37,8 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IInputService>(new RewiredInputProvider());
 			Register<IUIInputService>(new UIInputProvider());
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
-			Register<IStreamerService>(new DummyStreamerService());
 			Register(CreateOptions(tags.options)).LoadData();
+			Register(CreateStreamer(tags.streamer));
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -94,6 +94,17 @@ namespace Bridavia.Services.Bootstrapper
 					return new RewiredSwitchAppletControllerConnectionPopupProvider();
 				default:
 					return new DummyControllerConnectionPopupProvider();
+			}
+		}
+
+		private static IStreamerService CreateStreamer(StreamerType type)
+		{
+			switch (type)
+			{
+				case StreamerType.Twitch:
+					return new TwitchService();
+				default:
+					return new DummyStreamerService();
 			}
 		}
 
