@@ -59,7 +59,7 @@ public class HeroSkinsProvider : IHeroSkinsService
     /// <summary>
     /// Only built-in skins pass; any other source is rejected by Find and Set.
     /// </summary>
-    bool IsValidSource(SkinDataInfo skin) => skin.source == SkinSourceType.BuiltIn;
+    bool IsValidSource(SkinDataInfo skin) => skin.source == SkinSourceType.Unlockable;
 
     void TriggerEvent(Dictionary<string, Sprite> sprites)
     {

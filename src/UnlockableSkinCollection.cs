@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Built-in skins. Every skin type is in the dictionary from construction, but only the IDs in
-/// unlockedSkinsCache count as available. Base is always in that cache.
+/// unlockedSkinsCache count as available. Normal is always in that cache.
 /// </summary>
 public class UnlockableSkinCollection : SkinCollection
 {
@@ -14,8 +14,8 @@ public class UnlockableSkinCollection : SkinCollection
 
     private const string EGG_OPTIONAL_PROGRESSION = "CHICKEN_TO_THE_BARN";
 
-    public SkinDataInfo Placeholder => Wrap((ulong)HeroSkinTypes.PLACEHOLDER);
-    public SkinDataInfo Default => Wrap((ulong)HeroSkinTypes.Base);
+    public SkinDataInfo Placeholder => Wrap((ulong)HeroSkinTypes.Placeholder);
+    public SkinDataInfo Default => Wrap((ulong)HeroSkinTypes.Normal);
 
 
     private readonly ILocalizationService localization = Bridavia.Core.Get<ILocalizationService>();
@@ -26,7 +26,7 @@ public class UnlockableSkinCollection : SkinCollection
     public override IPromise<SkinDataInfo[]> AllAvailableSkins => PromiseUtils.CreateDummyPromise<SkinDataInfo[]>(_AllAvailableSkins);
     public override IPromise<int> AvailableCount => PromiseUtils.CreateDummyPromise<int>(unlockedSkinsCache.Count);
     /// <summary>
-    /// The cache always holds at least Base, so the index range is never empty.
+    /// The cache always holds at least Normal, so the index range is never empty.
     /// </summary>
     public override IPromise<ulong> RandomID => PromiseUtils.CreateDummyPromise<ulong>(unlockedSkinsCache[UnityEngine.Random.Range(0, unlockedSkinsCache.Count)]);
     public override IPromise Refresh() => PromiseUtils.CreateDummyPromise();
@@ -97,8 +97,8 @@ public class UnlockableSkinCollection : SkinCollection
             List<SkinDataInfo> avaiable = new List<SkinDataInfo>();
             foreach (var skinId in unlockedSkinsCache)
             {
-                // Base is inserted at index 0 so the default skin always comes first in the list.
-                if (skinId == (ulong)HeroSkinTypes.Base)
+                // Normal is inserted at index 0 so the default skin always comes first in the list.
+                if (skinId == (ulong)HeroSkinTypes.Normal)
                 {
                     avaiable.Insert(0, Wrap(skinId));
                 }
@@ -126,8 +126,8 @@ public class UnlockableSkinCollection : SkinCollection
 
     private string LocalizeName(HeroSkinTypes skin)
     {
-        // The key uses the lower-case enum name, for example Base becomes
-        // "ui/options/skin/lonk/base".
+        // The key uses the lower-case enum name, for example Normal becomes
+        // "ui/options/skin/lonk/normal".
         return localization.GetLocalizedString(string.Format(LOCALIZED_NAME_FORMAT, skin.ToString().ToLower()));
     }
 
@@ -153,7 +153,7 @@ public class UnlockableSkinCollection : SkinCollection
         // The list is cleared and rebuilt from scratch, so a progression reload drops anything
         // unlocked only in memory before that reload.
         unlockedSkinsCache.Clear();
-        unlockedSkinsCache.Add((ulong)HeroSkinTypes.Base);
+        unlockedSkinsCache.Add((ulong)HeroSkinTypes.Normal);
         foreach (EndingTypes unlockedEnding in progression.UnlockedEndings)
         {
             TryAddUnlockedSkin(progression.GetEndingData(unlockedEnding));
@@ -162,7 +162,7 @@ public class UnlockableSkinCollection : SkinCollection
 
         if (optionalProgression.IsUnlocked(EGG_OPTIONAL_PROGRESSION))
         {
-            AddSkin((ulong)HeroSkinTypes.EGG);
+            AddSkin((ulong)HeroSkinTypes.Egg);
         }
     }
 

@@ -4,5 +4,5 @@ namespace UnityEngine
 {
     public class Texture : Object { }
 
-    public class Sprite : Object { }
+    public partial class Sprite : Object { }
 }

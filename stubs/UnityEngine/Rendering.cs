@@ -17,7 +17,7 @@ namespace UnityEngine
         public bool flipY { get; set; }
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
     }
 }

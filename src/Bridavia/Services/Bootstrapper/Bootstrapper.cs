@@ -46,6 +46,10 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateAchievements(tags.achievements));
 			Register<IProgressionService>(new ProgressionProvider());
 			Register<IOptionalProgressionService>(new OptionalProgressionProvider());
+			Register(CreateMods(tags.mod));
+			Register(new SpriteModService());
+			Register<IGameEventService>(new GameEventService());
+			Register(CreateHeroSkins(tags.heroSkins));
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
@@ -70,6 +74,28 @@ namespace Bridavia.Services.Bootstrapper
 					return new IOSAchievementsProvider();
 				default:
 					return new DummyAchievementsProvider();
+			}
+		}
+
+		private static IModService CreateMods(ModType type)
+		{
+			switch (type)
+			{
+				case ModType.Steam:
+					return new SteamModProvider();
+				default:
+					return new DummyModProvider();
+			}
+		}
+
+		private static IHeroSkinsService CreateHeroSkins(HeroSkinsType type)
+		{
+			switch (type)
+			{
+				case HeroSkinsType.Modeable:
+					return new HeroSkinsModProvider();
+				default:
+					return new HeroSkinsProvider();
 			}
 		}
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Raised by the speed cheat.
+/// </summary>
+public struct E_GottaGoFast
+{
+}
