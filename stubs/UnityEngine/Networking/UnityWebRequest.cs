@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's web requests (UnityWebRequest, UnityWebRequestTexture,
 // DownloadHandlerTexture): there is no network here, so a request for a local file (a path or a
-// file:// address) reads it and succeeds with a blank texture named after the file, and any other
-// address ends in a connection error. The operation is done when sent; a coroutine waiting on it
-// resumes on the next frame.
+// file:// address) reads it and succeeds with a blank texture named after the file when it holds
+// an image, and any other address ends in a connection error. The operation is done when sent; a
+// coroutine waiting on it resumes on the next frame.
 using System;
 using System.IO;
 
@@ -25,16 +25,19 @@ namespace UnityEngine.Networking
             string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
             if (!url.Contains("://") || url.StartsWith("file://"))
             {
-                if (File.Exists(path))
-                {
-                    texture = new Texture2D { name = Path.GetFileNameWithoutExtension(path) };
-                    result = Result.Success;
-                }
-                else
+                texture = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(path) };
+                if (!File.Exists(path))
                 {
                     result = Result.ConnectionError;
                     error = "Cannot read file " + path;
                 }
+                else if (!texture.LoadImage(File.ReadAllBytes(path)))
+                {
+                    result = Result.DataProcessingError;
+                    error = "No image in " + path;
+                }
+                else
+                    result = Result.Success;
             }
             else
             {
