@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine's Rect: working replacement of the 2D rectangle value (position,
 // size, edges, Contains).
+using System;
+
 namespace UnityEngine
 {
+    [Serializable]
     public struct Rect
     {
         public float x, y, width, height;
