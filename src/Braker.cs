@@ -42,7 +42,7 @@ public abstract class Braker : SerializedMonoBehaviour {
         if (!isBroken) {
             // With excludeNullMessages set, only damage carrying an actual item breaks it; null
             // damage is ignored.
-            if (!excludeNullMessages || (damage != null && damage.item != ItemTypes.Nothing)) {
+            if (!excludeNullMessages || (damage != null && damage.item != ItemTypes.None)) {
                 isBroken = true;
                 onBrake.Invoke();
 

@@ -1,4 +1,3 @@
-using ChildManagerIDs = Proto.ChildManagerIDs;
 using UnityEngine;
 
 /// <summary>

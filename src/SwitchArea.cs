@@ -28,7 +28,7 @@ public class SwitchArea : TriggerArea
 
     protected override void OnTriggerEnterAction(Collider2D collision)
     {
-        if ((TriggerType.Enter == triggerType))
+        if ((TriggerType.EnterAndExit == triggerType))
         {
             UseSwitch();
         }

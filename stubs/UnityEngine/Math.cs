@@ -19,6 +19,7 @@ namespace UnityEngine
         public float sqrMagnitude => x * x + y * y;
         public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+        public static Vector2 ClampMagnitude(Vector2 vector, float maxLength) => vector.magnitude > maxLength ? vector.normalized * maxLength : vector;
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
         public static float SignedAngle(Vector2 from, Vector2 to) => Mathf.Atan2(from.x * to.y - from.y * to.x, from.x * to.x + from.y * to.y) * Mathf.Rad2Deg;
@@ -85,6 +86,15 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 angles) => new Quaternion { euler = angles };
         public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
         public static Quaternion operator *(Quaternion a, Quaternion b) => Euler(a.euler + b.euler);
+
+        /// <summary>Rotates the point by the Euler angles, in Unity's order: z, then x, then y.</summary>
+        public static Vector3 operator *(Quaternion rotation, Vector3 point)
+        {
+            Vector3 r = rotation.euler * Mathf.Deg2Rad;
+            float x = point.x * Mathf.Cos(r.z) - point.y * Mathf.Sin(r.z), y = point.x * Mathf.Sin(r.z) + point.y * Mathf.Cos(r.z), z = point.z;
+            float y2 = y * Mathf.Cos(r.x) - z * Mathf.Sin(r.x), z2 = y * Mathf.Sin(r.x) + z * Mathf.Cos(r.x);
+            return new Vector3(x * Mathf.Cos(r.y) + z2 * Mathf.Sin(r.y), y2, -x * Mathf.Sin(r.y) + z2 * Mathf.Cos(r.y));
+        }
         public static bool operator ==(Quaternion a, Quaternion b) => a.euler == b.euler;
         public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
         public override bool Equals(object o) => o is Quaternion q && q == this;

@@ -7,6 +7,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
+        public Material material { get; set; }
     }
 
     public class SpriteRenderer : Renderer
@@ -15,6 +16,7 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
         public bool flipY { get; set; }
+        public Vector2 size { get; set; } = Vector2.one;
     }
 
     public class Texture2D : Texture
