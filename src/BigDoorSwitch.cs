@@ -54,8 +54,10 @@ public class BigDoorSwitch : MonoBehaviour {
     }
 
     void OnTriggerStay2D (Collider2D collision) {
-        hero = collision.gameObject.GetComponent <Hero> ();
-        if (hero != null) {
+        // Another body staying on the switch must not make it forget the hero standing there.
+        Hero stayingHero = collision.gameObject.GetComponent <Hero> ();
+        if (stayingHero != null) {
+            hero = stayingHero;
             // Parenting makes the hero ride the switch as it sinks.
             Hero.instance.transform.parent = transform;
             int weight = 1;

@@ -36,6 +36,7 @@ public class SpikesManager : MonoBehaviour
     void ActivateSpikesBody ()
     {
         ActivateBody(leftSpike);
+        ActivateBody(rightSpike);
     }
 
     void ActivateBody (GameObject rightSpikes)
@@ -62,6 +63,7 @@ public class SpikesManager : MonoBehaviour
     {
         if (!activated)
         {
+            activated = true;
             leftSpike.transform.DOMoveX(horizontalPosition - .5f, 1f).SetEase(Ease.InBack);
             rightSpike.transform.DOMoveX(horizontalPosition + .5f, 1f).SetEase(Ease.InBack);
         }

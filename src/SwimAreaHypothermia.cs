@@ -31,6 +31,8 @@ public class SwimAreaHypothermia : MonoBehaviour
 			if (chronometer.Passed(timeToTriggerEnding) && hero.character.Velocity == Vector2.zero)
 			{
 				GetComponent<EndLauncher>()?.LaunchEnding();
+				// Launched once; the hero has to leave and come back to count again.
+				inWater = false;
 			}
 			else if (hero.character.Velocity != Vector2.zero)
 			{

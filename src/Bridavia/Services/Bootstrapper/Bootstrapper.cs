@@ -52,6 +52,22 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateSceneProvider(tags.sceneProvider));
 			Register<ILifeSceneService>(new LifeSceneProvider());
 			Register<IEndingService>(new EndingProvider());
+			Register(new FPSCounter());
+			Register(CreateArenaSpawning(tags.gameplayArenaZoneSpawning));
+			Register(new GameplayArenaZoneService());
+		}
+
+		private static IGameplayArenaSpawnBehaviour CreateArenaSpawning(GameplayArenaZoneSpawningType type)
+		{
+			switch (type)
+			{
+				case GameplayArenaZoneSpawningType.FPSControlled:
+					return new FPSControlledArenaSpawn(ResourcesUtils.Load<ArenaZoneSpawningBehaviourData>());
+				case GameplayArenaZoneSpawningType.MaxEnemies:
+					return new MaxEnemiesGameplayArenaSpawn(ResourcesUtils.Load<ArenaZoneSpawningBehaviourData>());
+				default:
+					return new InfiniteArenaSpawn();
+			}
 		}
 
 		private static IAchievementService CreateAchievements(AchievementsType type)
