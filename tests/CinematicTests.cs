@@ -79,11 +79,13 @@ public class CinematicTests : CameraSceneTest
     }
 
     [Fact]
-    public void AConditionalStepRunsItsStepInFullWhenItsRequirementsHold()
+    public void AConditionalStepRunsItsStepInFullOnlyWhenItsRequirementsHold()
     {
         PlayScene();
-        var conditional = new ConditionalCinematicStep { requirements = new ITriggerRequirement[0], cinematicStep = Step<DelayCinematicStep>(("delay", 1f)) };
-        Cinematic(conditional).Play();
+        var locked = new ITriggerRequirement[] { new EndingRequirement { ending = EndingTypes.HugBoulder } };
+        Cinematic(
+            new ConditionalCinematicStep { requirements = locked, cinematicStep = Step<DelayCinematicStep>(("delay", 600f)) },
+            new ConditionalCinematicStep { requirements = new ITriggerRequirement[0], cinematicStep = Step<DelayCinematicStep>(("delay", 1f)) }).Play();
 
         Engine.Run(.5f);
         Assert.True(GameplayDirector.instance.PauseDisabled);

@@ -106,4 +106,25 @@ public class NarrationTests : CameraSceneTest
         Assert.Equal((1, 0f), (finished, panel.alpha));
         Assert.False(options[0].gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ATreasureTextShowsItsLocalizedMessageForItsTime()
+    {
+        PlayScene();
+        var treasure = new GameObject("Treasure");
+        treasure.SetActive(false);
+        var treasurePanel = treasure.AddComponent<CanvasGroup>();
+        var treasureText = treasure.AddComponent<TextMeshProUGUI>();
+        var manager = treasure.AddComponent<TreasureTextManager>();
+        Set(manager, "panel", treasurePanel);
+        Set(manager, "text", treasureText);
+        treasure.SetActive(true);
+        var hidden = 0;
+
+        TreasureTextManager.DisplayMessageByLocalizationKey("narrations/foodspoiled", 1, () => hidden++);
+        Engine.Run(.5f);
+        Assert.Equal(("The pizza went bad.", 1f), (treasureText.text, treasurePanel.alpha));
+        Engine.Run(1.1f);
+        Assert.Equal((0f, 1), (treasurePanel.alpha, hidden));
+    }
 }
