@@ -39,6 +39,8 @@ namespace DG.Tweening
         public static float Duration(this Tween t, bool includeLoops = true) => includeLoops ? t.LoopsDuration : t.duration;
         public static void Kill(this Tween t, bool complete = false) => t?.Kill(complete);
         public static void Complete(this Tween t) => t?.Complete();
+        /// <summary>The stand-in fires the callbacks on the way in either case.</summary>
+        public static void Complete(this Tween t, bool withCallbacks) => t?.Complete();
         public static T Play<T>(this T t) where T : Tween
         {
             if (t.IsActive() && !t.playing) { t.playing = true; t.onPlay?.Invoke(); }

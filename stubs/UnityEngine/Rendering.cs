@@ -19,7 +19,7 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
     }
 }

@@ -37,8 +37,8 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IInputService>(new RewiredInputProvider());
 			Register<IUIInputService>(new UIInputProvider());
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
-			Register<IStreamerService>(new DummyStreamerService());
 			Register(CreateOptions(tags.options)).LoadData();
+			Register(CreateStreamer(tags.streamer));
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -46,6 +46,10 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateAchievements(tags.achievements));
 			Register<IProgressionService>(new ProgressionProvider());
 			Register<IOptionalProgressionService>(new OptionalProgressionProvider());
+			Register(CreateMods(tags.mod));
+			Register(new SpriteModService());
+			Register<IGameEventService>(new GameEventService());
+			Register(CreateHeroSkins(tags.heroSkins));
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
@@ -89,6 +93,28 @@ namespace Bridavia.Services.Bootstrapper
 			}
 		}
 
+		private static IModService CreateMods(ModType type)
+		{
+			switch (type)
+			{
+				case ModType.Steam:
+					return new SteamModProvider();
+				default:
+					return new DummyModProvider();
+			}
+		}
+
+		private static IHeroSkinsService CreateHeroSkins(HeroSkinsType type)
+		{
+			switch (type)
+			{
+				case HeroSkinsType.Modeable:
+					return new HeroSkinsModProvider();
+				default:
+					return new HeroSkinsProvider();
+			}
+		}
+
 		private static ISceneService CreateSceneProvider(SceneProviderType type)
 		{
 			switch (type)
@@ -110,6 +136,17 @@ namespace Bridavia.Services.Bootstrapper
 					return new RewiredSwitchAppletControllerConnectionPopupProvider();
 				default:
 					return new DummyControllerConnectionPopupProvider();
+			}
+		}
+
+		private static IStreamerService CreateStreamer(StreamerType type)
+		{
+			switch (type)
+			{
+				case StreamerType.Twitch:
+					return new TwitchService();
+				default:
+					return new DummyStreamerService();
 			}
 		}
 
