@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using RSG;
 using UnityEngine;
 
@@ -63,6 +64,7 @@ using UnityEngine;
         private static void AddUnlockableSkin(HeroSkinTypes skin){
             ulong skinID = (ulong)skin;
             SkinCollection collection = availableCollections[SkinSourceType.Unlockable];
+            if (available.Any(s => s.ID == skinID)) return;
             for (int i = 0; i < available.Count; i++) {
                 SkinDataInfo s = available[i];
                 if (s.ID == skinID) break;
@@ -139,15 +141,15 @@ using UnityEngine;
         }
 
         /// <summary>
-        /// The returned promise is never resolved; callers chaining on it will not continue. A
-        /// failed lookup falls back to the default skin.
+        /// The returned promise resolves once the skin is on. A failed lookup falls back to the
+        /// default skin.
         /// </summary>
         public static IPromise Set(SkinDataInfo skin) {
              Promise p = new Promise();
 
-             availableCollections[skin.source][skin.ID].Then(OnSkinRetrieved, 
+             availableCollections[skin.source][skin.ID].Then(s => { OnSkinRetrieved(s); p.Resolve(); }, 
                                                             onRejected: ex => {
-                                                                Set(Default);
+                                                                Set(Default).Then(p.Resolve);
                                                                 return;
                                                             });
             return p;

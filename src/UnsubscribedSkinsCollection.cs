@@ -54,9 +54,9 @@ public partial class UnsubscribedSkinsCollection
             {
 
                 List<SkinData> loadedSkins = FillDictionary(items);
-                // A page shorter than the maximum size marks the end of the database. Full never
-                // fires onLoaded, so requests queued during that last load are not run.
-                ChangeState(items.Count < modService.MaxItemsPerPage ? CollectionState.Full : CollectionState.Loaded);
+                // An empty page, or one shorter than the maximum size, marks the end of the database.
+                // Full never fires onLoaded, so requests queued during that last load are not run.
+                ChangeState(items.Count == 0 || items.Count < modService.MaxItemsPerPage ? CollectionState.Full : CollectionState.Loaded);
                 promise.Resolve(loadedSkins);
             }, e => { throw new Exception(e.Message + "\n" + e.StackTrace); });
         });

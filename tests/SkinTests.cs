@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using Bridavia;
+using Bridavia.Services.Bootstrapper;
+using RSG;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A restart is a new process, where the static skin hub starts afresh: after each boot the body of
+/// its static constructor runs again over the services just registered (the runtime runs a type
+/// initializer once only), and the skin service is built again over it.
+/// </summary>
+static class SkinHub
+{
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
+    public static void Restart()
+    {
+        var hub = typeof(HeroSkinsUtils);
+        hub.GetField("onSpritesChange", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        var body = new DynamicMethod("Restart", typeof(void), Type.EmptyTypes, hub.Module, true);
+        var il = body.GetILGenerator();
+        il.Emit(OpCodes.Ldc_I8, (long)hub.TypeInitializer.MethodHandle.GetFunctionPointer());
+        il.Emit(OpCodes.Conv_I);
+        il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
+        il.Emit(OpCodes.Ret);
+        body.Invoke(null, null);
+        var skins = Core.Get<IHeroSkinsService>();
+        skins.GetType().GetConstructor(Type.EmptyTypes).Invoke(skins, null);
+    }
+}
+
+/// <summary>
+/// The workshop a mod service reaches: mods published by others, each in a folder of its own,
+/// listed two per page; a download finishes when the test delivers it.
+/// </summary>
+class Workshop : IModService
+{
+    readonly string folder;
+    readonly List<ulong> published = new List<ulong>();
+    readonly List<ulong> installed = new List<ulong>();
+    readonly List<CharacterModItem> downloads = new List<CharacterModItem>();
+
+    public Workshop(string folder) => this.folder = folder;
+
+    public uint MaxItemsPerPage => 2;
+    public ulong GetPlayerID => 1;
+    public bool Available => true;
+
+    /// <summary>Publishes a mod whose folder holds its sprite sheet.</summary>
+    public void Publish(ulong id, bool installed = false)
+    {
+        Directory.CreateDirectory(Path.Combine(folder, id.ToString()));
+        File.WriteAllBytes(Path.Combine(folder, id.ToString(), "Character.png"), new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+        published.Add(id);
+        if (installed) this.installed.Add(id);
+    }
+
+    public void Deliver()
+    {
+        foreach (var item in downloads) item.RetrieveTextures();
+        downloads.Clear();
+    }
+
+    CharacterModItem Item(ulong id) => new CharacterModItem
+    {
+        fileId = id, ownerID = 7, title = "Mod " + id, owner = "Author", contentFolderPath = Path.Combine(folder, id.ToString())
+    };
+
+    IPromise<List<CharacterModItem>> Answer(IEnumerable<ulong> ids) => PromiseUtils.CreateDummyPromise(ids.Select(Item).ToList());
+
+    public IPromise<List<CharacterModItem>> QueryInstalledMods() => Answer(installed);
+    public IPromise<List<CharacterModItem>> QueryPublishedMods(uint page) => Answer(new ulong[0]);
+    public IPromise<List<CharacterModItem>> QueryAllPublishedMods() => Answer(new ulong[0]);
+    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(uint page) => Answer(published.Skip((int)(page - 1) * 2).Take(2));
+    public IPromise<CharacterModItem> QueryModsFromDatabase(ulong id) => PromiseUtils.CreateDummyPromise(Item(id));
+    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(ulong[] ids) => Answer(ids);
+    public IPromise Subscribe(ulong id) { installed.Add(id); return PromiseUtils.CreateDummyPromise(); }
+    public IPromise Unsubscribe(ulong id) { installed.Remove(id); return PromiseUtils.CreateDummyPromise(); }
+    public void Download(CharacterModItem item) => downloads.Add(item);
+}
+
+public class SkinTests : TestGame
+{
+    IHeroSkinsService Skins => Core.Get<IHeroSkinsService>();
+    IProgressionService Progression => Core.Get<IProgressionService>();
+    IEnumerable<HeroSkinTypes> Available => Skins.AllAvailable.Select(s => (HeroSkinTypes)s.ID);
+    Sprite Stand(HeroSkinTypes skin) => Value(Skins.Find(skin)).Sprites["Lonk_Stand"];
+
+    [Fact]
+    public void EndingsAndTheChickenInTheBarnAddTheirSkinsOnce()
+    {
+        Assert.Equal(new[] { HeroSkinTypes.Normal }, Available);
+
+        Progression.UnlockEnding(EndingTypes.PickupAnvil);
+        Progression.GetEndingData(EndingTypes.FallWithPrincessToAnvilPit).skinToChange = HeroSkinTypes.Anvil;
+        Progression.UnlockEnding(EndingTypes.FallWithPrincessToAnvilPit);
+        Core.Get<IOptionalProgressionService>().Unlock("CHICKEN_TO_THE_BARN");
+
+        Assert.Equal(new[] { HeroSkinTypes.Normal, HeroSkinTypes.Egg, HeroSkinTypes.Anvil }, Available);
+    }
+
+    [Fact]
+    public void TheChosenSkinSwapsTheHerosSpritesAndIsSavedPerSlotUnlessSuper()
+    {
+        var hero = new GameObject("Hero");
+        var renderer = hero.AddComponent<SpriteRenderer>();
+        renderer.sprite = Stand(HeroSkinTypes.Normal);
+        hero.AddComponent<SkinComponent>().skinnedSpriteRenderers = new[] { renderer };
+
+        var set = Skins.Set(HeroSkinTypes.Anvil);
+        Engine.Frame();
+        Assert.Same(Stand(HeroSkinTypes.Anvil), renderer.sprite);
+        bool settled = false;
+        set.Then(() => settled = true);
+        Assert.True(settled);
+
+        Skins.Set(HeroSkinTypes.Super);
+        Core.Get<ISaveSlotService>().CurrentSlot = 1;
+        Progression.Reload();
+        Assert.Equal(HeroSkinTypes.Normal, (HeroSkinTypes)Skins.Current.ID);
+        Skins.Set(HeroSkinTypes.Pirate);
+        DatabaseUtils.PersistAllDatabases();
+
+        Boot();
+        Assert.Equal(HeroSkinTypes.Pirate, (HeroSkinTypes)Skins.Current.ID);
+        Core.Get<ISaveSlotService>().CurrentSlot = 0;
+        Progression.Reload();
+        Assert.Equal(HeroSkinTypes.Anvil, (HeroSkinTypes)Skins.Current.ID);
+    }
+
+    [Fact]
+    public void ModSkinsAreListedAndTheirSheetsLoadFromTheModFolder()
+    {
+        var workshop = new Workshop(Path.Combine(dataPath, "Workshop"));
+        workshop.Publish(101, installed: true);
+        workshop.Publish(102);
+        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Core.Register<IModService>(workshop);
+        SkinHub.Restart();
+
+        var mod = Skins.AllAvailable.Last();
+        Assert.Equal((101ul, SkinSourceType.Subscribed, "Mod 101"), (mod.ID, mod.source, mod.Name));
+        Assert.Null(mod.Sprites["Lonk_Stand"].texture);
+        workshop.Deliver();
+        Assert.Equal("Character", mod.Sprites["Lonk_Stand"].texture.name);
+
+        var found = Value(Skins.RandomNew);
+        Assert.Equal((102ul, SkinSourceType.Unsubscribed), (found.ID, found.source));
+        Assert.Equal(SkinSourceType.Subscribed, Value(Skins.Subscribe(102)).source);
+        Skins.Refresh();
+        workshop.Deliver();
+        Assert.Equal(new ulong[] { 0, 101, 102 }, Skins.AllAvailable.Select(s => s.ID));
+        Assert.NotNull(Skins.AllAvailable.Last().Sprites["Lonk_Damaged"].texture);
+    }
+
+    [Fact]
+    public void WithoutModsNoNewSkinIsFound()
+    {
+        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Exception error = null;
+        Skins.RandomNew.Catch(e => error = e);
+        Assert.Equal("You have all skins Downloaded", error.Message);
+    }
+}
