@@ -12,9 +12,9 @@ public class GameEventService : IGameEventService
     }
 
     /// <summary>
-    /// True when the event name is empty, so the checks below act only when an event is set.
+    /// True when a season named an event, so the checks below act only when an event is set.
     /// </summary>
-    public bool hasEventActive => string.IsNullOrEmpty(currentEvent);
+    public bool hasEventActive => !string.IsNullOrEmpty(currentEvent);
 
     private SpriteModService mods => Get<SpriteModService>();
 
@@ -60,7 +60,7 @@ public class GameEventService : IGameEventService
     {
         try
         {
-            if (!hasEventActive)
+            if (hasEventActive)
             {
                 mods.CurrentSet = currentEvent;
             }

@@ -11,7 +11,7 @@ public class SpriteModService
     private readonly Dictionary<string,string> mods;
     public List<string> ModNames { get; }
 
-    public bool hasActiveMod => string.IsNullOrEmpty(CurrentSet);
+    public bool hasActiveMod => !string.IsNullOrEmpty(CurrentSet);
 
     public SpriteModService()
     {
@@ -50,6 +50,6 @@ public class SpriteModService
             skinSet.LoadFromResources(set, path);
         }
         // Raised on both paths, after the sprites have changed.
-        Events.Trigger(new E_SpriteModChanged { mod = set, isDefault = exists });
+        Events.Trigger(new E_SpriteModChanged { mod = set, isDefault = !exists });
     }
 }

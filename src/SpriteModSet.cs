@@ -63,6 +63,12 @@ public class SpriteModSet
         {
             data = AddNewEntry(original, new Observable<Sprite>(original));
         }
+        else if (data.original == null)
+        {
+            // An entry added by a set loaded before any component bound it learns its original
+            // here, so turning the set off restores it.
+            data.original = original;
+        }
         return data;
     }
 

@@ -166,4 +166,37 @@ public class SkinTests : TestGame
         Skins.RandomNew.Catch(e => error = e);
         Assert.Equal("You have all skins Downloaded", error.Message);
     }
+
+    [Fact]
+    public void TheSeasonOfTheDaySwapsTheBoundSpritesForItsSetUntilEventsAreTurnedOff()
+    {
+        var today = DateTime.UtcNow;
+        int nextMonth = today.Month % 12 + 1;
+        Resources.Load<EventsSeasons>("EventsSeasons").seasons = new List<EventSeason>
+        {
+            new EventSeason { set = "Halloween", initMonth = nextMonth, initDay = 1, endMonth = nextMonth, endDay = 28 },
+            new EventSeason { set = "Christmas", initMonth = today.Month, initDay = 1, endMonth = today.Month, endDay = DateTime.DaysInMonth(today.Year, today.Month) },
+        };
+        var changes = new List<(string, bool)>();
+        Events.Subscribe<E_SpriteModChanged>(new GameObject("Listener"), e => changes.Add((e.mod, e.isDefault)));
+        var season = new GameEventService();
+
+        var tree = new Sprite { name = "Tree" };
+        var renderer = new GameObject("Tree").AddComponent<SpriteRenderer>();
+        renderer.sprite = tree;
+        var references = renderer.gameObject.AddComponent<SpriteRendererSkineableReferences>();
+        ((List<SpriteRenderer>)typeof(SpriteRendererSkineableReferences).BaseType.GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(references)).Add(renderer);
+        Engine.Frame();
+
+        Assert.Equal("Christmas", season.currentEvent);
+        var christmasTree = Resources.LoadAll<Sprite>("Sprites/Mods/Christmas").Single();
+        Assert.Same(christmasTree, renderer.sprite);
+        Assert.True(season.enabled);
+        season.enabled = false;
+        Assert.Same(tree, renderer.sprite);
+        Assert.False(season.enabled);
+        season.enabled = true;
+        Assert.Same(christmasTree, renderer.sprite);
+        Assert.Equal(new[] { ("Christmas", false), ("", true), ("Christmas", false) }, changes);
+    }
 }
