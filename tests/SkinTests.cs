@@ -200,3 +200,41 @@ public class SkinTests : TestGame
         Assert.Equal(new[] { ("Christmas", false), ("", true), ("Christmas", false) }, changes);
     }
 }
+
+public class WardrobeTests : GameplayTest
+{
+    [Fact]
+    public void TheWardrobeCyclesTheAvailableSkinsBothWays()
+    {
+        var skins = Core.Get<IHeroSkinsService>();
+        Core.Get<IProgressionService>().UnlockEnding(EndingTypes.PickupAnvil);
+        Core.Get<IProgressionService>().UnlockEnding(EndingTypes.HugMinion);
+        PlayGameplay();
+        var action = TouchControls();
+        var axis = ((UIInput)hero.manualInput).horizontalAxis;
+        var wardrobe = new GameObject("Wardrobe");
+        wardrobe.SetActive(false);
+        wardrobe.AddComponent<BoxCollider2D>();
+        wardrobe.AddComponent<SpriteRenderer>();
+        var pilotable = wardrobe.AddComponent<SkinWardrobe>();
+        pilotable.leftArrow = Child(wardrobe, "Left").transform;
+        pilotable.rightArrow = Child(wardrobe, "Right").transform;
+        wardrobe.SetActive(true);
+        Engine.Frame();
+
+        wardrobe.SendMessage("OnTriggerEnter2D", heroCollider);
+        Press(action);
+        Engine.Run(0.2f);
+        var worn = new List<HeroSkinTypes>();
+        foreach (var arrow in new[] { axis.positive, axis.positive, axis.positive, axis.negative })
+        {
+            arrow.OnPointerDown(null);
+            Engine.Frame();
+            arrow.OnPointerUp(null);
+            Engine.Frame();
+            worn.Add((HeroSkinTypes)skins.Current.ID);
+        }
+
+        Assert.Equal(new[] { HeroSkinTypes.Minion, HeroSkinTypes.Anvil, HeroSkinTypes.Normal, HeroSkinTypes.Anvil }, worn);
+    }
+}
