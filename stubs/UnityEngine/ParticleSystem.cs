@@ -2,15 +2,15 @@
 // and how many particles it was asked to emit.
 namespace UnityEngine
 {
-    public class ParticleSystem : Component
+    public partial class ParticleSystem : Component
     {
-        public struct MainModule
+        public partial struct MainModule
         {
             internal ParticleSystem system;
             public float duration { get => system.durationValue; set => system.durationValue = value; }
         }
 
-        public struct EmissionModule
+        public partial struct EmissionModule
         {
             internal ParticleSystem system;
             public bool enabled { get => system.emissionEnabled; set => system.emissionEnabled = value; }
