@@ -38,18 +38,26 @@ public class JailSpawner : MonoBehaviour
 
 	void OnJailOpened(SkinJailServiceUtils.Messages.E_OnJailOpened e)
 	{
-		currentJails.Replace(e.id, GetRandom());
+		// The opened jail's slot is freed first, so the opened jail itself may be picked again.
+		currentJails.Replace(e.id, SkinJailServiceUtils.NO_ID);
+		currentJails.Replace(SkinJailServiceUtils.NO_ID, GetRandom());
 	}
 
 	/// <summary>
 	/// Round-robin over the shuffled indices: with [2,0,1] this returns 2 and leaves [0,1,2].
+	/// Jails already held by a slot are passed over while a free one remains.
 	/// </summary>
 	int GetRandom()
 	{
 		var res = nextRandoms[0];
-		// Cycle the first element to the end of the list
-		nextRandoms.RemoveAt(0);
-		nextRandoms.Add(res);
+		for (int i = 0; i < nextRandoms.Count; i++)
+		{
+			res = nextRandoms[0];
+			// Cycle the first element to the end of the list
+			nextRandoms.RemoveAt(0);
+			nextRandoms.Add(res);
+			if (!currentJails.Contains(res)) break;
+		}
 		return res;
     }
 
