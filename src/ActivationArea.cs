@@ -21,6 +21,11 @@ public class ActivationArea : SwitchArea
     /// </summary>
     protected override void UseSwitch()
     {
+        // One-shot like every switch area, so a second entry or message removes nothing more.
+        if (used)
+            return;
+        used = true;
+
         foreach (var item in itemsToDeactivate)
             if (item != null) item.SetActive(false);
 

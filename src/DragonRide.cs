@@ -53,7 +53,7 @@ public class DragonRide : MonoBehaviour
                     Hero.instance.character.terminalVelocity = 0;
                     // The animation is forced for slightly longer than the jump so it does not end
                     // before the hero lands.
-                    Hero.instance.character.ForceAnimation(AnimationState.IdleToRun, jumpTime + 0.1f);
+                    Hero.instance.character.ForceAnimation(PlatformerPro.AnimationState.IdleToRun, jumpTime + 0.1f);
                 })
                 .Append(Hero.instance.transform.DOJump(transform.TransformPoint(rideOffset), jumpHeight, 1, jumpTime).SetEase(Ease.Linear))
                 .AppendInterval(0.5f)

@@ -40,7 +40,7 @@ public class NPC : MonoBehaviour, IHuggable
 	public GameObject hugTarget => gameObject;
 	public bool IsHugEnabled => canBeHugged;
 
-	void Awake()
+	protected virtual void Awake()
 	{
 		spriteRenderer = GetComponent<SpriteRenderer>();
 	}

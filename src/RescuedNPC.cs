@@ -30,8 +30,9 @@ public class RescuedNPC : NPC
 	IHeroSkinsService skinDB;
 	RescueState state;
 
-    void Awake()
+    protected override void Awake()
 	{
+		base.Awake();
 		skinDB = Bridavia.Core.Get<IHeroSkinsService>();
 	}
 

@@ -10,7 +10,7 @@ public class SwitchArea : TriggerArea
 
     public GameObject target;
 
-    bool used;
+    protected bool used;
 
     void Reset()
     {

@@ -26,6 +26,8 @@ namespace DG.Tweening
             target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         public static TweenerCore<float> DOScaleX(this Transform target, float endValue, float duration) =>
             DOTween.To(() => target.localScale.x, x => target.localScale = new Vector3(x, target.localScale.y, target.localScale.z), endValue, duration).SetTarget(target);
+        public static TweenerCore<float> DOScaleY(this Transform target, float endValue, float duration) =>
+            DOTween.To(() => target.localScale.y, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration).SetTarget(target);
         public static TweenerCore<Vector3> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
             DOTween.To(() => target.eulerAngles, x => target.eulerAngles = x, endValue, duration).SetTarget(target);
         public static TweenerCore<Vector3> DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>

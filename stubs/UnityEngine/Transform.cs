@@ -35,6 +35,9 @@ namespace UnityEngine
         public Vector3 up => Vector3.up;
         public Vector3 forward => Vector3.forward;
 
+        /// <summary>A local point in world space, by the same model as position: offset and scale, no rotation.</summary>
+        public Vector3 TransformPoint(Vector3 point) => position + Vector3.Scale(lossyScale, point);
+
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
