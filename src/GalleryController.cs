@@ -263,7 +263,7 @@ public class GalleryController : MonoBehaviour
         {
             playingEnding = true;
 
-            endingService.LoadEnding(new EndingCinematicConfiguration() { ending = endingToPlay, skippable = true }, hideDirectly: true);
+            endingService.LoadEnding(new EndingCinematicConfiguration() { ending = endingToPlay, skippable = true }, useTransition: true);
         }
     }
 

@@ -1,13 +1,11 @@
 using Com.LuisPedroFonseca.ProCamera2D;
 using DG.Tweening;
-using Moonscars.Persistance;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Video;
 using UnityEngine.Rendering;
 
 /// <summary>

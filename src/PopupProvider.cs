@@ -1,6 +1,6 @@
 /// <summary>
-/// Maps an error request to a popup event: None and WithButton go to the plain popup, WithTimeout
-/// goes to the retry countdown.
+/// Maps an error request to a popup event: Blocking and WithButton go to the plain popup,
+/// WithTimeout goes to the retry countdown.
 /// </summary>
 public class PopupProvider : IPopupService
 {
@@ -8,7 +8,7 @@ public class PopupProvider : IPopupService
     {
         switch (data.type)
         {
-            case ErrorPopupType.None:
+            case ErrorPopupType.Blocking:
             case ErrorPopupType.WithButton:
                 TriggerError(data);
                 break;

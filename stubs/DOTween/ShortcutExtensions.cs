@@ -57,6 +57,19 @@ namespace DG.Tweening
             return DOTween.Sequence().Append(move).SetTarget(target);
         }
 
+        /// <summary>DOJump in local space.</summary>
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        {
+            Vector3 start = default;
+            var move = DOTween.To(() => 0f, t =>
+            {
+                float jump = (float)Math.Abs(Math.Sin(t * Math.PI * Math.Max(1, numJumps))) * jumpPower;
+                target.localPosition = Vector3.Lerp(start, endValue, t) + Vector3.up * jump;
+            }, 1f, duration).SetEase(Ease.Linear);
+            move.startup += () => start = target.localPosition;
+            return DOTween.Sequence().Append(move).SetTarget(target);
+        }
+
         /// <summary>Moves through the waypoints in order, at constant speed along the path.</summary>
         public static TweenerCore<float> DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
         {

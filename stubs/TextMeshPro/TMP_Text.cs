@@ -9,6 +9,7 @@ namespace TMPro
         [UnityEngine.SerializeField] string m_text = "";
 
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
+        public float fontSize { get; set; } = 36f;
     }
 
     public class TextMeshProUGUI : TMP_Text { }

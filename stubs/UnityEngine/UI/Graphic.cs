@@ -9,6 +9,7 @@ namespace UnityEngine.UI
         [SerializeField] Color m_Color = Color.white;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
+        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 }

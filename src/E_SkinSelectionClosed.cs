@@ -1,0 +1,6 @@
+/// <summary>
+/// Raised when the character selection panel hides.
+/// </summary>
+public struct E_SkinSelectionClosed
+{
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine's Color32 and ColorUtility: working, bytes converted to and from
+// Color, and a colour written as hexadecimal.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Color32
+    {
+        public byte r, g, b, a;
+
+        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+        public static implicit operator Color32(Color c) =>
+            new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a));
+
+        static byte Byte(float value) => (byte)Math.Round(Mathf.Clamp01(value) * 255f);
+    }
+
+    public static class ColorUtility
+    {
+        public static string ToHtmlStringRGB(Color color)
+        {
+            Color32 c = color;
+            return $"{c.r:X2}{c.g:X2}{c.b:X2}";
+        }
+    }
+}
