@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Rect: working value type, a position and a size.
+// Stand-in for the Unity engine's Rect: a working value type (position and size).
 using System;
 
 namespace UnityEngine
@@ -8,6 +8,9 @@ namespace UnityEngine
     {
         public float x, y, width, height;
 
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x; this.y = y; this.width = width; this.height = height;
+        }
     }
 }
