@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The first-run language panel: a flag cell per language of the game, made from the inactive cell
-/// template. Choosing a flag sets the language and closes the panel.
+/// template. Choosing a flag sets the language, closes the panel and shows the next first-run panel.
 /// </summary>
 public class LanguageSelectionController : MonoBehaviour, IFirstScreenQueuablePanel
 {
@@ -32,5 +32,6 @@ public class LanguageSelectionController : MonoBehaviour, IFirstScreenQueuablePa
     {
         Bridavia.Core.Get<IOptionsService>().Language = langCode;
         gameObject.SetActive(false);
+        InitialScreenDirector.TryShowNextPanel();
     }
 }

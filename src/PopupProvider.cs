@@ -1,9 +1,20 @@
+using UnityEngine;
+
 /// <summary>
 /// Maps an error request to a popup event: Blocking and WithButton go to the plain popup,
 /// WithTimeout goes to the retry countdown.
 /// </summary>
 public class PopupProvider : IPopupService
 {
+    /// <summary>
+    /// The popups (their manager and the controllers that listen to the popup events) are placed on
+    /// the global canvas above its other layers, so they are there from the start of the game.
+    /// </summary>
+    public PopupProvider()
+    {
+        Bridavia.Core.Get<IGlobalCanvasService>().Instantiate(Resources.Load<GameObject>("Architecture/Popups"), 3000);
+    }
+
     public void Error(ErrorPopupData data)
     {
         switch (data.type)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's AnimationCurve: working replacement for what the game calls.
 // Keys are joined by straight lines (no tangents); before the first and after the last key the
-// curve holds their values; a curve without keys evaluates to 0.
+// curve holds their values; a curve without keys evaluates to 0. A serialized curve field starts as
+// an empty curve, as in Unity.
 using System;
 
 namespace UnityEngine
@@ -18,6 +19,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys = new Keyframe[0];
 
+        public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>

@@ -32,6 +32,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register<ISlotOptionsService>(new SlotOptionsProvider());
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
+			Register<IPopupService>(new PopupProvider());
 			Register<IResourceService>(new ResourceProvider());
 			Register<ILocalizationService>(new LocalizationProvider());
 			Register<IInputService>(new RewiredInputProvider());
@@ -50,6 +51,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(new SpriteModService());
 			Register<IGameEventService>(new GameEventService());
 			Register(CreateHeroSkins(tags.heroSkins));
+			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
