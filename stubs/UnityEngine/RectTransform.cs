@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's RectTransform: plain stand-in, the Transform of a UI object. Adding it replaces
-// the object's Transform; the anchored position is the local position in the plane; the size is a stored value.
+// the object's Transform; the anchored position is the local position in the plane, and the rect is
+// the size (sizeDelta) around a centred pivot. Nothing lays it out.
 namespace UnityEngine
 {
     public class RectTransform : Transform
@@ -10,6 +11,11 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        public Vector2 sizeDelta { get; set; }
+        [SerializeField] Vector2 m_SizeDelta;
+
+        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+        public Rect rect => new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
     }
 }
