@@ -91,7 +91,8 @@ namespace DG.Tweening
             if (started) Apply(0f, 0);
         }
 
-        public void Kill(bool complete = false)
+        // Internal, as in DOTween Kill is an extension method, so killing a null tween does nothing.
+        internal void Kill(bool complete = false)
         {
             if (killed) return;
             if (complete && !completed) Goto(LoopsDuration, true);
