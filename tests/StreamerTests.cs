@@ -139,17 +139,26 @@ public class StreamerTests : TestGame
         Streamer.allowOnlySuscribers = true;
         Streamer.persistentJoin = true;
         var panel = new GameObject("Alerts").AddComponent<AlertUI>();
+        var lists = new GameObject("Lists");
+        lists.SetActive(false);
+        var standard = lists.AddComponent<StandardHeroList>();
+        var count = new GameObject("Count").AddComponent<TextMeshProUGUI>();
+        var names = new GameObject("Names").AddComponent<TextMeshProUGUI>();
+        Ui.Set(standard, "counter", count);
+        Ui.Set(standard, "participantsText", names);
+        lists.SetActive(true);
 
         Say("chan", "ann", "!join", "subscriber=1");
         Say("chan", "bob", "!join", "subscriber=0");
         Say("chan", "cid", "!join", "subscriber=1");
         Say("chan", "ann", "!join", "subscriber=1");
-        Assert.Equal(new[] { "ann", "cid" }, listed.Last());
+        Assert.Equal(("2", "ann, cid"), (count.text, names.text));
 
         Streamer.RaffleMode = RaffleMode.First;
         panel.Raffle();
         Assert.Equal("ann", Streamer.chatHero);
-        Assert.StartsWith("<color=#000000>ann</color>", listed.Last()[0]);
+        Assert.False(lists.activeSelf);
+        Assert.Equal("<color=#000000>ann</color>", listed.Last()[0]);
         panel.Raffle();
         Assert.Equal("cid", Streamer.chatHero);
 
