@@ -148,8 +148,7 @@ public static class OptionUtils
     public static void UnlockAllCharacterCustomization() => controller.UnlockAllCharacterCustomization();
 
     /// <summary>
-    /// Reads the saved options and applies them, registers the palettes, and places the options view
-    /// (hidden once it starts) on the global canvas.
+    /// Reads the saved options and applies them, and registers the palettes.
     /// </summary>
     public static void LoadData()
     {
@@ -167,7 +166,15 @@ public static class OptionUtils
         Input.IsYInverted = data.invertYAxis;
         if (!string.IsNullOrEmpty(data.language))
             Core.Get<ILocalizationService>().CurrentLanguage = data.language;
+    }
 
+    /// <summary>
+    /// Places the options view (hidden once it starts) on the global canvas, once, and applies the
+    /// volumes to its mixer. Its widgets read the services as they wake (the stream tab asks the
+    /// streamer service), so the bootstrapper places it once they are registered.
+    /// </summary>
+    public static void PlaceView()
+    {
         if (controller == null)
         {
             var view = Core.Get<IGlobalCanvasService>().Instantiate(Resources.Load<GameObject>(CurrentResourcePath), GlobalCanvasPriorities.OPTIONS);

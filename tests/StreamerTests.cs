@@ -64,6 +64,7 @@ public class StreamerTests : TestGame
         Assert.Equal(new[] { "hi", "hello", "back" }, heard.Select(m => m.message));
         Assert.Equal(new[] { true, false, true }, connections);
         Assert.True(Widget<OptionInputParam>("Channel").gameObject.activeSelf);
+        Assert.DoesNotContain(log, line => line.Contains("is not registered"));
 
         DatabaseUtils.PersistAllDatabases();
         Boot();

@@ -39,6 +39,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
 			Register(CreateOptions(tags.options)).LoadData();
 			Register(CreateStreamer(tags.streamer));
+			OptionUtils.PlaceView();
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
