@@ -10,7 +10,7 @@ namespace DG.Tweening
     {
         public List<Vector3> wps = new List<Vector3>();
         public float duration = 1f;
-        public AnimationCurve easeCurve;
+        public AnimationCurve easeCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 
         public void DOPlay() => transform.DOPath(wps.ToArray(), duration).SetEase(Ease.Linear);
     }
