@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
 
-public class CannonTests : CameraSceneTest
+public class CannonTests : WorldSceneTest
 {
     Tilemap covers;
 
@@ -18,24 +18,8 @@ public class CannonTests : CameraSceneTest
         Set(new GameObject("Tilemaps").AddComponent<TilemapManager>(), "transparentCoversTilemap", coversObject.AddComponent<TilemapCoversManager>());
         proCamera.GetComponent<ProCamera2DShake>().ShakePresets.Add(ScriptableObject.CreateInstance<ShakePreset>());
         Set(hero, "launchable", hero.gameObject.AddComponent<HeroLaunchable>());
-        StreamerChat();
+        Chat();
     });
-
-    /// <summary>The chat balloon the scene's speakers talk through.</summary>
-    protected void StreamerChat()
-    {
-        var balloon = new GameObject("Chat");
-        balloon.SetActive(false);
-        var chat = balloon.AddComponent<ChatManager>();
-        chat.lineRenderer = Child(balloon, "Line").AddComponent<LineRenderer>();
-        chat.lineRendererBack = Child(balloon, "LineBack").AddComponent<LineRenderer>();
-        chat.chatImage = Child(balloon, "Image").AddComponent<UnityEngine.UI.Image>();
-        chat.chatPortrait = Child(balloon, "Portrait").AddComponent<UnityEngine.UI.Image>();
-        chat.text = Child(balloon, "Text").AddComponent<TMPro.TextMeshProUGUI>();
-        chat.emoteText = Child(balloon, "EmoteText").AddComponent<TwitchEmoteText>();
-        chat.baloonLineInit = balloon.transform;
-        balloon.SetActive(true);
-    }
 
     Cannon BuildCannon(params ITriggerRequirement[] requirementsToFail)
     {
