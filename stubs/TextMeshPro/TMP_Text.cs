@@ -10,6 +10,7 @@ namespace TMPro
 
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
         public TMP_SpriteAsset spriteAsset { get; set; }
+        public float fontSize { get; set; } = 36f;
     }
 
     public class TextMeshProUGUI : TMP_Text { }

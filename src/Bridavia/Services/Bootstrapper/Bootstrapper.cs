@@ -32,6 +32,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register<ISlotOptionsService>(new SlotOptionsProvider());
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
+			Register<IPopupService>(new PopupProvider());
 			Register<IResourceService>(new ResourceProvider());
 			Register<ILocalizationService>(new LocalizationProvider());
 			Register<IInputService>(new RewiredInputProvider());
@@ -39,6 +40,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
 			Register(CreateOptions(tags.options)).LoadData();
 			Register(CreateStreamer(tags.streamer));
+			OptionUtils.PlaceView();
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -50,6 +52,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(new SpriteModService());
 			Register<IGameEventService>(new GameEventService());
 			Register(CreateHeroSkins(tags.heroSkins));
+			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
