@@ -38,8 +38,8 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IInputService>(new RewiredInputProvider());
 			Register<IUIInputService>(new UIInputProvider());
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
-			Register<IStreamerService>(new DummyStreamerService());
 			Register(CreateOptions(tags.options)).LoadData();
+			Register(CreateStreamer(tags.streamer));
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -58,6 +58,22 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateSceneProvider(tags.sceneProvider));
 			Register<ILifeSceneService>(new LifeSceneProvider());
 			Register<IEndingService>(new EndingProvider());
+			Register(new FPSCounter());
+			Register(CreateArenaSpawning(tags.gameplayArenaZoneSpawning));
+			Register(new GameplayArenaZoneService());
+		}
+
+		private static IGameplayArenaSpawnBehaviour CreateArenaSpawning(GameplayArenaZoneSpawningType type)
+		{
+			switch (type)
+			{
+				case GameplayArenaZoneSpawningType.FPSControlled:
+					return new FPSControlledArenaSpawn(ResourcesUtils.Load<ArenaZoneSpawningBehaviourData>());
+				case GameplayArenaZoneSpawningType.MaxEnemies:
+					return new MaxEnemiesGameplayArenaSpawn(ResourcesUtils.Load<ArenaZoneSpawningBehaviourData>());
+				default:
+					return new InfiniteArenaSpawn();
+			}
 		}
 
 		private static IAchievementService CreateAchievements(AchievementsType type)
@@ -122,6 +138,17 @@ namespace Bridavia.Services.Bootstrapper
 					return new RewiredSwitchAppletControllerConnectionPopupProvider();
 				default:
 					return new DummyControllerConnectionPopupProvider();
+			}
+		}
+
+		private static IStreamerService CreateStreamer(StreamerType type)
+		{
+			switch (type)
+			{
+				case StreamerType.Twitch:
+					return new TwitchService();
+				default:
+					return new DummyStreamerService();
 			}
 		}
 
