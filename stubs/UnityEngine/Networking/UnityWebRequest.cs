@@ -1,6 +1,10 @@
-// Stand-in for the Unity engine's UnityWebRequest: plain stand-in with no network. A sent request
-// ends at once with a connection error, so the callers' error path runs.
+// Stand-in for the Unity engine's web requests (UnityWebRequest, UnityWebRequestTexture,
+// DownloadHandlerTexture): there is no network here, so a texture request for a local file (a path
+// or a file:// address) reads it and succeeds with a blank texture named after the file when it
+// holds an image, and any other request ends in a connection error, so the callers' error path runs. The operation is done when sent; a
+// coroutine waiting on it resumes on the next frame.
 using System;
+using System.IO;
 
 namespace UnityEngine.Networking
 {
@@ -11,22 +15,66 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
-        public string url { get; }
-        public string error { get; private set; }
-        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
-        UnityWebRequest(string url) { this.url = url; }
+        public string url { get; }
+        public Result result { get; private set; } = Result.InProgress;
+        public string error { get; private set; }
+        public bool isDone => result != Result.InProgress;
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        internal Texture2D texture;
+        internal bool forTexture;
+
+        internal UnityWebRequest(string url) { this.url = url; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
 
-        public AsyncOperation SendWebRequest()
+        public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            error = "Cannot connect to destination host";
-            var operation = new AsyncOperation();
+            string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
+            if (forTexture && (!url.Contains("://") || url.StartsWith("file://")))
+            {
+                texture = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(path) };
+                if (!File.Exists(path))
+                {
+                    result = Result.ConnectionError;
+                    error = "Cannot read file " + path;
+                }
+                else if (!texture.LoadImage(File.ReadAllBytes(path)))
+                {
+                    result = Result.DataProcessingError;
+                    error = "No image in " + path;
+                }
+                else
+                    result = Result.Success;
+            }
+            else
+            {
+                result = Result.ConnectionError;
+                error = "Cannot connect to destination host";
+            }
+            var operation = new UnityWebRequestAsyncOperation(this);
             operation.Complete();
             return operation;
         }
 
         public void Dispose() { }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; }
+
+        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
+    }
+
+    public static class UnityWebRequestTexture
+    {
+        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri) { forTexture = true };
+    }
+
+    public static class DownloadHandlerTexture
+    {
+        public static Texture2D GetContent(UnityWebRequest www) => www.texture;
     }
 }

@@ -32,13 +32,14 @@ namespace Bridavia.Services.Bootstrapper
 			Register<ISlotOptionsService>(new SlotOptionsProvider());
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
+			Register<IPopupService>(new PopupProvider());
 			Register<IResourceService>(new ResourceProvider());
 			Register<ILocalizationService>(new LocalizationProvider());
 			Register<IInputService>(new RewiredInputProvider());
 			Register<IUIInputService>(new UIInputProvider());
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
-			Register<IStreamerService>(new DummyStreamerService());
 			Register(CreateOptions(tags.options)).LoadData();
+			Register(CreateStreamer(tags.streamer));
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -50,6 +51,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(new SpriteModService());
 			Register<IGameEventService>(new GameEventService());
 			Register(CreateHeroSkins(tags.heroSkins));
+			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
@@ -136,6 +138,17 @@ namespace Bridavia.Services.Bootstrapper
 					return new RewiredSwitchAppletControllerConnectionPopupProvider();
 				default:
 					return new DummyControllerConnectionPopupProvider();
+			}
+		}
+
+		private static IStreamerService CreateStreamer(StreamerType type)
+		{
+			switch (type)
+			{
+				case StreamerType.Twitch:
+					return new TwitchService();
+				default:
+					return new DummyStreamerService();
 			}
 		}
 
