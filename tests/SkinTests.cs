@@ -168,6 +168,27 @@ public class SkinTests : TestGame
     }
 
     [Fact]
+    public void TheCharactersPanelCyclesTheAvailableSkins()
+    {
+        Progression.UnlockEnding(EndingTypes.PickupAnvil);
+        Ui.AddEventSystem();
+        var selector = Core.Get<SkinSelectorService>();
+        Assert.True(selector.TryDisplay());
+        var panel = UnityEngine.Object.FindObjectsOfType<CharactersPanelController>(true).Single();
+        var worn = new List<HeroSkinTypes>();
+        foreach (var arrow in new[] { "Next", "Next", "Previous" })
+        {
+            Ui.Click(panel.transform.Find(arrow));
+            worn.Add((HeroSkinTypes)Skins.Current.ID);
+        }
+
+        Assert.Equal(new[] { HeroSkinTypes.Anvil, HeroSkinTypes.Normal, HeroSkinTypes.Anvil }, worn);
+        Assert.Equal("ui/options/skin/lonk/anvil", panel.transform.Find("Name").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.True(selector.TryHide());
+        Assert.False(panel.Active);
+    }
+
+    [Fact]
     public void TheSeasonOfTheDaySwapsTheBoundSpritesForItsSetUntilEventsAreTurnedOff()
     {
         var today = DateTime.UtcNow;
