@@ -161,7 +161,8 @@ public class SkinTests : TestGame
     [Fact]
     public void WithoutModsNoNewSkinIsFound()
     {
-        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Selectors.Boot(tags => { tags.heroSkins = HeroSkinsType.Modeable; tags.mod = ModType.Steam; });
+        Assert.IsType<SteamModProvider>(Core.Get<IModService>());
         Exception error = null;
         Skins.RandomNew.Catch(e => error = e);
         Assert.Equal("You have all skins Downloaded", error.Message);
