@@ -260,3 +260,67 @@ public class WardrobeTests : GameplayTest
         Assert.Equal(new[] { HeroSkinTypes.Minion, HeroSkinTypes.Anvil, HeroSkinTypes.Normal, HeroSkinTypes.Anvil }, worn);
     }
 }
+
+public class JailTests : GameplayTest
+{
+    /// <summary>A spawner of three hanging jails, each freeing a rescued hero made from a template.</summary>
+    JailSpawner Spawner()
+    {
+        var rescued = new GameObject("Rescued");
+        rescued.SetActive(false);
+        rescued.AddComponent<SpriteRenderer>();
+        rescued.AddComponent<BoxCollider2D>();
+        var npc = rescued.AddComponent<RescuedNPC>();
+        npc.chat = rescued.AddComponent<DisplayChat>();
+        npc.loadingParticles = rescued.AddComponent<ParticleSystem>();
+        var spawner = new GameObject("Jails");
+        spawner.SetActive(false);
+        for (int i = 0; i < 3; i++)
+        {
+            var jail = Child(spawner, "Jail" + i);
+            jail.SetActive(false);
+            var heroJail = jail.AddComponent<HeroJail>();
+            heroJail.jailSpriteRenderer = jail.AddComponent<SpriteRenderer>();
+            heroJail.capturedHero = Child(jail, "Captured").transform;
+            heroJail.rescuedHeroNPC = rescued;
+        }
+        var result = spawner.AddComponent<JailSpawner>();
+        spawner.SetActive(true);
+        Engine.Frame();
+        return result;
+    }
+
+    [Fact]
+    public void JailsHoldNewSkinsAndCuttingOneRescuesItsHeroAndSubscribesTheSkin()
+    {
+        var workshop = new Workshop(Path.Combine(dataPath, "Workshop"));
+        for (ulong id = 101; id <= 105; id++) workshop.Publish(id);
+        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Core.Register<IModService>(workshop);
+        SkinHub.Restart();
+        PlayGameplay();
+        var spawner = Spawner();
+        var jails = Core.Get<ISkinJailService>();
+        var slots = jails.Available;
+
+        Assert.Equal(3, slots.Distinct().Count());
+        Assert.All(slots, id => Assert.True(jails.IsSpawned(id)));
+        Assert.All(slots, id => Assert.InRange(spawner.GetJail(id).skin.ID, 101ul, 105ul));
+
+        var cut = spawner.GetJail(slots[1]);
+        cut.OnCut();
+        Engine.Frame();
+        workshop.Deliver();
+        var hero = UnityEngine.Object.FindObjectsOfType<RescuedNPC>().Single(n => n.skin != null);
+        Assert.Equal(cut.skin.ID, hero.skin.ID);
+        Assert.Equal(SkinSourceType.Subscribed, hero.skin.source);
+        Assert.Same(hero.skin.Sprites["Lonk_Stand"], hero.GetComponent<SpriteRenderer>().sprite);
+        Assert.NotNull(hero.GetComponent<SpriteRenderer>().sprite.texture);
+        Assert.Equal(3, jails.Available.Distinct().Count());
+
+        DatabaseUtils.PersistAllDatabases();
+        var kept = jails.Available;
+        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Assert.Equal(kept, Core.Get<ISkinJailService>().Available);
+    }
+}

@@ -52,6 +52,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(new SpriteModService());
 			Register<IGameEventService>(new GameEventService());
 			Register(CreateHeroSkins(tags.heroSkins));
+			Register<ISkinJailService>(new SkinJailProvider());
 			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
