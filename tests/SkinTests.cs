@@ -134,6 +134,17 @@ public class SkinTests : TestGame
     }
 
     [Fact]
+    public void SkinCheatsPutTheirSkinOnUnlessASuperSkinIsOn()
+    {
+        var cheats = new GameObject("Cheats").AddComponent<CheatActions>();
+        cheats.UnlockKopuSkin();
+        Assert.Equal(HeroSkinTypes.Kopu, (HeroSkinTypes)Skins.Current.ID);
+        Skins.Set(HeroSkinTypes.SuperDark);
+        cheats.UnlockPazosSkin();
+        Assert.Equal(HeroSkinTypes.SuperDark, (HeroSkinTypes)Skins.Current.ID);
+    }
+
+    [Fact]
     public void ModSkinsAreListedAndTheirSheetsLoadFromTheModFolder()
     {
         var workshop = new Workshop(Path.Combine(dataPath, "Workshop"));
