@@ -1,13 +1,18 @@
 // Stand-in for the Unity engine's web requests (UnityWebRequest, UnityWebRequestTexture,
-// DownloadHandler, DownloadHandlerTexture): there is no network here, so a request for a local file (a path or a
-// file:// address) reads it and succeeds with a blank texture named after the file when it holds
-// an image, and any other address ends in a connection error. The operation is done when sent; a
+// DownloadHandlerTexture): there is no network here, so a texture request for a local file (a path
+// or a file:// address) reads it and succeeds with a blank texture named after the file when it
+// holds an image, and any other request ends in a connection error, so the callers' error path runs. The operation is done when sent; a
 // coroutine waiting on it resumes on the next frame.
 using System;
 using System.IO;
 
 namespace UnityEngine.Networking
 {
+    public class DownloadHandler
+    {
+        public string text { get; internal set; }
+    }
+
     public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
@@ -18,6 +23,7 @@ namespace UnityEngine.Networking
         public bool isDone => result != Result.InProgress;
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         internal Texture2D texture;
+        internal bool forTexture;
 
         internal UnityWebRequest(string url) { this.url = url; }
 
@@ -26,7 +32,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
-            if (!url.Contains("://") || url.StartsWith("file://"))
+            if (forTexture && (!url.Contains("://") || url.StartsWith("file://")))
             {
                 texture = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(path) };
                 if (!File.Exists(path))
@@ -45,7 +51,7 @@ namespace UnityEngine.Networking
             else
             {
                 result = Result.ConnectionError;
-                error = "Cannot resolve destination host";
+                error = "Cannot connect to destination host";
             }
             var operation = new UnityWebRequestAsyncOperation(this);
             operation.Complete();
@@ -53,11 +59,6 @@ namespace UnityEngine.Networking
         }
 
         public void Dispose() { }
-    }
-
-    public class DownloadHandler
-    {
-        public string text { get; internal set; }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -69,7 +70,7 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestTexture
     {
-        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri);
+        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri) { forTexture = true };
     }
 
     public static class DownloadHandlerTexture
