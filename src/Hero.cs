@@ -24,6 +24,10 @@ public class Hero : MonoBehaviour
 
     public Character character;
     public PlatformerPro.Input manualInput;
+    /// <summary>
+    /// The jump settings; the prototype's stairs ending asks how high the hero can jump.
+    /// </summary>
+    public AirMovement airMovement;
     public AutomaticInput automaticInput;
     public SpriteRenderer spriteRenderer;
 

@@ -7,8 +7,8 @@ public class ProgressStar : MonoBehaviour
     private void Start()
     {
         // Sibling index 0 maps to ending value 1, so the order of the stars must follow the
-        // EndingTypes order.
-        if (PlayerPrefs.GetInt(((EndingTypes)(transform.GetSiblingIndex() + 1)).ToString()) == 1)
+        // Proto.EndingTypes order, whose names the legacy prototype saves used as keys.
+        if (PlayerPrefs.GetInt(((Proto.EndingTypes)(transform.GetSiblingIndex() + 1)).ToString()) == 1)
         {
             // Each star starts 0.01 seconds after the previous one, giving a quick ripple.
             var delayTime = transform.GetSiblingIndex() * 0.01f;

@@ -1,6 +1,6 @@
 // Stand-in for ProCamera2D's screen transitions: plain stand-in. An exit covers the screen and an
 // enter uncovers it over their durations on the frame loop's unscaled time, calling the Started
-// callbacks at once and the Ended callbacks set when they end. Step tells how covered it is.
+// callbacks at once and the Ended callbacks set when they end; Clear uncovers at once. Step tells how covered it is.
 using System;
 using DG.Tweening;
 using UnityEngine;
@@ -32,6 +32,13 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         {
             OnTransitionExitStarted?.Invoke();
             Transition(0f, 1f, DurationExit, () => OnTransitionExitEnded?.Invoke());
+        }
+
+        /// <summary>Stops any transition and leaves the screen uncovered, calling nothing.</summary>
+        public void Clear()
+        {
+            transition?.Kill();
+            Step = 0f;
         }
 
         void Transition(float from, float to, float duration, Action ended)

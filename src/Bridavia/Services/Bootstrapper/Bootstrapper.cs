@@ -56,6 +56,10 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IIAPService>(new DummyIAPProvider());
 			Register<ILifeService>(new InfiniteLifeProvider());
 			Register(CreateSceneProvider(tags.sceneProvider));
+			Register<Proto.Services.IPrototypeService>(new Proto.Services.PrototypeProvider());
+			// The pause hands itself to the prototype service as it wakes, so it comes once the
+			// service is registered.
+			Core.Get<IGlobalCanvasService>().Instantiate(Resources.Load<GameObject>(Proto.Services.ServiceResources.PAUSE), GlobalCanvasPriorities.PROTOTYPE_PAUSE);
 			Register<ILifeSceneService>(new LifeSceneProvider());
 			Register<IEndingService>(new EndingProvider());
 			Register(new FPSCounter());
