@@ -91,7 +91,7 @@ namespace DG.Tweening
             if (started) Apply(0f, 0);
         }
 
-        // Internal, as in DOTween Kill is an extension method, so killing a null tween does nothing.
+        // Internal, so the game's calls reach the null-safe extension methods, as in DOTween.
         internal void Kill(bool complete = false)
         {
             if (killed) return;
@@ -102,7 +102,7 @@ namespace DG.Tweening
             onKill?.Invoke();
         }
 
-        public void Complete()
+        internal void Complete()
         {
             if (!killed && !completed) Goto(LoopsDuration, true);
         }
