@@ -26,6 +26,9 @@ public abstract class TestGame : IDisposable
     protected void Boot()
     {
         Engine.Reset();
+        // A new process starts with no slot marked unsaveable (the save panel marks its extra slot
+        // in a static set that outlives the services).
+        ((HashSet<int>)typeof(SaveSlotProvider).GetField("slotsWithoutSaving", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         Engine.Boot("InitialScreen");
     }
 
