@@ -91,6 +91,18 @@ public class ClientLifeLogic
         PersistData();
     }
 
+    /// <summary>
+    /// One life more, as a reward; like a loss, it restarts a full period towards the next refill,
+    /// or stops the refills once at maxLife.
+    /// </summary>
+    public void ClaimExtraLife()
+    {
+        life += 1;
+        countdown.Stop();
+        TryStartTimer(Config.secondsBetweenLives);
+        PersistData();
+    }
+
     private void TryStartTimer(int secondsToNext)
     {
         if (life < Config.maxLife)

@@ -55,7 +55,7 @@ public class ConnectionDirector : MonoBehaviour
 
     void OnIAPInitialized(IAPConnectionResult connetionResult)
     {
-        if (connetionResult == IAPConnectionResult.Success)
+        if (connetionResult == IAPConnectionResult.Connected)
         {
             // A player who already owns the full game skips the back-end connection entirely.
             if (IAP.HasFullGame)

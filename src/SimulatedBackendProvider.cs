@@ -90,18 +90,23 @@ internal partial class SimulatedBackendProvider : IBackEndService
         OnSuccess?.Invoke(new LifeMetadata
         {
             data = lifeLogic.Data,
-            max = lifeLogic.Config.maxLife
+            max = lifeLogic.Config.maxLife,
+            recoveryInterval = lifeLogic.Config.secondsBetweenLives
         });
     }
 
     private void LifeOperation(object data, Action<object> OnSuccess, Action<Exception> OnFail)
     {
-        // Every LifeData command returns the current lives; only Decrease changes them.
+        // Every LifeData command returns the current lives; Decrease and ClaimExtra change them
+        // first.
         var lifeData = (LifeData)data;
         switch (lifeData.command)
         {
             case LifeDataCommand.Decrease:
                 lifeLogic.Decrease();
+                break;
+            case LifeDataCommand.ClaimExtra:
+                lifeLogic.ClaimExtraLife();
                 break;
             default:
                 break;

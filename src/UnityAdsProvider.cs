@@ -1,4 +1,4 @@
-using Bridavia.Core;
+using static Bridavia.Core;
 using System;
 using UnityEngine.Advertisements;
 

@@ -57,6 +57,14 @@ namespace DG.Tweening
             return matching.Count;
         }
 
+        /// <summary>Sends the tweens whose id or target is the given object back to their start, paused.</summary>
+        public static int Rewind(object targetOrId)
+        {
+            var matching = tweens.Where(t => Equals(t.id, targetOrId) || Equals(t.target, targetOrId)).ToList();
+            foreach (var tween in matching) { tween.Rewind(); tween.playing = false; }
+            return matching.Count;
+        }
+
         public static int KillAll(bool complete = false)
         {
             var all = tweens.ToList();

@@ -53,14 +53,81 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateHeroSkins(tags.heroSkins));
 			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
-			Register<IIAPService>(new DummyIAPProvider());
-			Register<ILifeService>(new InfiniteLifeProvider());
+			Register(CreateIAP(tags.iap));
+			Register(CreateAds(tags.ads));
+			Register(CreateBackEnd(tags.freeProgression));
+			Register(CreateLife(tags.freeProgression));
+			Register(CreatePushNotifications(tags.pushNotifications));
+			Register<ILifeNotificationsService>(new LifeNotificationsProvider());
 			Register(CreateSceneProvider(tags.sceneProvider));
 			Register<ILifeSceneService>(new LifeSceneProvider());
 			Register<IEndingService>(new EndingProvider());
 			Register(new FPSCounter());
 			Register(CreateArenaSpawning(tags.gameplayArenaZoneSpawning));
 			Register(new GameplayArenaZoneService());
+		}
+
+		private static IIAPService CreateIAP(IAPProviderType type)
+		{
+			switch (type)
+			{
+				case IAPProviderType.UnityAndroid:
+					return new AndroidUnityIAPProvider();
+				default:
+					return new DummyIAPProvider();
+			}
+		}
+
+		private static IAdsService CreateAds(AdsProviderType type)
+		{
+			switch (type)
+			{
+				case AdsProviderType.Unity:
+					return new UnityAdsProvider();
+				case AdsProviderType.Proxy:
+					return new AdsProxyProvider();
+				default:
+					return new DummyAdsProvider();
+			}
+		}
+
+		/// <summary>
+		/// The back end that keeps the free mode's lives: simulated in a local file, or PlayFab's cloud.
+		/// </summary>
+		private static IBackEndService CreateBackEnd(FreeProgressionType type)
+		{
+			switch (type)
+			{
+				case FreeProgressionType.File:
+					return new SimulatedBackendProvider();
+				case FreeProgressionType.Cloud:
+					return new AndroidPlayfabBackendProvider();
+				default:
+					return new DummyBackEndProvider();
+			}
+		}
+
+		private static ILifeService CreateLife(FreeProgressionType type)
+		{
+			switch (type)
+			{
+				case FreeProgressionType.File:
+				case FreeProgressionType.Cloud:
+					return new LifeProvider();
+				default:
+					return new InfiniteLifeProvider();
+			}
+		}
+
+		private static IPushNotificationsService CreatePushNotifications(PushNotificationsType type)
+		{
+			switch (type)
+			{
+				case PushNotificationsType.Android:
+					return new AndroidPushNotificationsProvider();
+				default:
+					return new DummyPushNotificationsProvider();
+			}
 		}
 
 		private static IGameplayArenaSpawnBehaviour CreateArenaSpawning(GameplayArenaZoneSpawningType type)

@@ -1,0 +1,89 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): plain stand-in. The service's default
+// placements ("video" and "rewardedVideo") become ready on the frame after a listener is added, and
+// again after each ad; a shown ad starts at once and reports Finished on the next frame. Nothing is
+// shown or fetched.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public interface IUnityAdsListener
+    {
+        void OnUnityAdsReady(string placementId);
+        void OnUnityAdsDidError(string message);
+        void OnUnityAdsDidStart(string placementId);
+        void OnUnityAdsDidFinish(string placementId, ShowResult showResult);
+    }
+
+    public static class Advertisement
+    {
+        static readonly string[] placements = { "video", "rewardedVideo" };
+        static readonly List<IUnityAdsListener> listeners = new List<IUnityAdsListener>();
+
+        static Advertisement() => Engine.Resetting += () => { listeners.Clear(); isShowing = false; };
+
+        public static bool isShowing { get; private set; }
+
+        public static void AddListener(IUnityAdsListener listener)
+        {
+            listeners.Add(listener);
+            AdsFrames.Later(() => { foreach (var placement in placements) listener.OnUnityAdsReady(placement); });
+        }
+
+        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
+
+        public static void Show(string placementId)
+        {
+            if (!placements.Contains(placementId) || isShowing)
+            {
+                Each(l => l.OnUnityAdsDidError("Placement not ready: " + placementId));
+                return;
+            }
+            isShowing = true;
+            Each(l => l.OnUnityAdsDidStart(placementId));
+            AdsFrames.Later(() =>
+            {
+                isShowing = false;
+                Each(l => l.OnUnityAdsDidFinish(placementId, ShowResult.Finished));
+                AdsFrames.Later(() => Each(l => l.OnUnityAdsReady(placementId)));
+            });
+        }
+
+        static void Each(Action<IUnityAdsListener> call)
+        {
+            foreach (var listener in listeners.ToList()) call(listener);
+        }
+    }
+
+    /// <summary>Stand-in only: runs the service's answers on the next frame.</summary>
+    class AdsFrames : MonoBehaviour
+    {
+        static AdsFrames instance;
+        readonly List<Action> pending = new List<Action>();
+
+        public static void Later(Action answer)
+        {
+            if (instance == null)
+            {
+                instance = new GameObject("UnityAds").AddComponent<AdsFrames>();
+                DontDestroyOnLoad(instance.gameObject);
+            }
+            instance.pending.Add(answer);
+        }
+
+        void Update()
+        {
+            var due = pending.ToArray();
+            pending.Clear();
+            foreach (var answer in due) answer();
+        }
+    }
+}
