@@ -24,7 +24,8 @@ public class ClientLifeLogic
     public LifeData Data => new LifeData
     {
         current = life,
-        remainingTime = (int)countdown.SecondsRemaining
+        // Rounded up, so a client waiting this long asks again only once the life has come.
+        remainingTime = Mathf.CeilToInt(countdown.SecondsRemaining)
     };
 
     public LifeBackendConfig Config { get; private set; }
