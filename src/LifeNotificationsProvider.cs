@@ -12,11 +12,14 @@ public class LifeNotificationsProvider : ILifeNotificationsService
 
     private ILifeService           Life          => Bridavia.Core.Get<ILifeService>();
     private IPushNotificationsService Notifications => Bridavia.Core.Get<IPushNotificationsService>();
-    private UnityService           Unity         => Bridavia.Core.Get<UnityService>();
+    private readonly UnityService  Unity;
     private ILocalizationService   Localization  => Bridavia.Core.Get<ILocalizationService>();
 
     public LifeNotificationsProvider()
     {
+        // Kept, so the finalizer unhooks from this same service without asking Core, which by then
+        // may hold another one or none.
+        Unity = Bridavia.Core.Get<UnityService>();
         Unity.OnApplicationFocus += OnApplicationFocus;
     }
 

@@ -182,6 +182,20 @@ public class FreeModeTests : TestGame
     }
 
     [Fact]
+    public void LivesEarnedWhileAwayAreCountedOnTheNextStart()
+    {
+        var saved = new BinaryFileDatabase(Bridavia.Services.Bootstrapper.Utils.GenerateSavePath("MockBackendData.sav"));
+        var away = DateTimeUtils.ToUnixTimestamp(DateTime.UtcNow) - 25;
+        saved.Set("LifeData", new ClientLifeLogic.LifeDataBackend { lives = 1, nextTimestampInit = away });
+        saved.Persist();
+
+        BootFree(config: c => c.secondsBetweenLives = 10);
+        Sync();
+        Assert.Equal(3, Life.Current);
+        Assert.InRange(Life.Next.SecondsRemaining, 0.1f, 5);
+    }
+
+    [Fact]
     public void TheLifeSceneOffersPlayWhileLivesRemainAnAdBelowTheMaximumAndThePurchase()
     {
         BootFree(config: c => { c.initialLife = 1; c.secondsBetweenLives = 600; });
