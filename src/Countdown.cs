@@ -2,27 +2,26 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Counts Target seconds down from Start and raises OnTimeout once they run out; a Target set while
-/// it runs counts from the same start. It is not a MonoBehaviour: it ticks by itself every frame
-/// through GlobalUpdate.
+/// Counts Target seconds down from Start and raises OnTimeout once they run out. It is not a
+/// MonoBehaviour: it ticks by itself every frame through GlobalUpdate.
 /// </summary>
 public abstract class Countdown
 {
     public event Action OnTimeout;
 
-    private float startTime;
+    private float endTime;
     private bool running;
     private bool ticking;
 
     public float Target { get; set; }
     public bool Ended { get; private set; }
-    public float SecondsRemaining => running ? Mathf.Max(0, startTime + Target - Now) : 0;
+    public float SecondsRemaining => running ? Mathf.Max(0, endTime - Now) : 0;
 
     protected abstract float Now { get; }
 
     public void Start()
     {
-        startTime = Now;
+        endTime = Now + Target;
         running = true;
         Ended = false;
         if (!ticking)
@@ -39,7 +38,7 @@ public abstract class Countdown
 
     private void Tick()
     {
-        if (running && Now >= startTime + Target)
+        if (running && Now >= endTime)
         {
             running = false;
             Ended = true;

@@ -19,8 +19,8 @@ public class ErrorPopupController : PopupController<E_PopupError>
     protected override void Awake()
     {
         base.Awake();
-        // Registered once in Awake; UnsubscribeOnCloseAction clears all listeners, so this focus
-        // restore is lost after the first close.
+        // Registered once in Awake; closing removes only the close listener, so focus comes back
+        // after every close by the button.
         button.onClick.AddListener(() => EventSystem.current.SetSelectedGameObject(previousSelected));
         // A background tap closes the popup just like the button does.
         Events.Subscribe<E_PopupBackgroundTap>(gameObject, OnPopupTap);
@@ -53,14 +53,12 @@ public class ErrorPopupController : PopupController<E_PopupError>
         // Both the tap and the button route through this field, so clearing it on unsubscribe
         // turns both into no-ops.
         this.onClick = onClose;
-        button.onClick.AddListener(() => {
-            onClick?.Invoke();
-        });
+        button.onClick.AddListener(OnPopupTap);
     }
 
     protected override void UnsubscribeOnCloseAction(Action onClick)
     {
         this.onClick = null;
-        button.onClick.RemoveAllListeners();
+        button.onClick.RemoveListener(OnPopupTap);
     }
 }
