@@ -7,8 +7,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class InitialScreenTests : TestGame
+public class InitialScreenTests : TestGame, IDisposable
 {
+    void IDisposable.Dispose()
+    {
+        Menus.ClearStatic(typeof(InitialScreenDirector), "instance");
+        Dispose();
+    }
+
     Button allow, warningOk;
     GameObject languages;
 

@@ -35,4 +35,12 @@ static class Menus
     }
 
     public static LocalizedString Term(string term) => new LocalizedString(term);
+
+    /// <summary>Empties a static the game keeps for the life of its process, as a new process would start.</summary>
+    public static void ClearStatic(System.Type type, string field)
+    {
+        var info = type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        if (info.GetValue(null) is System.Collections.Generic.HashSet<int> set) set.Clear();
+        else info.SetValue(null, null);
+    }
 }

@@ -9,8 +9,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class TitleTests : TestGame
+public class TitleTests : TestGame, System.IDisposable
 {
+    void System.IDisposable.Dispose()
+    {
+        Menus.ClearStatic(typeof(SaveSlotProvider), "slotsWithoutSaving");
+        Dispose();
+    }
+
     Keyboard Keys => ReInput.controllers.Keyboard;
     ISaveSlotService Slots => Core.Get<ISaveSlotService>();
     TitleDirector title;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UI Selectable: working selection state and explicit navigation.
+// Stand-in for the Unity engine's UI Selectable: working selection state, explicit navigation and
+// the interactable state of the canvas groups above it.
 // The stand-in lays nothing out, so a move only reaches the neighbour a FindSelectableOn* override
 // names.
 using UnityEngine.EventSystems;
@@ -25,7 +26,17 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
 
-        public virtual bool IsInteractable() => m_Interactable;
+        /// <summary>As in Unity, a non-interactable CanvasGroup above the control disables it too.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled && !group.interactable) return false;
+            }
+            return true;
+        }
 
         public virtual void Select()
         {
