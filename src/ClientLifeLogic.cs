@@ -24,7 +24,8 @@ public class ClientLifeLogic
     public LifeData Data => new LifeData
     {
         current = life,
-        remainingTime = (int)countdown.SecondsRemaining
+        // Rounded up, so a client waiting this long asks again only once the life has come.
+        remainingTime = Mathf.CeilToInt(countdown.SecondsRemaining)
     };
 
     public LifeBackendConfig Config { get; private set; }
@@ -87,6 +88,18 @@ public class ClientLifeLogic
     {
         life = Mathf.Max(0, life - 1);
         // Every loss restarts a full period, dropping any progress toward the next life.
+        TryStartTimer(Config.secondsBetweenLives);
+        PersistData();
+    }
+
+    /// <summary>
+    /// One life more, as a reward; like a loss, it restarts a full period towards the next refill,
+    /// or stops the refills once at maxLife.
+    /// </summary>
+    public void ClaimExtraLife()
+    {
+        life += 1;
+        countdown.Stop();
         TryStartTimer(Config.secondsBetweenLives);
         PersistData();
     }
