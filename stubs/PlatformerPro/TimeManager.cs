@@ -9,23 +9,22 @@ namespace PlatformerPro
         public static TimeManager Instance { get; } = new TimeManager();
 
         float scaleBeforePause = 1f;
+        bool paused;
 
-        static TimeManager() => Engine.Resetting += () => Instance.Paused = false;
-
-        public bool Paused { get; private set; }
+        static TimeManager() => Engine.Resetting += () => Instance.paused = false;
 
         public void Pause(bool pauseAudio)
         {
-            if (Paused) return;
-            Paused = true;
+            if (paused) return;
+            paused = true;
             scaleBeforePause = Time.timeScale;
             Time.timeScale = 0f;
         }
 
         public void UnPause(bool unpauseAudio)
         {
-            if (!Paused) return;
-            Paused = false;
+            if (!paused) return;
+            paused = false;
             Time.timeScale = scaleBeforePause;
         }
     }

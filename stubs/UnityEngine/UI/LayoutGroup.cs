@@ -7,21 +7,16 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-
         [SerializeField] Vector2 m_CellSize = new Vector2(100, 100);
         [SerializeField] Vector2 m_Spacing;
-        [SerializeField] Constraint m_Constraint;
         [SerializeField] int m_ConstraintCount = 2;
 
         public Vector2 cellSize { get => m_CellSize; set => m_CellSize = value; }
         public Vector2 spacing { get => m_Spacing; set => m_Spacing = value; }
-        public Constraint constraint { get => m_Constraint; set => m_Constraint = value; }
         public int constraintCount { get => m_ConstraintCount; set => m_ConstraintCount = value; }
     }
 }
