@@ -9,14 +9,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class TitleTests : TestGame, System.IDisposable
+public class TitleTests : TestGame
 {
-    void System.IDisposable.Dispose()
-    {
-        Menus.ClearStatic(typeof(SaveSlotProvider), "slotsWithoutSaving");
-        Dispose();
-    }
-
     Keyboard Keys => ReInput.controllers.Keyboard;
     ISaveSlotService Slots => Core.Get<ISaveSlotService>();
     TitleDirector title;

@@ -40,6 +40,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(CreateControllerConnectionPopup(tags.controllerConnectionPopup));
 			Register(CreateOptions(tags.options)).LoadData();
 			Register(CreateStreamer(tags.streamer));
+			OptionUtils.PlaceView();
 			Register<ILocalizationParametersService>(new LocalizationParametersProvider());
 
 			Register<IAnalyticsService>(new UnityAnalyticsService());
@@ -51,6 +52,7 @@ namespace Bridavia.Services.Bootstrapper
 			Register(new SpriteModService());
 			Register<IGameEventService>(new GameEventService());
 			Register(CreateHeroSkins(tags.heroSkins));
+			Register<ISkinJailService>(new SkinJailProvider());
 			Register(new SkinSelectorService());
 			Register<ISessionService>(new SessionProvider());
 			Register<IIAPService>(new DummyIAPProvider());
