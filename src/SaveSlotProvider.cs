@@ -47,8 +47,6 @@ public class SaveSlotProvider : ISaveSlotService
         // Set directly to skip the setter's save and event. CurrentSlot stays 0 until the load
         // resolves.
         dataBase.Load(LastSlotSelectedKey, 0).Then(lastSlot => currentSlot = lastSlot);
-        // A new provider is a new start of the game: no slot is left unsaveable from before.
-        slotsWithoutSaving.Clear();
         if (slotsWithoutSave != null)
         {
             slotsWithoutSaving.UnionWith(slotsWithoutSave);
