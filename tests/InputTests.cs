@@ -101,4 +101,25 @@ public class InputTests : TestGame
         Assert.Equal(-1f, Player.GetAxis(ReConsts.Action.UIVERTICAL));
         Assert.True(Input.IsYInverted);
     }
+
+    [Fact]
+    public void TheInputWrapperTestComponentLogsTheWrappersButtonsAndTheNewBindings()
+    {
+        var tester = new GameObject("RewiredInputWrapperTest");
+        tester.SetActive(false);
+        tester.AddComponent<PlatformerPro.ThirdPartyWrappers.RewiredInputWrapper>();
+        var component = tester.AddComponent<RewiredInputWrapperTest>();
+        typeof(RewiredInputWrapperTest).GetField("debugInputWrapper", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, true);
+        tester.SetActive(true);
+
+        Keys.Press(KeyCode.RightArrow);
+        Keys.Press(KeyCode.Z);
+        Engine.Frame();
+        Engine.Frame();
+        Assert.Equal(new[] { "1", "Released", "Held", "Released" }, log.GetRange(log.Count - 4, 4));
+
+        Options.KeyboardControlType = KeyboardTypes.WASD;
+        var nl = System.Environment.NewLine;
+        Assert.Contains($"MOVE: a, d{nl}JUMP: w{nl}ACTION: s{nl}PAUSE: escape{nl}", log);
+    }
 }

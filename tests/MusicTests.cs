@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -55,5 +56,23 @@ public class MusicTests : TestGame
         Engine.Run(.4f);
         Time.timeScale = 1f;
         Assert.Equal(22000f, filter.cutoffFrequency);
+    }
+
+    [Fact]
+    public void ThePitchTesterPlaysTheMajorScaleAndWraps()
+    {
+        var tester = new GameObject("PitchTester");
+        var source = tester.AddComponent<AudioSource>();
+        source.clip = new AudioClip { name = "note" };
+        var pitches = tester.AddComponent<PitchTester>();
+        var heard = new List<float>();
+        for (int i = 0; i < 9; i++)
+        {
+            pitches.PlayPitch();
+            heard.Add((float)System.Math.Round(source.pitch, 3));
+        }
+        Assert.Equal(new[] { 1f, 1.122f, 1.26f, 1.335f, 1.498f, 1.682f, 1.888f, 2f, 1f }, heard);
+        pitches.ResetPitch();
+        Assert.Equal(1f, source.pitch);
     }
 }

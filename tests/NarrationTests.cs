@@ -127,4 +127,19 @@ public class NarrationTests : CameraSceneTest
         Engine.Run(1.1f);
         Assert.Equal((0f, 1), (treasurePanel.alpha, hidden));
     }
+
+    [Fact]
+    public void TheNarrativeTestComponentNarratesItsTextAndLogsItsEnd()
+    {
+        PlayScene(Narrator);
+        var tester = new GameObject("NarrativeTest").AddComponent<NarrativeTest>();
+        tester.text = "Once upon a time";
+        Engine.Frame();
+
+        tester.SendMessage("Test");
+        Engine.Run(.5f);
+        Assert.Equal("Once upon a time", text.text);
+        Engine.Run(5f);
+        Assert.Contains("Narration finished", log);
+    }
 }

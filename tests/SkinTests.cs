@@ -232,6 +232,25 @@ public class SkinTests : TestGame
         Assert.Same(christmasTree, renderer.sprite);
         Assert.Equal(new[] { ("Christmas", false), ("", true), ("Christmas", false) }, changes);
     }
+
+    [Fact]
+    public void TheSkinTestComponentsShowTheSkinSetAndSwitchTheSpriteSet()
+    {
+        Progression.UnlockEnding(EndingTypes.PickupAnvil);
+        var tester = new GameObject("SkinServiceTest");
+        var preview = tester.AddComponent<SpriteRenderer>();
+        var skinTest = tester.AddComponent<SkinServiceTest>();
+        typeof(SkinServiceTest).GetField("unlockableSkin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(skinTest, HeroSkinTypes.Anvil);
+        tester.AddComponent<SpriteModServiceTest>();
+        Engine.Frame();
+        Assert.Same(Stand(HeroSkinTypes.Normal), preview.sprite);
+
+        tester.SendMessage("SetUnlockableSkin");
+        Assert.Same(Stand(HeroSkinTypes.Anvil), preview.sprite);
+
+        tester.SendMessage("TestRandomMod");
+        Assert.Contains(Core.Get<SpriteModService>().CurrentSet, Core.Get<SpriteModService>().ModNames);
+    }
 }
 
 public class WardrobeTests : GameplayTest

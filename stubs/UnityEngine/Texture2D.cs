@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's texture creation and image decoding (Texture2D constructors,
-// TextureFormat, ImageConversion.LoadImage): plain stand-in. A texture is a blank placeholder; an
+// GetPixels, RectInt, TextureFormat, ImageConversion.LoadImage): plain stand-in. A texture is a blank placeholder; an
 // image loads when its bytes start with a PNG or JPEG signature, and nothing is decoded.
 using System.Linq;
 
@@ -12,6 +12,20 @@ namespace UnityEngine
         public Texture2D(int width, int height) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) { }
+
+        /// <summary>A blank texture: every pixel of the block reads clear.</summary>
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) => new Color[blockWidth * blockHeight];
+    }
+
+    [System.Serializable]
+    public struct RectInt
+    {
+        public int x, y, width, height;
+
+        public RectInt(int x, int y, int width, int height)
+        {
+            this.x = x; this.y = y; this.width = width; this.height = height;
+        }
     }
 
     public enum TextureFormat
