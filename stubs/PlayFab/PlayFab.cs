@@ -72,31 +72,7 @@ namespace PlayFab
                 Error = PlayFabErrorCode.ServiceUnavailable,
                 ErrorMessage = "Cannot connect to the server of title " + PlayFabSettings.staticSettings.TitleId,
             };
-            PlayFabRequests.Later(() => errorCallback?.Invoke(error));
-        }
-    }
-
-    /// <summary>Stand-in only: answers the calls of the frame before, as the SDK's HTTP queue does.</summary>
-    class PlayFabRequests : MonoBehaviour
-    {
-        static PlayFabRequests instance;
-        readonly List<Action> pending = new List<Action>();
-
-        public static void Later(Action answer)
-        {
-            if (instance == null)
-            {
-                instance = new GameObject("PlayFabHttp").AddComponent<PlayFabRequests>();
-                DontDestroyOnLoad(instance.gameObject);
-            }
-            instance.pending.Add(answer);
-        }
-
-        void Update()
-        {
-            var due = pending.ToArray();
-            pending.Clear();
-            foreach (var answer in due) answer();
+            NextFrame.Later(() => errorCallback?.Invoke(error));
         }
     }
 }

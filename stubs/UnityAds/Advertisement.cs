@@ -35,7 +35,7 @@ namespace UnityEngine.Advertisements
         public static void AddListener(IUnityAdsListener listener)
         {
             listeners.Add(listener);
-            AdsFrames.Later(() => { foreach (var placement in placements) listener.OnUnityAdsReady(placement); });
+            NextFrame.Later(() => { foreach (var placement in placements) listener.OnUnityAdsReady(placement); });
         }
 
         public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
@@ -49,41 +49,17 @@ namespace UnityEngine.Advertisements
             }
             isShowing = true;
             Each(l => l.OnUnityAdsDidStart(placementId));
-            AdsFrames.Later(() =>
+            NextFrame.Later(() =>
             {
                 isShowing = false;
                 Each(l => l.OnUnityAdsDidFinish(placementId, ShowResult.Finished));
-                AdsFrames.Later(() => Each(l => l.OnUnityAdsReady(placementId)));
+                NextFrame.Later(() => Each(l => l.OnUnityAdsReady(placementId)));
             });
         }
 
         static void Each(Action<IUnityAdsListener> call)
         {
             foreach (var listener in listeners.ToList()) call(listener);
-        }
-    }
-
-    /// <summary>Stand-in only: runs the service's answers on the next frame.</summary>
-    class AdsFrames : MonoBehaviour
-    {
-        static AdsFrames instance;
-        readonly List<Action> pending = new List<Action>();
-
-        public static void Later(Action answer)
-        {
-            if (instance == null)
-            {
-                instance = new GameObject("UnityAds").AddComponent<AdsFrames>();
-                DontDestroyOnLoad(instance.gameObject);
-            }
-            instance.pending.Add(answer);
-        }
-
-        void Update()
-        {
-            var due = pending.ToArray();
-            pending.Clear();
-            foreach (var answer in due) answer();
         }
     }
 }
