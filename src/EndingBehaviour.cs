@@ -22,6 +22,7 @@ public class EndingBehaviour : MonoBehaviour
     void Start()
     {
         TryRemoveScreamerParts();
+        UpdatePosition();
     }
 
     void TryRemoveScreamerParts()

@@ -42,6 +42,8 @@ public class GameplayDirector : MonoBehaviour
     private void Start()
     {
         ISessionService session = Core.Get<ISessionService>();
+        session.AddRun();
+        ApplyPreviousEndSettings(session);
         if (session.HasRespawn())
         {
             Respawn(session);
@@ -50,6 +52,22 @@ public class GameplayDirector : MonoBehaviour
         {
             StartCoroutine(TriggerInitialCinematic());
         }
+    }
+
+    /// <summary>
+    /// The first run after an ending, while its intro text is unread, takes the skin the ending
+    /// gives on a new game and the name it gives on the next run.
+    /// </summary>
+    private void ApplyPreviousEndSettings(ISessionService session)
+    {
+        EndingData lastEnding = Core.Get<IProgressionService>().EndingUnlockedInLastRun;
+        if (session.IsInitialTextReaded(lastEnding.endingType))
+            return;
+
+        if (lastEnding.changeSkinMode == ChangeSkinModes.OnNewGame)
+            Core.Get<IHeroSkinsService>().Set(lastEnding.skinToChange);
+        if (lastEnding.overrideName)
+            Core.Get<ILocalizationParametersService>().SetPrefixKey(LocalizationParameterKeys.hero, lastEnding.keyToRenameOnNextRun);
     }
 
     /// <summary>
@@ -119,7 +137,8 @@ public class GameplayDirector : MonoBehaviour
         {
             // The run's time joins the time played that the slot keeps.
             Core.Get<IProgressionService>().AddTimePlaying(CurrentRunTime);
-            Core.Get<IEndingService>().FinalizeRun(CurrentRunTime, new EndingCinematicConfiguration { ending = ending });
+            // An ending already unlocked can be skipped.
+            Core.Get<IEndingService>().FinalizeRun(CurrentRunTime, new EndingCinematicConfiguration { ending = ending, skippable = Core.Get<IProgressionService>().IsEndingUnlocked(ending) });
         });
     }
 }

@@ -39,6 +39,7 @@ public class InitialCinematicReferences : MonoBehaviour
     {
         kingdomAmbient.enabled = false;
         fullBed.SetActive(true);
+        NarrateCinematicText();
 
         initialCinematic.PlayCinematic(() => Events.Trigger(new E_InitialCinematicEnded()));
         // The timer runs on a tween, not on this component's Update, so it keeps going after
@@ -47,6 +48,17 @@ public class InitialCinematicReferences : MonoBehaviour
         {
             GameplayDirector.LoadEnding(EndingTypes.TakeTheDayOff, 0.5f);
         });
+    }
+
+    /// <summary>
+    /// The intro text that the last run's ending leaves is read from here on. The session is
+    /// fetched again, as turning the component off drops it.
+    /// </summary>
+    void NarrateCinematicText()
+    {
+        ISessionService session = Bridavia.Core.Get<ISessionService>();
+        Events.Trigger(new E_Narrate { text = session.GetCinematicText() });
+        session.SetCinematicTextReaded(Bridavia.Core.Get<IProgressionService>().EndingUnlockedInLastRun.endingType);
     }
 
     private void OnDestroy()

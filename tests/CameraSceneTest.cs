@@ -40,6 +40,23 @@ public abstract class CameraSceneTest : GameplayTest
         });
     }
 
+    protected CinematicManager initial;
+    protected GameObject fullBed;
+
+    /// <summary>The initial cinematic of the scene, a long wait that any input may skip.</summary>
+    protected void InitialCinematic()
+    {
+        initial = Cinematic(Step<DelayCinematicStep>(("delay", 60f)));
+        initial.gameObject.SetActive(false);
+        var references = initial.gameObject.AddComponent<InitialCinematicReferences>();
+        fullBed = new GameObject("FullBed");
+        fullBed.SetActive(false);
+        Set(references, "fullBed", fullBed);
+        Set(references, "kingdomAmbient", new GameObject("Kingdom").AddComponent<BoxCollider2D>());
+        Set(references, "triggerEndingPast", 2f);
+        initial.gameObject.SetActive(true);
+    }
+
     protected static CinematicManager Cinematic(params CinematicStepBase[] steps)
     {
         var cinematic = new GameObject("Cinematic");

@@ -93,23 +93,6 @@ public class CinematicTests : CameraSceneTest
         Assert.False(GameplayDirector.instance.PauseDisabled);
     }
 
-    CinematicManager initial;
-    GameObject fullBed;
-
-    /// <summary>The initial cinematic of the scene, a long wait that any input may skip.</summary>
-    void InitialCinematic()
-    {
-        initial = Cinematic(Step<DelayCinematicStep>(("delay", 60f)));
-        initial.gameObject.SetActive(false);
-        var references = initial.gameObject.AddComponent<InitialCinematicReferences>();
-        fullBed = new GameObject("FullBed");
-        fullBed.SetActive(false);
-        Set(references, "fullBed", fullBed);
-        Set(references, "kingdomAmbient", new GameObject("Kingdom").AddComponent<BoxCollider2D>());
-        Set(references, "triggerEndingPast", 2f);
-        initial.gameObject.SetActive(true);
-    }
-
     [Fact]
     public void TheFirstRunOpensWithTheInitialCinematicAndTakesTheDayOffIfNothingHappens()
     {

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class GalleryTests : TestGame
+public class GalleryTests : GameplayTest
 {
     IProgressionService Progression => Core.Get<IProgressionService>();
     GalleryController gallery;
@@ -113,6 +113,20 @@ public class GalleryTests : TestGame
         Assert.Equal("Galery", SceneManager.GetActiveScene().name);
         Engine.Run(1f);
         Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AfterAFinishedRunTheMenuPutsOnTheSkinTheLastEndingGivesOnTheLoadScreen()
+    {
+        Progression.GetEndingData(EndingTypes.PickupAnvil).changeSkinMode = ChangeSkinModes.OnLoadScreen;
+        PlayGameplay();
+        GameplayDirector.LoadEnding(EndingTypes.PickupAnvil);
+        Engine.Run(.1f);
+        Core.Get<ISceneService>().ExitEnding();
+        Engine.Frame();
+        BuildGallery();
+
+        Assert.Equal(HeroSkinTypes.Anvil, (HeroSkinTypes)Core.Get<IHeroSkinsService>().Current.ID);
     }
 
     [Fact]
