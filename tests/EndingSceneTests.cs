@@ -126,4 +126,26 @@ public class EndingSceneTests : CameraSceneTest
         Engine.Run(.7f);
         Assert.Equal(1, ended);
     }
+
+    [Fact]
+    public void AnEndingsSkinChangesBeforeItOrOnTheNewGameAfterItAndItsRenameComesOnTheNextRun()
+    {
+        var progression = Core.Get<IProgressionService>();
+        var skins = Core.Get<IHeroSkinsService>();
+        progression.GetEndingData(EndingTypes.PickupAnvil).changeSkinMode = ChangeSkinModes.BeforeEnding;
+        PlayScene();
+        EndRun(EndingTypes.PickupAnvil);
+        Assert.Equal(HeroSkinTypes.Normal, (HeroSkinTypes)skins.Current.ID);
+        EndingScene(EndingTypes.PickupAnvil);
+        Assert.Equal(HeroSkinTypes.Anvil, (HeroSkinTypes)skins.Current.ID);
+
+        var pirate = progression.GetEndingData(EndingTypes.AboardPirateShip);
+        pirate.changeSkinMode = ChangeSkinModes.OnNewGame;
+        pirate.overrideName = true;
+        pirate.keyToRenameOnNextRun = "captain";
+        progression.UnlockEnding(EndingTypes.AboardPirateShip);
+        PlayScene();
+        Assert.Equal(HeroSkinTypes.Pirate, (HeroSkinTypes)skins.Current.ID);
+        Assert.Equal("parameters/lonkrenames/captain", Core.Get<ILocalizationParametersService>()[LocalizationParameterKeys.hero]);
+    }
 }
