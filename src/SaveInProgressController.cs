@@ -18,7 +18,9 @@ public partial class SaveInProgressController : MonoBehaviour
 	private float timeDisplaying;
 	private Action saveBehaviour;
 
-	public void Start() {
+	// Awake, not Start: a persist can come before the first frame (a scene change right after
+	// boot), and its save must not be dropped.
+	public void Awake() {
 		instance = this;
         animator = GetComponentInChildren<Animator>();
         fadeAnimation = GetComponent<DOTweenAnimation>();
@@ -30,8 +32,7 @@ public partial class SaveInProgressController : MonoBehaviour
 
 	public static void DisplaySaveInProgress(Action saveBehaviour)
 	{
-		// Before Start has run, or with no instance, nothing happens and the save action is
-		// dropped.
+		// With no instance (no save icon placed), nothing happens and the save action is dropped.
 		instance?._DisplaySaveInProgress(saveBehaviour);
 	}
 

@@ -8,26 +8,20 @@ using Xunit;
 public class SaveIconTests : TestGame
 {
     [Fact]
-    public void PersistingWithTheOverlayShowsTheSaveIconWhileItSaves()
+    public void ASceneChangeShowsTheSaveIconAndWritesTheSaveThatARestartReads()
     {
-        var root = Menus.Root("SaveIcon");
-        var icon = root.AddComponent<SaveInProgressController>();
-        var canvas = root.AddComponent<CanvasGroup>();
-        var fade = root.AddComponent<DOTweenAnimation>();
-        var animator = Menus.Add<Animator>(root, "Minion");
-        root.SetActive(true);
-        Engine.Frame();
-        string path = Path.Combine(dataPath, "Overlay.sav");
-        var database = new BinaryFileDatabase(path, usesOverlay: true);
-        database.Set("gems", 3);
+        Core.Get<IDataBase>().Set("gems", 3);
 
-        database.Persist();
-        Engine.Frame();
+        Core.Get<ISceneService>().GoToGameplay();
+        var icon = Object.FindObjectOfType<SaveInProgressController>();
+        var fade = icon.GetComponent<DOTweenAnimation>();
         Assert.True(fade.Playing && !fade.PlayedBackwards);
-        Assert.Equal("MinionEatingPizza", animator.CurrentState);
-        Assert.Equal(3, Value(new BinaryFileDatabase(path).Load("gems", 0)));
+        Assert.Equal("MinionEatingPizza", icon.GetComponentInChildren<Animator>().CurrentState);
+        Assert.True(new FileInfo(Path.Combine(dataPath, "Save.sav")).Length > 0);
         Engine.Run(3.1f);
         Assert.True(fade.PlayedBackwards);
+        Boot();
+        Assert.Equal(3, Value(Core.Get<IDataBase>().Load("gems", 0)));
     }
 }
 

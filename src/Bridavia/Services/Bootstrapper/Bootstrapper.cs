@@ -33,6 +33,8 @@ namespace Bridavia.Services.Bootstrapper
 			Register<IMainDatabaseOptionsService>(new MainDatabaseOptionsProvider());
 			Register<IGlobalCanvasService>(new GlobalCanvasProvider());
 			Register<IPopupService>(new PopupProvider());
+			// The save icon, above the popups, which every persist of the main database shows.
+			Core.Get<IGlobalCanvasService>().Instantiate(Resources.Load<GameObject>("Architecture/SaveInProgress"), 4000);
 			Register<IResourceService>(new ResourceProvider());
 			Register<ILocalizationService>(new LocalizationProvider());
 			Register<IInputService>(new RewiredInputProvider());
@@ -241,7 +243,7 @@ namespace Bridavia.Services.Bootstrapper
 			switch (type)
 			{
 				case DatabaseType.Standard:
-					return new BinaryFileDatabase(Utils.GenerateSavePath(MAIN_DATABASE_FILE));
+					return new BinaryFileDatabase(Utils.GenerateSavePath(MAIN_DATABASE_FILE), usesOverlay: true);
 				case DatabaseType.NinSwitch:
 					return new NSDatabase(MAIN_DATABASE_FILE, 0);
 				default:
