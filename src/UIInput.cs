@@ -10,6 +10,11 @@ public class UIInput : PlatformerPro.Input
     [Header("Axes")]
     public UIInputAxis horizontalAxis;
 
+    /// <summary>
+    /// The overlay hands itself to the UI input service as it wakes, so its readers find it.
+    /// </summary>
+    void Awake() => Bridavia.Core.Get<IUIInputService>().Input = this;
+
     #region Main Axes
 
     /// <summary>

@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// An on-screen button: held while the pointer is down on it, Down on the frame it is pressed and
-/// Up on the frame it is released.
+/// An on-screen button: held while the pointer is down on it, Down on the frame after it is pressed
+/// and Up on the frame after it is released. The event system hands a touch on before the frame's
+/// scripts run, so the press reaches that frame's readers; here it arrives between frames.
 /// </summary>
 public class UIInputButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
@@ -24,8 +25,8 @@ public class UIInputButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     {
         if (Pressed == pressed) return;
         Pressed = pressed;
-        if (pressed) downFrame = Time.frameCount;
-        else upFrame = Time.frameCount;
+        if (pressed) downFrame = Time.frameCount + 1;
+        else upFrame = Time.frameCount + 1;
         OnButtonStateChange?.Invoke(pressed);
     }
 }

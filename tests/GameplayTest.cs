@@ -39,13 +39,6 @@ public abstract class GameplayTest : TestGame
         Engine.Frame();
     }
 
-    /// <summary>Presses a touch button within a frame, before the hero reads his input.</summary>
-    class Presser : MonoBehaviour
-    {
-        public UIInputButton button;
-        void FixedUpdate() { button?.OnPointerDown(null); button = null; }
-    }
-
     /// <summary>Gives the hero touch controls and returns their action button.</summary>
     protected UIInputButton TouchControls()
     {
@@ -56,7 +49,6 @@ public abstract class GameplayTest : TestGame
         input.horizontalAxis = controls.AddComponent<UIInputAxis>();
         input.horizontalAxis.negative = Child(controls, "Left").AddComponent<UIInputButton>();
         input.horizontalAxis.positive = Child(controls, "Right").AddComponent<UIInputButton>();
-        controls.AddComponent<Presser>();
         controls.SetActive(true);
         hero.manualInput = input;
         hero.ReturnPlayerControl();
@@ -66,7 +58,7 @@ public abstract class GameplayTest : TestGame
 
     protected void Press(UIInputButton button)
     {
-        button.GetComponent<Presser>().button = button;
+        button.OnPointerDown(null);
         Engine.Frame();
         button.OnPointerUp(null);
     }

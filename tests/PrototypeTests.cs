@@ -25,13 +25,6 @@ public class PrototypeTests : TestGame
         Engine.Frame();
     }
 
-    /// <summary>Touches a button within a frame, before the frame's updates read it.</summary>
-    class Toucher : MonoBehaviour
-    {
-        public UIInputButton button;
-        void FixedUpdate() => button.OnPointerDown(null);
-    }
-
     [Fact]
     public void TheGalleryEntersThePrototypeWhichPausesResetsAndShutsDown()
     {
@@ -71,8 +64,7 @@ public class PrototypeTests : TestGame
         touch.horizontalAxis.negative = touch.horizontalAxis.positive = touch.pauseButton;
         overlay.AddComponent<PauseActivator>();
         overlay.SetActive(true);
-        Core.Get<IUIInputService>().Input = touch;
-        overlay.AddComponent<Toucher>().button = touch.pauseButton;
+        touch.pauseButton.OnPointerDown(null);
         Engine.Frame();
         Assert.True(pause.Paused);
         Ui.Click(structure.transform.Find("Popup/Reset").GetComponent<Button>());

@@ -30,11 +30,11 @@ public class TouchInputTests : TestGame
         axis.positive = new GameObject("Right").AddComponent<UIInputButton>();
         input.horizontalAxis = axis;
         go.SetActive(true);
-        Overlay.Input = input;
         Assert.True(Overlay.TryGetInput(out var registered) && registered == input);
 
         Touch(input.jumpButton, true);
         Touch(axis.negative, true);
+        Engine.Frame();
         Assert.Equal(ButtonState.Pressed, input.JumpButton);
         Assert.Equal(-1, input.HorizontalAxisDigital);
         Engine.Frame();
@@ -44,6 +44,7 @@ public class TouchInputTests : TestGame
         Touch(axis.positive, true);
         Assert.Equal(0, input.HorizontalAxisDigital);
         Touch(input.jumpButton, false);
+        Engine.Frame();
         Assert.Equal(ButtonState.Up, input.JumpButton);
         Engine.Frame();
         Assert.Equal(ButtonState.Released, input.JumpButton);
