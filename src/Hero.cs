@@ -12,7 +12,7 @@ using UnityEngine;
 /// interacts with the current interactable, or else uses the last item picked; and turns into the
 /// super form, which slashes with the super sword.
 /// </summary>
-[RequireComponent(typeof(Character))]
+[RequireComponent(typeof(Character), typeof(CharacterHealth))]
 public class Hero : MonoBehaviour
 {
     public enum GoreParticles
@@ -85,6 +85,7 @@ public class Hero : MonoBehaviour
         character.Input = manualInput;
         InputState = HeroInputState.Enabled;
         Events.Subscribe<E_SetItemPicked>(gameObject, OnSetItemPicked);
+        GetComponent<CharacterHealth>().Damaged += OnHurt;
     }
 
     /// <summary>
@@ -201,7 +202,8 @@ public class Hero : MonoBehaviour
     }
 
     /// <summary>
-    /// A hurt from an enemy launches the ending its EndLauncher holds.
+    /// A hurt from an enemy (Platformer PRO's damage event of the hero's health) launches the ending
+    /// its EndLauncher holds.
     /// </summary>
     public void OnHurt(object sender, DamageInfoEventArgs args)
     {

@@ -43,7 +43,7 @@ public class RunTests : GameplayTest
         var minion = new GameObject("Minion");
         minion.AddComponent<EndLauncher>().ending = EndingTypes.KilledByMinion;
 
-        hero.OnHurt(this, new DamageInfoEventArgs(new DamageInfo { DamageCauser = minion.AddComponent<Enemy>() }));
+        hero.GetComponent<CharacterHealth>().Damage(new DamageInfo { DamageCauser = minion.AddComponent<Enemy>() });
         Engine.Frame();
 
         Assert.Equal(new[] { EndingTypes.KilledByMinion }, endings);
