@@ -46,6 +46,20 @@ public class ChatBubbleTests : TestGame
     }
 
     [Fact]
+    public void ABackdoorMasterLineReplacesAShowingSignpostAndHidesAfterItsOwnReadingTime()
+    {
+        ChatManager.DisplayMessage(new LinearCalulatedTimeReadingChatData(Speaker("sign"), "Keep out", 1f, 0f, false, ChatImportances.Signpost));
+        Engine.Run(0.3f);
+        ChatManager.DisplayMessage(new LinearCalulatedTimeReadingChatData(Speaker("master"), "Psst", 1.5f, 0f, true, ChatImportances.BackdoorMaster));
+        Engine.Run(0.3f);
+        Assert.True(Shown("Psst"));
+        Engine.Run(1.1f);
+        Assert.True(Shown("Psst"));
+        Engine.Run(0.4f);
+        Assert.True(Hidden);
+    }
+
+    [Fact]
     public void AShownBalloonFollowsALanguageChange()
     {
         ChatManager.DisplayMessage(new WithoutTimeReadingChatData(Speaker("npc"), new LocalizedString("ui/options/apply"), false));

@@ -168,6 +168,8 @@ namespace DG.Tweening
 
         internal Sequence Add(float time, Tween tween, TweenCallback callback)
         {
+            // A killed sequence takes nothing: the tween is left running on its own, as in DOTween.
+            if (killed) return this;
             if (tween != null)
             {
                 tween.inSequence = true;
