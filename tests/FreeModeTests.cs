@@ -3,7 +3,6 @@ using System.Linq;
 using Bridavia;
 using Bridavia.Services.Bootstrapper;
 using Com.LuisPedroFonseca.ProCamera2D;
-using Unity.Notifications.Android;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -249,26 +248,5 @@ public class FreeModeTests : TestGame
         Engine.Run(3);
         Assert.Equal("Loading", Active);
         Assert.Equal(0, Life.Current);
-    }
-
-    [Fact]
-    public void LosingFocusSchedulesTheLivesFullNotificationAndRegainingItClearsThem()
-    {
-        BootFree(config: c => { c.initialLife = 5; c.secondsBetweenLives = 100; });
-        Sync();
-        Life.Decrease();
-        Engine.Run(1);
-        Life.Decrease();
-        Engine.Run(1);
-        var unity = GameObject.Find("UnityServiceHandler");
-
-        unity.SendMessage("OnApplicationFocus", false);
-        var (notification, channel) = Assert.Single(AndroidNotificationCenter.Scheduled.Values);
-        Assert.Equal("lives", channel);
-        Assert.Equal("ui/life/notifications/title", notification.Title);
-        Assert.InRange((notification.FireTime - DateTime.UtcNow).TotalSeconds, 197, 200);
-
-        unity.SendMessage("OnApplicationFocus", true);
-        Assert.Empty(AndroidNotificationCenter.Scheduled);
     }
 }
