@@ -47,6 +47,14 @@ public class LoadingTests : TestGame
     }
 
     [Fact]
+    public void TheFirstPlayShowsTheLoadingText()
+    {
+        Load();
+
+        Assert.Equal("Loading...", playersText.text);
+    }
+
+    [Fact]
     public void AnEndingWhoseTextWasReadShowsTheRepeatedTextAfterItsScene()
     {
         Progression.UnlockEnding(EndingTypes.PickupAnvil);

@@ -68,6 +68,7 @@ public class LocalizationTests : TestGame
         Engine.Frame();
         var flags = panel.GetComponentsInChildren<FlagCellController>();
         Assert.Equal(2, flags.Length);
+        Assert.Equal(new[] { "en", "es" }, flags.Select(f => f.GetComponentInChildren<Image>().sprite?.name));
         Assert.Equal(flags[0].gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
 
         Ui.Click(flags[1]);
