@@ -80,7 +80,7 @@ public class EndingSceneTests : CameraSceneTest
     }
 
     [Fact]
-    public void TheSameEndingTwiceReadsItsIntroOnceThenTheLoadingSaysAgainAndTheIntroMaySkip()
+    public void TheSameEndingTwiceReadsItsIntroOnceThenTheLoadingSaysAgain()
     {
         PlayScene();
         EndRun(EndingTypes.PickupAnvil);
@@ -117,14 +117,8 @@ public class EndingSceneTests : CameraSceneTest
         Ui.Set(info, "playersPercentageKey", Menus.Term("{0} of players"));
         root.SetActive(true);
         Engine.Frame();
+        // The same read flag lets the next run's intro skip (CinematicTests).
         Assert.Equal("Again?", root.transform.Find("Time").GetComponent<TextMeshProUGUI>().text);
-
-        PlayScene(InitialCinematic);
-        Events.Subscribe<E_InitialCinematicEnded>(fullBed, () => ended++);
-        Engine.Run(.5f);
-        ReInput.controllers.Keyboard.Press(KeyCode.Space);
-        Engine.Run(.7f);
-        Assert.Equal(1, ended);
     }
 
     [Fact]
