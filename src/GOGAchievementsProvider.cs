@@ -11,7 +11,7 @@ public class GOGAchievementsProvider : IAchievementService
 {
     private readonly UserStatsAndAchievementsRetrieveListener statsRetrivedListener = new UserStatsAndAchievementsRetrieveListener();
     /// <summary>
-    /// Holds endings requested before stats arrive; set to null once they are flushed.
+    /// Holds endings requested before stats arrive or while signed out; emptied when they are flushed.
     /// </summary>
     private List<EndingTypes> endingsToSynchronize = new List<EndingTypes>();
 
@@ -50,7 +50,15 @@ public class GOGAchievementsProvider : IAchievementService
             {
                 foreach (EndingTypes endingType in unlockedEndings)
                 {
-                    UnlockEndingAchievement(endingType);
+                    try
+                    {
+                        UnlockEndingAchievement(endingType);
+                    }
+                    catch (GalaxyInstance.Error e)
+                    {
+                        // One failing unlock does not skip the endings after it.
+                        Debug.LogWarning(e);
+                    }
                 }
             }, 
             onStatsNotRetrieved: () =>
@@ -114,10 +122,10 @@ public class GOGAchievementsProvider : IAchievementService
     private void OnStatsReceived()
     {
         Debug.Log("Stats received");
-        // This must run before the null assignment, or the queued endings are lost.
-        SynchronizeEndingAchievements(endingsToSynchronize);
-        // After this point, any path that queues again hits a null list.
-        endingsToSynchronize = null;
+        // The queue is swapped for an empty one first, so endings queued again are kept.
+        List<EndingTypes> queuedEndings = endingsToSynchronize;
+        endingsToSynchronize = new List<EndingTypes>();
+        SynchronizeEndingAchievements(queuedEndings);
         statsRetrivedListener.Dispose();
     }
 

@@ -31,6 +31,20 @@ public class AchievementTests : TestGame
     }
 
     [Fact]
+    public void GogKeepsAnEndingUnlockedWhileSignedOutAfterTheStats()
+    {
+        Selectors.Boot(tags => tags.achievements = AchievementsType.GOG);
+        Engine.Run(0.1f);
+        GalaxyInstance.Shutdown();
+        var unlocked = 0;
+        Progression.onEndingUnlocked += e => unlocked++;
+
+        Progression.UnlockEnding(EndingTypes.StabDragon);
+
+        Assert.Equal(1, unlocked);
+    }
+
+    [Fact]
     public void AchievementIdsDoNotDependOnTheCulture()
     {
         var culture = CultureInfo.CurrentCulture;
