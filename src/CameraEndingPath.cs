@@ -83,7 +83,6 @@ public class CameraEndingPath : MonoBehaviour
 		events = Bridavia.Core.Get<IEventService>();
 		music = GetComponent<AudioSource>();
 
-		// Every step needs a seqTarget here, or this throws a NullReferenceException.
 		DisableScenes();
 	}
 
@@ -107,7 +106,8 @@ public class CameraEndingPath : MonoBehaviour
 	{
 		for (int i = 0; i < endingSequenceSteps.Count; ++i)
 		{
-			endingSequenceSteps[i].seqTarget.gameObject.SetActive(false);
+			if (endingSequenceSteps[i].seqTarget != null)
+				endingSequenceSteps[i].seqTarget.gameObject.SetActive(false);
 		}
 	}
 
@@ -162,12 +162,11 @@ public class CameraEndingPath : MonoBehaviour
 		for (int i = 0; i < endingSequenceSteps.Count; ++i)
 		{
 			EndingSequenceStep currentStep = endingSequenceSteps[i];
+			// The fade callbacks may run after the loop has moved on, so they read this copy.
+			int stepIndex = i;
 
 			// cumulatedTime is summed but never read.
 			cumulatedTime += currentStep.seqTime + currentStep.narrativeTime + letterboxController.animationTime;
-
-			// This overwrites the active flag, so ToggleAllSequences has no effect on playback.
-			currentStep.active = true;
 
 			if (currentStep.seqTime > 0 && currentStep.active)
 			{
@@ -214,7 +213,7 @@ public class CameraEndingPath : MonoBehaviour
 				paused = true;
 				FadeOut(OnFadeComplete: () =>
 				{
-					if (i != 0)
+					if (stepIndex != 0 && currentStep.seqTarget != null)
 						currentStep.seqTarget.gameObject.SetActive(false);
 
 					if (currentStep.useNarrativeMessage)
@@ -322,6 +321,8 @@ public class CameraEndingPath : MonoBehaviour
 		for(int j = 0; j < endingSequenceSteps.Count; ++j)
 		{
 			EndingSequenceStep seq = endingSequenceSteps[j];
+			if (seq.seqTarget == null)
+				continue;
 
 			var istartPos = seq.seqTarget.transform.position;
 			var heigh = seq.seqZoom;

@@ -77,4 +77,35 @@ public class EndingPathTests : CameraSceneTest
         Assert.True(path.Complete);
         Assert.False(castle.activeSelf);
     }
+
+    [Fact]
+    public void ATitleCardShorterThanTheFadeLeavesTheCameraOn()
+    {
+        PlayScene();
+        var sky = new GameObject("Sky");
+        sky.SetActive(false);
+        Set(sky.AddComponent<DarkBgController>(), "darkBackground", sky.AddComponent<SpriteRenderer>());
+        sky.SetActive(true);
+        Panel<EndGameNarrativeManager>("Narrative", out _, out _);
+        Panel<EndGameTitleManager>("Title", out _, out _);
+        var end = new GameObject("Ending");
+        end.SetActive(false);
+        end.AddComponent<EndLauncher>().ending = EndingTypes.UltimateEnding;
+        end.AddComponent<AudioSource>();
+        var path = end.AddComponent<CameraEndingPath>();
+        path.endingSequenceSteps = new List<EndingSequenceStep>
+        {
+            new EndingSequenceStep { seqTarget = new GameObject("Start").transform, narrations = new[] { new LocalizedString("Once") },
+                useNarrativeMessage = true, narrativeTime = .2f, narrativeMessage = new LocalizedString("THE END?") },
+        };
+        end.SetActive(true);
+        // This run has the ending disabled, so no exit transition of its own follows the path.
+        GameplayDirector.instance.disabledEndings.Add(EndingTypes.UltimateEnding);
+
+        path.Run();
+        Engine.Run(1.7f);
+
+        Assert.True(path.Complete);
+        Assert.True(proCamera.gameObject.activeSelf);
+    }
 }
