@@ -37,8 +37,8 @@ public class EndingBehaviour : MonoBehaviour
 
         foreach (var audioSource in audioSources)
         {
-            // A source with no clip throws here.
-            if (audioSource.clip.name == screamSoundName)
+            // A source with no clip has nothing to remove.
+            if (audioSource.clip != null && audioSource.clip.name == screamSoundName)
                 audioSource.clip = null;
         }
     }

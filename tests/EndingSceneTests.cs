@@ -80,6 +80,25 @@ public class EndingSceneTests : CameraSceneTest
     }
 
     [Fact]
+    public void WithoutScreamersAnEndingLosesItsScreamsBesideASilentSource()
+    {
+        Core.Get<IMainDatabaseOptionsService>().SetScreamersAllowed(false);
+        PlayScene();
+        EndRun(EndingTypes.PickupAnvil);
+        var shown = EndingScene(EndingTypes.PickupAnvil);
+        var ending = new GameObject("Screamer");
+        ending.SetActive(false);
+        ending.AddComponent<EndingBehaviour>().endingData = shown.endingData;
+        Child(ending, "Silent").AddComponent<AudioSource>();
+        var scream = Child(ending, "Scream").AddComponent<AudioSource>();
+        scream.clip = new AudioClip { name = "Scream" };
+        ending.SetActive(true);
+        Engine.Frame();
+
+        Assert.Null(scream.clip);
+    }
+
+    [Fact]
     public void TheSameEndingTwiceReadsItsIntroOnceThenTheLoadingSaysAgain()
     {
         PlayScene();
