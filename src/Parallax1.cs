@@ -44,12 +44,12 @@ public class Parallax1 : MonoBehaviour
 
     void StoreInitialPositions()
     {
-        // Stores the root position minus each layer's position, so the list must be set before
+        // Stores each layer's position minus the root position, so the list must be set before
         // Start.
         initialPostions = new Vector3[layers.Count];
         for (int i = 0; i < initialPostions.Length; ++i)
         {
-            initialPostions[i] = rootPosition - layers[i].layer.position;
+            initialPostions[i] = layers[i].layer.position - rootPosition;
         }
     }
 
@@ -73,8 +73,8 @@ public class Parallax1 : MonoBehaviour
             rootOffset = cameraTransform.position - initialPostions[i];
             float parallaxX = rootOffset.x * layers[i].speed;
             float parallaxY = rootOffset.y * layers[i].speed;
-            // The z is the camera's z, not the layer's own depth.
-            layers[i].layer.position = initialPostions[i] + new Vector3(parallaxX, parallaxY, cameraTransform.position.z);
+            // The z is the stored one, so the layer keeps its own depth in front of the camera.
+            layers[i].layer.position = initialPostions[i] + new Vector3(parallaxX, parallaxY, 0f);
         }
     }
 

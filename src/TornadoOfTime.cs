@@ -13,11 +13,13 @@ public class TornadoOfTime : MonoBehaviour
 
     private Camera camera;
     private SpriteRenderer spriteRenderer;
+    private Color color;
 
     private void Awake()
     {
         camera = ProCamera2D.Instance.GameCamera;
         spriteRenderer = GetComponent<SpriteRenderer>();
+        color = spriteRenderer.color;
 
         Bridavia.Core.Get<IEventService>().Subscribe<E_ActivateTornado>(gameObject, OnActivateTornado);
     }
@@ -44,6 +46,8 @@ public class TornadoOfTime : MonoBehaviour
         sequence.AppendCallback(() =>
         {
             spriteRenderer.enabled = true;
+            // The last sweep's fade left it transparent.
+            spriteRenderer.color = color;
             transform.position = new Vector2(initialPosition, e.point.y);
         });
         sequence.Append(transform.DOMoveX(e.point.x, time * t).SetEase(Ease.Linear));

@@ -88,9 +88,30 @@ public class CameraTests : CameraSceneTest
         var layer = new GameObject("Hills").transform;
         var parallax = new GameObject("Parallax").AddComponent<Parallax>();
         parallax.layers.Add(new Parallax.ParallaxLayer { layer = layer, weight = 2, offset = new Vector2(1, 0) });
+        var still = new GameObject("Mountains").transform;
+        still.position = new Vector3(4, 1);
+        new GameObject("Parallax1").AddComponent<Parallax1>().layers.Add(new Parallax1.ParallaxLayer { layer = still });
         proCamera.transform.position = new Vector3(6, 5, -10);
         Engine.Frame();
         Assert.Equal(new Vector3(2, 2, -4), layer.position);
+        Assert.Equal(new Vector3(4, 1), still.position);
+    }
+
+    [Fact]
+    public void TheTornadoShowsAgainOnItsNextSweep()
+    {
+        PlayScene();
+        var tornado = new GameObject("Tornado");
+        var sprite = tornado.AddComponent<SpriteRenderer>();
+        tornado.AddComponent<TornadoOfTime>();
+        Engine.Frame();
+
+        Events.Trigger(new E_ActivateTornado { point = Vector3.zero });
+        Engine.Run(5.2f);
+        Events.Trigger(new E_ActivateTornado { point = Vector3.zero });
+        Engine.Run(1f);
+
+        Assert.Equal((true, 1f), (sprite.enabled, sprite.color.a));
     }
 
     static float Round(float value) => (float)System.Math.Round(value, 3);
