@@ -73,7 +73,7 @@ public class WhistleOfTimeCinematicDirector : MonoBehaviour
     {
         if (tornadoInvoked)
         {
-            cameraTransitions.OnTransitionExitEnded = () => { loadingOperation.Show(); };
+            cameraTransitions.OnTransitionExitEnded = () => { loadingOperation?.Show(); };
         }
         else
         {
@@ -124,7 +124,7 @@ public class WhistleOfTimeCinematicDirector : MonoBehaviour
 
         cameraTransitions.TransitionExit();
 
-        if (tornadoInvoked)
+        if (tornadoInvoked && !preventSceneChange)
         {
             yield return WaitForSceneLoaded();
         }
