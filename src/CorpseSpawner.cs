@@ -59,11 +59,6 @@ public class CorpseSpawner : MonoBehaviour
                 SpawnCorpse();
                 spawned = true;
             }
-
-            // The kill event is raised on every damage while enabled, even when the enemy survives
-            // the hit.
-            var inst = Bridavia.Core.Get<IEventService>();
-            inst.Trigger<E_MinionKilled>(new E_MinionKilled());
         }
 
     }
@@ -76,13 +71,21 @@ public class CorpseSpawner : MonoBehaviour
         {
             hasSpawned = true;
 
+            // The kill event is raised once, with the corpse, so a hit that an enemy survives is
+            // not counted as a kill.
+            var inst = Bridavia.Core.Get<IEventService>();
+            inst.Trigger<E_MinionKilled>(new E_MinionKilled());
+
             if (Hero.instance.isSuperLonk)
             {
-                Instantiate(bloodParticles, transform.position, transform.rotation);
-                Instantiate(bloodParticles, transform.position, transform.rotation);
-                Instantiate(bloodParticles, transform.position, transform.rotation);
-                Instantiate(bloodParticles, transform.position, transform.rotation);
-                Instantiate(bloodParticles, transform.position, transform.rotation);
+                if (bloodParticles != null)
+                {
+                    Instantiate(bloodParticles, transform.position, transform.rotation);
+                    Instantiate(bloodParticles, transform.position, transform.rotation);
+                    Instantiate(bloodParticles, transform.position, transform.rotation);
+                    Instantiate(bloodParticles, transform.position, transform.rotation);
+                    Instantiate(bloodParticles, transform.position, transform.rotation);
+                }
 
                 Destroy(gameObject);
             }

@@ -145,13 +145,14 @@ public class NpcTests : WorldSceneTest
 
         armored.SendMessage("OnDamage", new Damage { amount = 1, source = hero.transform, item = ItemTypes.Sword });
         minion.SendMessage("OnDamage", new Damage { amount = 1, source = hero.transform, item = ItemTypes.Sword });
+        minion.SendMessage("OnDamage", new Damage { amount = 1, source = hero.transform, item = ItemTypes.Sword });
         Engine.Frame();
         Assert.Equal(1, enemy.DamageTaken);
         Assert.True(minion == null);
         var thrown = Object.FindObjectsOfType<Rigidbody2D>().Where(b => b.name.EndsWith("(Clone)")).ToArray();
         Assert.True(thrown.Single(b => b.name == "Corpse(Clone)").Forces[0].x > 0);
         Assert.True(thrown.Single(b => b.name == "Spear(Clone)").Forces[0].x < 0);
-        Assert.Equal(2, killed);
+        Assert.Equal(1, killed);
         Assert.True(arena.EnableMassacreEnding);
         arena.NotifyEnemyKilled();
         Engine.Run(0.6f);
@@ -173,6 +174,12 @@ public class NpcTests : WorldSceneTest
         Assert.True(darkMinion.enabled);
         notifier.SendMessage("OnBecameInvisible");
         Assert.False(darkMinion.enabled);
+
+        hero.isSuperLonk = true;
+        var bloodless = new GameObject("Bloodless").AddComponent<CorpseSpawner>();
+        bloodless.SendMessage("OnDamage", new Damage { amount = 1, source = hero.transform });
+        Engine.Frame();
+        Assert.True(bloodless == null);
     }
 
     [Fact]
