@@ -11,11 +11,11 @@ public class CannonsManager : SerializedMonoBehaviour
     {
         instance = this;
 
-        // Every cannon starts visible whatever its unlock state. Availability is only checked
-        // through IsCannonAvailable.
+        // Only the cannons already available are shown; one bought at the shop shows from the
+        // next scene load.
         foreach (KeyValuePair<CannonType, GameObject> pair in cannons)
         {
-            bool visible = true;
+            bool visible = IsCannonAvailable(pair.Key);
             pair.Value.SetActive(visible);
         }
     }

@@ -68,6 +68,8 @@ public class CharacterItem_Pizza : CharacterItem
         // Detached so the moves run in world space, independent of the hero.
         transform.SetParent(null);
         hero.character.SetVelocityY(0);
+        // The pizza given away can no longer go bad.
+        chronometer.Pause();
         HideTimer();
         hero.character.ForceAnimation(GiveAnimation, 1f);
         sequence.Append(transform.DOMoveY(1, 1).SetRelative());

@@ -41,8 +41,13 @@ public class EndTrigger : TriggerArea
 
     protected override void OnTriggerStayAction(Collider2D collider)
     {
-        // Runs on every stay callback for any collider, skipping the hero and Chicken checks.
-        RunTrigger();
+        // Runs for any collider staying in the area, but a fall ending still spares the hero
+        // carrying the Chicken; the GameplayDirector launches only the first ending.
+        Hero hero = collider.gameObject.GetComponent<Hero>();
+        if (!(isFallEnding && hero != null && hero.HasItem(ItemTypes.Chicken)))
+        {
+            RunTrigger();
+        }
     }
 
     private void RunTrigger()

@@ -9,7 +9,7 @@ public class HookSurface: MonoBehaviour {
   void Awake() {
     // Only a Platform on this same GameObject counts; without one, nothing toggles.
     var platform = GetComponent<Platform>();
-    if (platform != null && !disableWhileMoving) {
+    if (platform != null && disableWhileMoving) {
       // Move events overwrite any value set through Active.
       platform.onMoveStart += () => {
         active = false;

@@ -199,6 +199,9 @@ public class SacrificeAltar : MonoBehaviour
 
         foreach (CharacterItem item in hero.currentItems)
         {
+            // TetraGems are kept, so they neither fly away nor fade.
+            if (item.ItemType == ItemTypes.TetraGem)
+                continue;
             // Each item flies 5 units further out along its own direction from the hero.
             Vector2 direction = (item.transform.position - hero.transform.position).normalized * finalScale;
             sequence.Join(item.transform.DOMove(direction, fadeDuration).SetRelative(true).SetEase(Ease.InExpo));

@@ -70,6 +70,7 @@ public class AreaTests : WorldSceneTest
         Engine.Run(4.6f);
 
         Assert.Equal(new[] { ItemTypes.TetraGem }, hero.currentItems.Select(i => i.ItemType));
+        Assert.Equal(1, hero.currentItems[0].GetComponent<SpriteRenderer>().color.a);
         Assert.True(hero.character.InputEnabled);
         Assert.True(GameplayDirector.instance.isDarkStoneDestroyed);
         Assert.Equal(new[] { "narrations/darkstonedestroyed" }, heard);

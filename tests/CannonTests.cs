@@ -116,8 +116,9 @@ public class CannonTests : WorldSceneTest
         Boot();
         var manager = new GameObject("Manager");
         manager.SetActive(false);
-        manager.AddComponent<CannonsManager>().cannons = new Dictionary<CannonType, GameObject>();
+        manager.AddComponent<CannonsManager>().cannons = new Dictionary<CannonType, GameObject> { { CannonType.Castle, Child(manager, "Castle") } };
         manager.SetActive(true);
+        Assert.False(manager.transform.Find("Castle").gameObject.activeSelf);
         Assert.True(CannonsManager.instance.IsCannonAvailable(CannonType.Town));
         Assert.True(CannonsManager.instance.IsCannonAvailable(CannonType.Beach));
         Assert.False(CannonsManager.instance.IsCannonAvailable(CannonType.Castle));

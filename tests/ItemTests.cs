@@ -177,6 +177,7 @@ public class ItemTests : GameplayTest
         var to = new GameObject("Princess").transform;
         to.position = new Vector3(4, 0);
         bool given = false;
+        Engine.Run(59);
         pizza.Give(to).Done(() => given = true);
         Engine.Run(1.5f);
         Assert.False(given);

@@ -56,7 +56,10 @@ public class RunTests : GameplayTest
         GameplayDirector.instance.disabledEndings.Add(EndingTypes.StabDragon);
         GameplayDirector.LoadEnding(EndingTypes.StabDragon);
         Carry<CharacterItem_Chicken>(ItemTypes.Chicken);
-        EndTrigger(EndingTypes.JumpOffTheCliff, isFallEnding: true).SendMessage("OnTriggerEnter2D", heroCollider);
+        var fall = EndTrigger(EndingTypes.JumpOffTheCliff, isFallEnding: true);
+        fall.SendMessage("OnTriggerEnter2D", heroCollider);
+        fall.triggerType = TriggerType.Stay;
+        fall.SendMessage("OnTriggerStay2D", heroCollider);
         Engine.Run(1);
         Assert.Empty(endings);
 

@@ -132,13 +132,20 @@ public class SwitchAndDoorTests : GameplayTest
         var drop = Child(dropJoint, "Drop").AddComponent<HeadbuttDropBridge>();
         drop.gameObject.AddComponent<TrapDoor>();
         var dropCollider = drop.gameObject.AddComponent<BoxCollider2D>();
+        var lift = new GameObject("Lift");
+        lift.SetActive(false);
+        lift.AddComponent<Platform>();
+        var liftHook = lift.AddComponent<HookSurface>();
+        liftHook.disableWhileMoving = true;
+        lift.SetActive(true);
         Engine.Frame();
 
         behaviour.DeployBridge();
-        Assert.False(hook.Active);
+        lift.GetComponent<Platform>().Activate();
+        Assert.False(hook.Active || liftHook.Active);
         Engine.Run(1.6f);
         Assert.Equal(0, joint.transform.eulerAngles.z);
-        Assert.True(hook.Active);
+        Assert.True(hook.Active && liftHook.Active);
         Events.Trigger(new E_ShotgunPicked());
         Assert.Equal(90, joint.transform.eulerAngles.z);
 
