@@ -34,6 +34,7 @@ public class ActionableEnding : TriggerArea, IInteractable
     {
         // Renames the object in the editor after its ending, e.g. "3_Name_End"; prefab assets
         // without a valid scene are skipped.
+        launcher = GetComponent<EndLauncher>();
         if(gameObject.scene.IsValid() && launcher != null)
         {
             gameObject.name = ((int)launcher.ending).ToString() + "_" + launcher.ending.ToString() + "_End";

@@ -36,7 +36,7 @@ public class Boulder : MonoBehaviour {
             });
 
             brother.transform.DOScale (0, specificExplosionTime).SetEase (Ease.InBack);
-            brother.transform.DORotate (Vector3.forward * Random.value * 2 * Mathf.PI, specificExplosionTime);
+            brother.transform.DORotate (Vector3.forward * Random.value * 360, specificExplosionTime);
         }
         
         if (endingOnExplode != EndingTypes.None)

@@ -13,6 +13,7 @@ public class BreakableBlock : MonoBehaviour, IBreakable {
     
     public float timeToDestroy = 3;
     
+    [SerializeField]
     private bool breaksOnTouch;
 
     public bool useTrigger;

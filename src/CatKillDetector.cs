@@ -22,9 +22,8 @@ public class CatKillDetector : MonoBehaviour
     void OnKill()
     {
         catKillCount++;
-        // Using >= means each kill from the fourth onward narrates again and unlocks the milestone
-        // again.
-        if (catKillCount >= catsToKillAndFeelSad)
+        // Only the fourth kill narrates and unlocks the milestone.
+        if (catKillCount == catsToKillAndFeelSad)
         {
             var text = Bridavia.Core.Get<ILocalizationService>()
                 .GetLocalizedString("narrations/killallcats");

@@ -34,4 +34,11 @@ public class CharacterItem_Chicken : CharacterItem
             hero.character.terminalVelocity = originalTerminalVelocity;
         }
     }
+
+    private void OnDisable()
+    {
+        // A chicken put away or removed mid-fall gives the hero back his own fall limit.
+        if (hero != null)
+            hero.character.terminalVelocity = originalTerminalVelocity;
+    }
 }

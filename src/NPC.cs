@@ -157,7 +157,7 @@ public class NPC : MonoBehaviour, IHuggable
 	}
 	void InsertItem (CharacterItem item)
 	{
-		if(item.ItemType != ItemTypes.SuperSword) {
+		if(item != null && item.ItemType != ItemTypes.SuperSword) {
 			item.PreventWithdraw(true);
 			item.transform.SetParent(transform);
 			// Moves the item 0.25 units toward the NPC centre and draws it 5 orders behind, so it

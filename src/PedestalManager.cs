@@ -52,7 +52,8 @@ public class PedestalManager : MonoBehaviour
     {
         foreach (int p in pedestals)
         {
-            instance?.SetPedestalBroken(p);
+            if (instance != null)
+                instance.SetPedestalBroken(p);
         }
     }
 

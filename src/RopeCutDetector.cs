@@ -19,6 +19,7 @@ public class RopeCutDetector : MonoBehaviour
 		// Only swords cut, and only once; the detector then destroys itself.
 		if (!cut && damage.item == ItemTypes.Sword)
 		{
+			cut = true;
 			ropeFX.GetComponent<AudioSource>().Play();
 			ropeFX.GetComponent<ParticleSystem>().Play();
 			target.SendMessage("OnCut");
