@@ -24,6 +24,7 @@ using UnityEngine;
         public static IPromise<SkinDataInfo> RandomNew => unsubscribedCollection.Random(available, allDownloaded);
 
         private static bool allDownloaded = false;
+        private static int refreshes;
         private static ObservableCollection<SkinDataInfo> available = new ObservableCollection<SkinDataInfo>();
         /// <summary>
         /// Skins of these types are never written to the save; TrySave checks IsSuper for this.
@@ -173,7 +174,7 @@ using UnityEngine;
             Promise<SkinDataInfo> p = new Promise<SkinDataInfo>();
             modService.Subscribe(ID)
                         .Then(() => availableCollections[SkinSourceType.Subscribed].SetAsync(ID, unsubscribedCollection[ID]))
-                        .Then(p.Resolve);
+                        .Then(p.Resolve, p.Reject);
             return p;
         }
 
@@ -190,15 +191,18 @@ using UnityEngine;
         /// <summary>
         /// Clears first, then each collection appends when its async refresh completes, so the list
         /// fills in arbitrary collection order. allDownloaded turns true only once every collection
-        /// reported; a failing one keeps it false.
+        /// reported; a failing one keeps it false. Collections reporting to a refresh that a later
+        /// one has overtaken add nothing.
         /// </summary>
         public static void Refresh() {
             available.Clear();
+            int refresh = ++refreshes;
             // Counted at start; collections provided while a refresh is running are not included.
             int total = availableCollections.Count;
             int current = 0;
 
             void OnCollectionRefreshed(SkinDataInfo[] availableSkins) {
+                if (refresh != refreshes) return;
                 for (int i = 0; i < availableSkins.Length; i++) {
                     available.Add(availableSkins[i]);
                 }
@@ -225,6 +229,7 @@ using UnityEngine;
         /// holds data.
         /// </summary>
         private static void LoadCurrentSkin() {
+            if (Current != null) Current.ObservableSprites.onValueChanged -= TriggerEvent;
             Current = Default;
             SaveUtils.LoadCurrentSkin()
                         .Then(skin => {

@@ -47,7 +47,7 @@ public abstract class SkinLazyCollection : SkinCollection
         {
             // Random.Range with int arguments excludes the upper bound, so the index is
             // 0..Count-1. With an empty dictionary the range is (0,0), which returns 0, the loop
-            // never runs, and the exception is thrown.
+            // never runs, and the exception is thrown, which rejects the request.
             int random = Random.Range(0, dictionary.Count);
             int i = 0;
             foreach (var skinId in dictionary.Keys)
@@ -75,13 +75,13 @@ public abstract class SkinLazyCollection : SkinCollection
         CheckConection();
         if (state == LoadState.Loaded || state == LoadState.NoConection)
         {
-            promise.Resolve(onLoaded());
+            Resolve(promise, onLoaded);
         }
         else
         {
             this.onLoaded += () =>
            {
-               promise.Resolve(onLoaded());
+               Resolve(promise, onLoaded);
            };
             // Only the first request after construction starts a load. Requests made while Loading
             // just queue and are answered by that same load.
@@ -91,6 +91,19 @@ public abstract class SkinLazyCollection : SkinCollection
             }
         }
         return promise;
+    }
+
+    private static void Resolve<T>(Promise<T> promise, Func<T> onLoaded)
+    {
+        // A query that throws rejects its own request and leaves the other queued requests to run.
+        try
+        {
+            promise.Resolve(onLoaded());
+        }
+        catch (Exception e)
+        {
+            promise.Reject(e);
+        }
     }
 
     private void Request(Action onLoaded)
@@ -177,7 +190,13 @@ public abstract class SkinLazyCollection : SkinCollection
                 FillDictionary(data);
                 ResolveAllRequests();
                 promise.Resolve();
-            }, e => { throw new Exception(e.Message + "\n" + e.StackTrace); });
+            }, e =>
+            {
+                // A failed query answers the queued requests from the dictionary, as offline, and
+                // rejects the load.
+                ResolveAllRequests();
+                promise.Reject(new Exception(e.Message + "\n" + e.StackTrace));
+            });
         return promise;
 
     }
@@ -201,7 +220,7 @@ public abstract class SkinLazyCollection : SkinCollection
             item = item,
         };
         // Until the texture arrives, the placeholder sheet is shown. The real sprites are built
-        // later from the texture-changed event.
+        // later from the texture-changed event, or at once from a texture already loaded.
         if (item.spritesheetTex.Value == null)
         {
             skinData.sprites.Value = HeroSpriteSheetUtils.PlaceholderSpriteSheet;
@@ -210,6 +229,7 @@ public abstract class SkinLazyCollection : SkinCollection
                 CreateSpriteDictionary(texture, skinData.ID);
             };
         }
+        else skinData.sprites.Value = HeroSpriteSheetUtils.CreateSpriteSheet(item.spritesheetTex.Value);
         dictionary[skinData.ID] = skinData;
     }
 
@@ -250,7 +270,7 @@ public abstract class SkinLazyCollection : SkinCollection
     {
         var promise = new Promise<SkinDataInfo>();
         // Set puts the collection back into Loading, so other requests queue until the skin
-        // promise resolves and ResolveAllRequests releases them.
+        // promise settles and ResolveAllRequests releases them.
         state = LoadState.Loading;
         skinRequest.Then(skin =>
         {
@@ -259,6 +279,10 @@ public abstract class SkinLazyCollection : SkinCollection
             modService.Download(skin.Item);
             skin.source = SourceType;
             promise.Resolve(skin);
+            ResolveAllRequests();
+        }, e =>
+        {
+            promise.Reject(e);
             ResolveAllRequests();
         });
         return promise;

@@ -13,8 +13,8 @@ public partial class UnsubscribedSkinsCollection
     private readonly Dictionary<ulong, SkinData> dictionary = new Dictionary<ulong, SkinData>();
     private readonly IModService modService = Bridavia.Core.Get<IModService>();
     /// <summary>
-    /// The page number is incremented as soon as the query is sent, so a failed query skips that
-    /// page.
+    /// The page number is incremented as soon as the query is sent, and taken back when it fails, so
+    /// the next fetch asks for that page again.
     /// </summary>
     private uint nextPage = 1;
 
@@ -55,10 +55,15 @@ public partial class UnsubscribedSkinsCollection
 
                 List<SkinData> loadedSkins = FillDictionary(items);
                 // An empty page, or one shorter than the maximum size, marks the end of the database.
-                // Full never fires onLoaded, so requests queued during that last load are not run.
+                // Requests queued during that last load run too, and find no further page.
                 ChangeState(items.Count == 0 || items.Count < modService.MaxItemsPerPage ? CollectionState.Full : CollectionState.Loaded);
                 promise.Resolve(loadedSkins);
-            }, e => { throw new Exception(e.Message + "\n" + e.StackTrace); });
+            }, e =>
+            {
+                nextPage--;
+                ChangeState(CollectionState.Loaded);
+                promise.Reject(new Exception(e.Message + "\n" + e.StackTrace));
+            });
         });
         return promise;
     }
@@ -66,20 +71,23 @@ public partial class UnsubscribedSkinsCollection
     private void ChangeState(CollectionState state)
     {
         this.state = state;
-        if (state == CollectionState.Loaded)
+        if (state != CollectionState.Loading)
         {
-            onLoaded?.Invoke();
+            // Cleared before the queued requests run, as each one queues again behind a fetch that
+            // another of them starts.
+            var queued = onLoaded;
             onLoaded = null;
+            queued?.Invoke();
         }
     }
 
     private void Request(Action onLoaded)
     {
         // Only one page fetch runs at a time. Callers that arrive while a fetch is running re-run
-        // their query after it finishes.
+        // their query after it finishes, one fetch after another.
         if (state == CollectionState.Loading)
         {
-            this.onLoaded += onLoaded;
+            this.onLoaded += () => Request(onLoaded);
         }
         else
         {
@@ -133,6 +141,7 @@ public partial class UnsubscribedSkinsCollection
                 CreateSpriteDictionary(texture, skinData.ID);
             };
         }
+        else skinData.sprites.Value = HeroSpriteSheetUtils.CreateSpriteSheet(item.spritesheetTex.Value);
         dictionary[skinData.ID] = skinData;
         return skinData;
     }
@@ -164,7 +173,7 @@ public partial class UnsubscribedSkinsCollection
             }
             // The recursion checks only the newly loaded page, and keeps fetching pages until a
             // candidate is found or the database is exhausted.
-            LoadNext().Then(loaded => TryGetRandomSkin(excluded, loaded, promise));
+            LoadNext().Then(loaded => TryGetRandomSkin(excluded, loaded, promise), promise.Reject);
         }
         else
         {

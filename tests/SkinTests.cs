@@ -35,8 +35,9 @@ static class SkinHub
 }
 
 /// <summary>
-/// The workshop a mod service reaches: mods published by others, each in a folder of its own,
-/// listed two per page; a download finishes when the test delivers it.
+/// The workshop a mod service reaches: mods published by others, each in a folder of its own and
+/// kept as one item, listed two per page; a download finishes when the test delivers it. The next
+/// `failures` queries fail; while `held` is set, pages are answered when the test runs them.
 /// </summary>
 class Workshop : IModService
 {
@@ -44,6 +45,9 @@ class Workshop : IModService
     readonly List<ulong> published = new List<ulong>();
     readonly List<ulong> installed = new List<ulong>();
     readonly List<CharacterModItem> downloads = new List<CharacterModItem>();
+    readonly Dictionary<ulong, CharacterModItem> items = new Dictionary<ulong, CharacterModItem>();
+    public int failures;
+    public List<Action> held;
 
     public Workshop(string folder) => this.folder = folder;
 
@@ -66,18 +70,26 @@ class Workshop : IModService
         downloads.Clear();
     }
 
-    CharacterModItem Item(ulong id) => new CharacterModItem
+    CharacterModItem Item(ulong id) => items.TryGetValue(id, out var item) ? item : items[id] = new CharacterModItem
     {
         fileId = id, ownerID = 7, title = "Mod " + id, owner = "Author", contentFolderPath = Path.Combine(folder, id.ToString())
     };
 
-    IPromise<List<CharacterModItem>> Answer(IEnumerable<ulong> ids) => PromiseUtils.CreateDummyPromise(ids.Select(Item).ToList());
+    IPromise<T> Answer<T>(Func<T> value) => failures-- > 0
+        ? PromiseUtils.CreateDummyPromiseRejected<T>(new Exception("Workshop unreachable")) : PromiseUtils.CreateDummyPromise(value());
+    IPromise<List<CharacterModItem>> Answer(IEnumerable<ulong> ids) => Answer(() => ids.Select(Item).ToList());
 
     public IPromise<List<CharacterModItem>> QueryInstalledMods() => Answer(installed);
     public IPromise<List<CharacterModItem>> QueryPublishedMods(uint page) => Answer(new ulong[0]);
     public IPromise<List<CharacterModItem>> QueryAllPublishedMods() => Answer(new ulong[0]);
-    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(uint page) => Answer(published.Skip((int)(page - 1) * 2).Take(2));
-    public IPromise<CharacterModItem> QueryModsFromDatabase(ulong id) => PromiseUtils.CreateDummyPromise(Item(id));
+    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(uint page)
+    {
+        if (held == null) return Answer(published.Skip((int)(page - 1) * 2).Take(2));
+        var answer = new Promise<List<CharacterModItem>>();
+        held.Add(() => Answer(published.Skip((int)(page - 1) * 2).Take(2)).Then(answer.Resolve, answer.Reject));
+        return answer;
+    }
+    public IPromise<CharacterModItem> QueryModsFromDatabase(ulong id) => Answer(() => Item(id));
     public IPromise<List<CharacterModItem>> QueryModsFromDatabase(ulong[] ids) => Answer(ids);
     public IPromise Subscribe(ulong id) { installed.Add(id); return PromiseUtils.CreateDummyPromise(); }
     public IPromise Unsubscribe(ulong id) { installed.Remove(id); return PromiseUtils.CreateDummyPromise(); }
@@ -250,6 +262,96 @@ public class SkinTests : TestGame
 
         tester.SendMessage("TestRandomMod");
         Assert.Contains(Core.Get<SpriteModService>().CurrentSet, Core.Get<SpriteModService>().ModNames);
+
+        tester.SendMessage("GetAllSkinsAvailable");
+        Assert.All(Skins.AllAvailable, s => Assert.Equal(1f, GameObject.Find(s.Name).GetComponent<SpriteRenderer>().color.a));
+    }
+
+    [Fact]
+    public void DestroyingOneOfTwoObjectsBoundToASpriteLeavesTheOtherFollowingTheSet()
+    {
+        var tree = new Sprite { name = "Tree" };
+        SpriteRenderer Bound()
+        {
+            var references = new GameObject("Tree").AddComponent<SpriteRendererSkineableReferences>();
+            var renderer = references.gameObject.AddComponent<SpriteRenderer>();
+            renderer.sprite = tree;
+            ((List<SpriteRenderer>)typeof(SpriteRendererSkineableReferences).BaseType.GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(references)).Add(renderer);
+            return renderer;
+        }
+        var gone = Bound();
+        var kept = Bound();
+        Core.Get<SpriteModService>().CurrentSet = "Christmas";
+        Engine.Frame();
+        UnityEngine.Object.Destroy(gone.gameObject);
+        Engine.Frame();
+
+        Core.Get<SpriteModService>().DeactivateCurrent();
+        Assert.Same(tree, kept.sprite);
+    }
+
+    Workshop ModWorkshop(params ulong[] published)
+    {
+        var workshop = new Workshop(Path.Combine(dataPath, "Workshop"));
+        foreach (var id in published) workshop.Publish(id, installed: id == 101);
+        Selectors.Boot(tags => tags.heroSkins = HeroSkinsType.Modeable);
+        Core.Register<IModService>(workshop);
+        return workshop;
+    }
+
+    [Fact]
+    public void FailedModQueriesSettleTheirRequestsAndLaterOnesGoOn()
+    {
+        var workshop = ModWorkshop(101, 102, 103, 104);
+        workshop.failures = 1;
+        SkinHub.Restart();
+        Skins.Refresh();
+        workshop.failures = 1;
+        Exception error = null;
+        Skins.RandomNew.Catch(e => error = e);
+        Assert.StartsWith("Workshop unreachable", error.Message);
+        Assert.Equal(102ul, Value(Skins.RandomNew).ID);
+
+        workshop.failures = 1;
+        error = null;
+        Skins.Subscribe(103).Catch(e => error = e);
+        Assert.NotNull(error);
+        Skins.Refresh();
+        Assert.Equal(new ulong[] { 0, 101, 103 }, Skins.AllAvailable.Select(s => s.ID));
+
+        var created = ((Dictionary<SkinSourceType, SkinCollection>)typeof(HeroSkinsUtils).GetField("availableCollections", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))[SkinSourceType.Created];
+        created.RandomID.Catch(e => error = e);
+        Assert.Equal("Random is not working", error.Message);
+    }
+
+    [Fact]
+    public void NewSkinRequestsQueuedWhileTheLastPageLoadsAreAnswered()
+    {
+        var workshop = ModWorkshop(102);
+        SkinHub.Restart();
+        workshop.held = new List<Action>();
+        SkinDataInfo found = null;
+        Exception error = null;
+        Skins.RandomNew.Then(s => found = s);
+        Skins.RandomNew.Catch(e => error = e);
+        for (int i = 0; i < workshop.held.Count; i++) workshop.held[i]();
+
+        Assert.Equal(102ul, found.ID);
+        Assert.Equal("You have all skins Downloaded", error.Message);
+    }
+
+    [Fact]
+    public void ModSkinsWhoseSheetIsAlreadyLoadedGetItsSpritesAtOnce()
+    {
+        var workshop = ModWorkshop(101);
+        SkinHub.Restart();
+        workshop.Deliver();
+        Skins.Refresh();
+        Assert.Equal("Character", Skins.AllAvailable.Last().Sprites["Lonk_Stand"].texture.name);
+
+        Skins.Unsubscribe(101);
+        Skins.Refresh();
+        Assert.Equal("Character", Value(Skins.RandomNew).Sprites["Lonk_Stand"].texture.name);
     }
 }
 
