@@ -14,6 +14,8 @@ public abstract class AbstractSkineableReferences<T> : MonoBehaviour where T : C
 
     protected SpriteModService mods;
 
+    private readonly List<(SpriteModData data, System.Action<Sprite> handler)> bindings = new List<(SpriteModData, System.Action<Sprite>)>();
+
     private int componentCount => components != null ? components.Count : 0;
 
     protected abstract Sprite GetSprite(T component);
@@ -42,8 +44,11 @@ public abstract class AbstractSkineableReferences<T> : MonoBehaviour where T : C
                 // them.
                 SpriteModData data = mods[original];
                 SetSprite(component, data.sprite);
-                // Each handler captures its own component from this iteration.
-                data.sprite.onValueChanged += changed => SetSprite(component, changed);
+                // Each handler captures its own component from this iteration, and is kept to be
+                // removed at destroy.
+                System.Action<Sprite> handler = changed => SetSprite(component, changed);
+                data.sprite.onValueChanged += handler;
+                bindings.Add((data, handler));
             }
         }
     }
@@ -60,11 +65,11 @@ public abstract class AbstractSkineableReferences<T> : MonoBehaviour where T : C
 
     protected virtual void OnDestroy()
     {
-        // Finds the bound entries again through each component's current sprite.
-        for (int i = 0; i < components.Count; i++)
+        // Removes only this object's handlers, so other objects bound to a shared entry still
+        // follow it.
+        for (int i = 0; i < bindings.Count; i++)
         {
-            if (TryGetSprite(components[i], out Sprite original))
-                mods[original].sprite.onValueChanged = null;
+            bindings[i].data.sprite.onValueChanged -= bindings[i].handler;
         }
     }
 

@@ -56,8 +56,8 @@ public class SpriteModSet
         SpriteModData data;
         if (original == null) // prefabs sometimes dont have sprites assigned
         {
-            // Such an entry is not stored and has no Observable.
-            data = new SpriteModData();
+            // Such an entry is not stored, so its Observable never changes.
+            data = new SpriteModData { sprite = new Observable<Sprite>() };
         }
         else if (!sprites.TryGetValue(original.name, out data))
         {
