@@ -98,9 +98,16 @@ public class RescuedNPC : NPC
 		// marks Killed.
 		if(state == RescueState.Subscribed)
 		{
+			skin.ObservableSprites.onValueChanged -= OnSpritesLoaded;
 			skinDB.Unsubscribe(skin.ID);
 			TreasureTextManager.DisplayMessageByLocalizationKey(RescuedNPC.NewHeroLeft, -1, null, skin.Name);
 		}
 		state = RescueState.Killed;
+	}
+
+	void OnDestroy()
+	{
+		// The skin outlives this NPC, so its sprite handler goes with it.
+		if (skin != null) skin.ObservableSprites.onValueChanged -= OnSpritesLoaded;
 	}
 }

@@ -32,6 +32,11 @@ public class SkinServiceTest : MonoBehaviour
         tester.sprite = skins.Current.Sprites[previewSprite];
     }
 
+    void OnDestroy() {
+        // The service outlives this object, so its handler goes with it.
+        if (skins != null) skins.onSpritesChange -= onTextureChange;
+    }
+
     void FindSkin() {
         skins
             .Find(new SkinDataInfo {ID = ID, source = sourceType})
@@ -158,7 +163,7 @@ public class SkinServiceTest : MonoBehaviour
         DestroyAllGameobjects();
         int constPos = 4;
         foreach (SkinDataInfo skin in skins) {
-            SpriteRenderer renderer = RenderSpriteAsGameobject(skin.Sprites[previewSprite], new Vector2(constPos++, 0), skin.Name);
+            SpriteRenderer renderer = RenderSpriteAsGameobject(skin.Sprites[previewSprite], new Vector2(constPos++, 0), skin.Name, Color.white);
             // The handler is never removed, so destroyed renderers stay referenced by the skin.
             skin.ObservableSprites.onValueChanged += (sprites) => renderer.sprite = sprites[previewSprite];
         }

@@ -124,7 +124,8 @@ public class SkinWardrobe : Pilotable
     protected override void OnLeftPressed()
     {
         SelectPreviousSkin();
-        DOTween.Kill(leftArrow);
+        // Completed, not just killed, so an opening scale-up still running ends at full size.
+        DOTween.Kill(leftArrow, true);
         // The arrow is reset to its rest position before the nudge, so fast repeated presses do
         // not drift it.
         leftArrow.localPosition = new Vector3(-0.5f, 1.25f, 0f);
@@ -133,7 +134,7 @@ public class SkinWardrobe : Pilotable
     protected override void OnRightPressed()
     {
         SelectNextSkin();
-        DOTween.Kill(rightArrow);
+        DOTween.Kill(rightArrow, true);
         rightArrow.localPosition = new Vector3(0.5f, 1.25f, 0f);
         rightArrow.DOLocalMoveX(0.125f, 0.125f).SetLoops(2, LoopType.Yoyo).SetRelative(true);
     }
