@@ -98,6 +98,7 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
             if (path == backupFilePath)
             {
                 data = new Dictionary<string, string>();
+                File.Delete(path + "_corrupted");
                 File.Move(path, path + "_corrupted");
             }
             else
@@ -112,8 +113,8 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
     {
         // Writes to a temporary file first so a failed write leaves the current file as it was.
         var provisionalName = metadata.folder + Path.DirectorySeparatorChar + Path.GetRandomFileName();
-        WriteFile(provisionalName, Convert.ToBase64String(data));
-        ChangeToOriginalFilename(provisionalName);
+        if (WriteFile(provisionalName, Convert.ToBase64String(data)))
+            ChangeToOriginalFilename(provisionalName);
     }
 
     private void ChangeToOriginalFilename(string provisionalName)
@@ -137,7 +138,7 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
         }
     }
 
-    private void WriteFile(string path, string content)
+    private bool WriteFile(string path, string content)
     {
         BinaryWriter writer = null;
         try
@@ -145,10 +146,13 @@ public class BinaryFileDatabase : AbstractDatabase<BinaryMetadata>
             FileStream fileStream = new FileStream(path, FileMode.Create);
             writer = new BinaryWriter(fileStream);
             writer.Write(content);
+            writer.Close();
+            return true;
         }
         catch(IOException e)
         {
             Debug.Log(e.Message);
+            return false;
         }
         finally
         {

@@ -32,8 +32,11 @@ public partial class SaveInProgressController : MonoBehaviour
 
 	public static void DisplaySaveInProgress(Action saveBehaviour)
 	{
-		// With no instance (no save icon placed), nothing happens and the save action is dropped.
-		instance?._DisplaySaveInProgress(saveBehaviour);
+		// With no instance (no save icon placed), the save runs at once without the icon.
+		if (instance == null)
+			saveBehaviour?.Invoke();
+		else
+			instance._DisplaySaveInProgress(saveBehaviour);
 	}
 
 	private void _DisplaySaveInProgress(Action saveBehaviour)

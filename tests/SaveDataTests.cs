@@ -100,4 +100,17 @@ public class SaveDataTests : TestGame
         Engine.Run(3.1f);
         Assert.True(fade.PlayedBackwards);
     }
+
+    [Fact]
+    public void TheOverlaySavesAtOnceWithNoSaveIcon()
+    {
+        typeof(SaveInProgressController).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        var path = Path.Combine(dataPath, "Overlay.sav");
+        var database = new BinaryFileDatabase(path, usesOverlay: true);
+
+        database.Set("coins", 5);
+        database.Persist();
+
+        Assert.Equal(5, Value(new BinaryFileDatabase(path).Load("coins", 0)));
+    }
 }
