@@ -30,14 +30,12 @@ internal partial class SimulatedBackendProvider : IBackEndService
 
     public void Connect(Action OnSuccess = null, BackendConnectionErrorDelegate OnFail = null)
     {
-        // OnFail is called without a null check here, so Connect needs a failure callback.
-        Send(default(ConnectionRequest), OnSuccess, ex => OnFail(ex, config.shouldRetry));
+        Send(default(ConnectionRequest), OnSuccess, ex => OnFail?.Invoke(ex, config.shouldRetry));
     }
 
     public void Send<T>(T data, Action OnSuccess = null, Action<Exception> OnFail = null)
     {
-        // OnSuccess is called without a null check, so Send needs a success callback.
-        Execute(data, (T o) => OnSuccess(), OnFail);
+        Execute(data, (T o) => OnSuccess?.Invoke(), OnFail);
     }
 
     public void Retrieve<T>(T data, Action<T> OnSuccess, Action<Exception> OnFail = null)

@@ -132,6 +132,22 @@ public class FreeModeTests : TestGame
     }
 
     [Fact]
+    public void BackEndRequestsWithoutCallbacksEndWithoutErrors()
+    {
+        BootFree();
+        var backEnd = Core.Get<IBackEndService>();
+        Exception failed = null;
+        backEnd.Send(default(ConnectionRequest), OnFail: e => failed = e);
+        Engine.Run(1);
+        Assert.Null(failed);
+
+        Resources.Load<InFileBackEndConfig>("InFileBackEndConfig").simulateLoss = 1;
+        backEnd.Connect();
+        Engine.Run(1);
+        Assert.DoesNotContain(log, l => l.Contains("NullReference"));
+    }
+
+    [Fact]
     public void ANewRunCostsALifeUnlessARespawnIsPendingOrTheGameIsOwned()
     {
         BootFree();
