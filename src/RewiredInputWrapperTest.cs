@@ -24,11 +24,15 @@ public class RewiredInputWrapperTest : MonoBehaviour
         
         inputWrapper = GetComponent<RewiredInputWrapper>();
         input = Bridavia.Core.Get<IInputService>();
-        // The handler is never removed, so the service keeps a reference to this object after it
-        // is destroyed.
+        // Removed in OnDestroy, so the service keeps no reference to this object once destroyed.
         input.onKeyboardLayoutChange += PrintButtons;
         
 
+    }
+
+    void OnDestroy()
+    {
+        input.onKeyboardLayoutChange -= PrintButtons;
     }
 
     private void Update()

@@ -8,8 +8,8 @@ public class UIInputAxis : MonoBehaviour
 
     public int Value { get; private set; }
     /// <summary>
-    /// Down and Up also need a non-zero Value, so releasing one button while the other still holds
-    /// it reports nothing.
+    /// Down and Up also need a non-zero Value, so pressing one button while the other is held
+    /// reports nothing.
     /// </summary>
     public bool Down { get { return (negative.Down || positive.Down) && Value != 0; } }
     public bool Up { get { return (negative.Up || positive.Up) && Value != 0; } }
@@ -37,12 +37,12 @@ public class UIInputAxis : MonoBehaviour
 
 
     /// <summary>
-    /// Pressing both directions gives 0, and releasing one of them leaves 0 even while the other is
-    /// still held; e.g. hold left, press right, release right gives 0.
+    /// Pressing both directions gives 0, and releasing one of them gives the direction still held;
+    /// e.g. hold left, press right, release right gives -1.
     /// </summary>
     private void SetCurrentState(bool stateOfButtonChanged, bool currentStateFromTheOther, int stateToTransit)
     {
-        Value = (stateOfButtonChanged && !currentStateFromTheOther) ? stateToTransit : 0;
+        Value = stateOfButtonChanged == currentStateFromTheOther ? 0 : (stateOfButtonChanged ? stateToTransit : -stateToTransit);
         // Fired on every button change, even when Value stays the same.
         OnAxisChange?.Invoke(Value);
     }

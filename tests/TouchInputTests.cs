@@ -43,6 +43,8 @@ public class TouchInputTests : TestGame
 
         Touch(axis.positive, true);
         Assert.Equal(0, input.HorizontalAxisDigital);
+        Touch(axis.positive, false);
+        Assert.Equal(-1, input.HorizontalAxisDigital);
         Touch(input.jumpButton, false);
         Engine.Frame();
         Assert.Equal(ButtonState.Up, input.JumpButton);
