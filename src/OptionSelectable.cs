@@ -287,28 +287,30 @@ public class OptionSelectable : Selectable
     public bool SetElement<T>(T element, bool preventInvoke = false)
     {
         // Matches on the exact static type T; any other type throws. A value not in the list makes
-        // FindIndex return -1, which wraps to the last element.
+        // FindIndex return -1, which changes nothing and returns false.
         TryInitialize();
         Type elementType = typeof(T);
 
         if (elementType.Equals(typeof(int)))
         {
-            return SetElement(this.elements.FindIndex((elem) => elem.intValue == (int)((object)element)), preventInvoke);
+            return SetFoundElement(this.elements.FindIndex((elem) => elem.intValue == (int)((object)element)), preventInvoke);
         }
         else if (elementType.Equals(typeof(float)))
         {
-            return SetElement(this.elements.FindIndex((elem) => elem.floatValue == (float)((object)element)), preventInvoke);
+            return SetFoundElement(this.elements.FindIndex((elem) => elem.floatValue == (float)((object)element)), preventInvoke);
         }
         else if (elementType.Equals(typeof(string)))
         {
-            return SetElement(this.elements.FindIndex((elem) => elem.stringValue == (string)((object)element)), preventInvoke);
+            return SetFoundElement(this.elements.FindIndex((elem) => elem.stringValue == (string)((object)element)), preventInvoke);
         }
         else if (elementType.Equals(typeof(bool)))
         {
-            return SetElement(this.elements.FindIndex((elem) => elem.boolValue == (bool)((object)element)), preventInvoke);
+            return SetFoundElement(this.elements.FindIndex((elem) => elem.boolValue == (bool)((object)element)), preventInvoke);
         }
         throw new Exception(string.Format("The type {0} is not difined in OptionElement class", elementType.ToString()));
     }
+
+    bool SetFoundElement(int index, bool preventInvoke) => index != -1 && SetElement(index, preventInvoke);
 
     public void SetValueText(string text)
     {

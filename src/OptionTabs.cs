@@ -91,9 +91,10 @@ public class OptionTabs : Selectable
             RefreshNavigation();
         }
 
-        var finalTabIndex = currentTabEnabled ? CurrentSeletedTab : 0;
+        // Otherwise the first visible tab, counting on from the last one.
+        var finalTab = currentTabEnabled ? tabs[CurrentSeletedTab] : GetSelectable(tabs.Count - 1, (x) => x + 1);
 
-        EventSystem.current.SetSelectedGameObject(tabs[finalTabIndex].gameObject);
+        EventSystem.current.SetSelectedGameObject(finalTab.gameObject);
     }
 
     public void DisplayTab(int tab)

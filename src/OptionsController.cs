@@ -202,8 +202,13 @@ public class OptionsController : MonoBehaviour
         AddListeners();
     }
 
+    /// <summary>
+    /// Runs once, from Start or from the first show if that comes first: each run would add every
+    /// listener again.
+    /// </summary>
     void InitializeServices()
     {
+        if (optionsService != null) return;
         GetServices();
         AddServiceListeners();
     }
@@ -500,7 +505,7 @@ public class OptionsController : MonoBehaviour
             optionsService.KeyboardControlType = (KeyboardTypes)option.intValue;
         });
 
-        invertXAxis?.onDeselected.AddListener((option) =>
+        invertXAxis?.onValueChanged.AddListener((option) =>
         {
             optionsService.InvertXAxis = option.boolValue;
         });

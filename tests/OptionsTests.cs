@@ -68,4 +68,28 @@ public class OptionsTests : TestGame
         Assert.Equal("On", Shown("ExtrasContent/Screamers"));
         Assert.Equal("Bob", Widget<OptionInputParam>("ExtrasContent/HeroName").Text);
     }
+
+    [Fact]
+    public void OpeningTheOptionsAgainHandlesEachEventOnce()
+    {
+        Open();
+        Ui.Click(Widget<Transform>("Apply"));
+        Engine.Run(0.5f);
+        Options.DisplayOptions();
+        Engine.Run(0.5f);
+
+        Events.Trigger(new E_StreamerModeError { exception = new System.Exception(), nonLocalizedMessage = "Connection error..." });
+
+        Assert.Single(log, l => l.EndsWith("Connection error..."));
+    }
+
+    [Fact]
+    public void ALanguageNotAmongTheOptionsIsNotApplied()
+    {
+        Open();
+
+        View.SetLanguage("xx");
+
+        Assert.Equal("en", Options.Language);
+    }
 }
