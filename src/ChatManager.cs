@@ -85,10 +85,11 @@ public class ChatManager : MonoBehaviour
         {
             currentChat.onLocalizeEvent?.Invoke();
             text.text = currentChat.Message;
-            // Emote messages are left visible; plain ones are collapsed so the balloon and line
-            // must animate in again.
+            // Emote messages are left visible; plain ones are collapsed and no longer count as
+            // displayed, so the balloon and line animate in again when the message is sent again.
             if(!currentChat.IsTwitchMessage())
             {
+                displaying = false;
                 chatImage.fillAmount = 0;
                 lineFillAmount = 0;
                 HideLineRenderer();

@@ -37,7 +37,7 @@ public class PopupController : MonoBehaviour
         // alpha and the panel to full opacity.
         DOTween.Sequence()
             .Join(backgroundShadow.DOFade(0.75f, 0.5f))
-            .Join(panel.DOAnchorPosY(50, 0.7f)
+            .Join(panel.DOAnchorPosY(originalPanelPosition.y + 50, 0.7f)
                        .From()
                        .SetEase(Ease.OutExpo))
             .Join(panelCanvasGroup.DOFade(1, 0.5f));

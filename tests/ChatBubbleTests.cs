@@ -62,12 +62,16 @@ public class ChatBubbleTests : TestGame
     [Fact]
     public void AShownBalloonFollowsALanguageChange()
     {
-        ChatManager.DisplayMessage(new WithoutTimeReadingChatData(Speaker("npc"), new LocalizedString("ui/options/apply"), false));
+        var apply = new WithoutTimeReadingChatData(Speaker("npc"), new LocalizedString("ui/options/apply"), false);
+        ChatManager.DisplayMessage(apply);
         Engine.Run(0.3f);
         Assert.Equal("Apply", chat.text.text);
 
         Core.Get<ILocalizationService>().CurrentLanguage = "es";
         Assert.Equal("Aplicar", chat.text.text);
+        ChatManager.DisplayMessage(apply);
+        Engine.Run(0.3f);
+        Assert.True(Shown("Aplicar"));
     }
 
     [Fact]
