@@ -74,6 +74,11 @@ public class ChatManager : MonoBehaviour
         localization.onLocalizeEvent += Refresh;
     }
 
+    private void OnDestroy()
+    {
+        localization.onLocalizeEvent -= Refresh;
+    }
+
     private void OnOptionsClosed(E_OnOptionsClosed obj)
     {
         Refresh();
