@@ -91,7 +91,7 @@ public class OptionTabs : Selectable
             RefreshNavigation();
         }
 
-        // Otherwise the first visible tab, counting on from the last one.
+        // Otherwise the first visible tab.
         var finalTab = currentTabEnabled ? tabs[CurrentSeletedTab] : GetSelectable(tabs.Count - 1, (x) => x + 1);
 
         EventSystem.current.SetSelectedGameObject(finalTab.gameObject);
