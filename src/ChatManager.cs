@@ -74,6 +74,11 @@ public class ChatManager : MonoBehaviour
         localization.onLocalizeEvent += Refresh;
     }
 
+    private void OnDestroy()
+    {
+        localization.onLocalizeEvent -= Refresh;
+    }
+
     private void OnOptionsClosed(E_OnOptionsClosed obj)
     {
         Refresh();
@@ -85,10 +90,11 @@ public class ChatManager : MonoBehaviour
         {
             currentChat.onLocalizeEvent?.Invoke();
             text.text = currentChat.Message;
-            // Emote messages are left visible; plain ones are collapsed so the balloon and line
-            // must animate in again.
+            // Emote messages are left visible; plain ones are collapsed and no longer count as
+            // displayed, so the balloon and line animate in again when the message is sent again.
             if(!currentChat.IsTwitchMessage())
             {
+                displaying = false;
                 chatImage.fillAmount = 0;
                 lineFillAmount = 0;
                 HideLineRenderer();
