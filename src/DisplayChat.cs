@@ -122,7 +122,7 @@ public class DisplayChat : SerializedMonoBehaviour
         HideMessage();
     }
 
-    void OnDestroy() {
+    protected virtual void OnDestroy() {
         HideMessage(); 
     }
 

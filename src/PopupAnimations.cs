@@ -24,10 +24,15 @@ public class PopupAnimations : MonoBehaviour
     /// </summary>
     float OutOfScreen => -(Screen.height + panel.rect.height) * 0.5f;
 
-    void Start()
+    void Awake()
     {
         // Remembers the alpha set in the editor, so Show fades back to it and not to full opacity.
+        // Read in Awake, before a PopupManager's Start can hide the background.
         initialAlpha = background.color.a;
+    }
+
+    void Start()
+    {
         background.color = new Color(background.color.r, background.color.g, background.color.b, 0);
 
         SetPanelPosition(OutOfScreen);
