@@ -2,6 +2,7 @@ using Bridavia;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class PopupTests : TestGame
@@ -12,7 +13,11 @@ public class PopupTests : TestGame
         Ui.AddEventSystem();
         var menu = Menus.Button(new GameObject("Menu"), "Play");
         Ui.Select(menu);
+        // Unity may start the manager before the animations on the same object.
+        var animations = Object.FindObjectOfType<PopupAnimations>();
+        animations.enabled = false;
         Engine.Frame();
+        animations.enabled = true;
         var popups = Object.FindObjectOfType<PopupManager>().transform;
         Transform error = popups.Find("Panel/ErrorPopup"), retry = popups.Find("Panel/ErrorRetryPopup");
         string Message(Transform popup) => popup.Find("Message").GetComponent<TextMeshProUGUI>().text;
@@ -25,6 +30,7 @@ public class PopupTests : TestGame
         Engine.Run(0.3f);
 
         Assert.Equal("No connection", Message(error));
+        Assert.Equal(0.6f, popups.Find("Background").GetComponent<Image>().color.a, 3);
         Assert.Equal(error.Find("Button").gameObject, EventSystem.current.currentSelectedGameObject);
         Assert.False(retry.gameObject.activeSelf);
         for (int i = 1; i <= 2; i++)
