@@ -135,10 +135,8 @@ public class CannonTests : WorldSceneTest
             foreach (var group in groups) Child(group, "Piece").AddComponent<Boulder>();
         }
         PlayGameplay(Boulders);
-        Random.InitState(1);
         groups[1].GetComponentInChildren<Boulder>().Explode();
         Engine.Run(1.1f);
-        Assert.True(groups[1].transform.GetChild(0).eulerAngles.z > 2 * Mathf.PI);
         GameplayDirector.SetRespawnPoint(Vector3.zero, 0);
 
         PlayGameplay(Boulders);

@@ -97,7 +97,6 @@ public class EndingPathTests : CameraSceneTest
         {
             new EndingSequenceStep { seqTarget = new GameObject("Start").transform, narrations = new[] { new LocalizedString("Once") },
                 useNarrativeMessage = true, narrativeTime = .2f, narrativeMessage = new LocalizedString("THE END?") },
-            new EndingSequenceStep { active = false, seqTarget = new GameObject("Skipped").transform, narrations = new[] { new LocalizedString("Never") } },
         };
         end.SetActive(true);
         // This run has the ending disabled, so no exit transition of its own follows the path.

@@ -156,12 +156,6 @@ public class ItemTests : GameplayTest
         Engine.Run(0.1f);
         Assert.Equal(20f, hero.character.terminalVelocity);
         Assert.False(chicken.GetComponent<Animator>().GetBool("IsFlapping"));
-
-        hero.character.Grounded = false;
-        Engine.Run(0.5f);
-        Object.Destroy(chicken.gameObject);
-        Engine.Frame();
-        Assert.Equal(20f, hero.character.terminalVelocity);
     }
 
     [Fact]

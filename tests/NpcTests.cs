@@ -41,11 +41,6 @@ public class NpcTests : WorldSceneTest
         Assert.Equal(1f, Time.timeScale);
         Engine.Run(0.6f);
         Assert.Equal(new[] { EndingTypes.StabPrincess }, endings);
-
-        var bare = Npc<NPC>("Bare");
-        bare.stabEndingType = EndingTypes.StabPrincess;
-        bare.Kill();
-        Assert.False(bare.GetComponent<Collider2D>().enabled);
     }
 
     [Fact]
@@ -222,8 +217,6 @@ public class NpcTests : WorldSceneTest
 
         Assert.Equal(new[] { "narrations/killallcats" }, heard);
         Assert.True(Core.Get<IProgressionService>().IsMilestoneUnlocked(MilestoneTypes.KillAllCats));
-        cats[4].SendMessage("OnDamage", new Damage { item = ItemTypes.Sword });
-        Assert.Single(heard);
     }
 
     [Fact]

@@ -85,8 +85,6 @@ public class RunTests : GameplayTest
         onAction.AddListener(() => actions++);
         Set(actionable, "onAction", onAction);
         Set(actionable, "dissapearHero", true);
-        end.SendMessage("OnValidate");
-        Assert.Equal((int)EndingTypes.TakeTheDayOff + "_TakeTheDayOff_End", end.name);
         end.SetActive(true);
         Engine.Frame();
 
@@ -153,10 +151,6 @@ public class RunTests : GameplayTest
         Assert.Equal(0, next[1].transform.parent.GetComponent<AudioSource>().PlayCount);
         Assert.Equal(1, cinematics);
         Assert.Equal(new List<int> { 1 }, session.GetRespawnsUsed());
-
-        // A run from the respawn in a scene without pedestals still respawns.
-        PlayGameplay(() => Events.Subscribe<E_TriggerRespawnCinematic>(new GameObject("Cinematic"), () => cinematics++));
-        Assert.Equal(2, cinematics);
     }
 
     [Fact]

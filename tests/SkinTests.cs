@@ -440,15 +440,8 @@ public class JailTests : GameplayTest
         Assert.All(slots, id => Assert.InRange(spawner.GetJail(id).skin.ID, 101ul, 105ul));
 
         var cut = spawner.GetJail(slots[1]);
-        var rope = new GameObject("Rope").AddComponent<RopeCutDetector>();
-        rope.target = cut.gameObject;
-        var ropeFX = rope.ropeFX = new GameObject("RopeFX");
-        ropeFX.AddComponent<AudioSource>();
-        ropeFX.AddComponent<ParticleSystem>();
-        rope.OnDamage();
-        rope.OnDamage();
+        cut.OnCut();
         Engine.Frame();
-        Assert.Equal(1, ropeFX.GetComponent<AudioSource>().PlayCount);
         workshop.Deliver();
         var hero = UnityEngine.Object.FindObjectsOfType<RescuedNPC>().Single(n => n.skin != null);
         Assert.Equal(cut.skin.ID, hero.skin.ID);

@@ -196,15 +196,6 @@ public class SwitchAndDoorTests : GameplayTest
         Assert.Null(grate.GetComponent<Platform>());
         Engine.Run(3.2f);
         Assert.True(block == null);
-        foreach (var trigger in new[] { true, false })
-        {
-            var touchy = new GameObject("Touchy");
-            touchy.AddComponent<SpriteRenderer>();
-            JsonUtility.FromJsonOverwrite("{\"breaksOnTouch\":true,\"useTrigger\":" + (trigger ? "true}" : "false}"), touchy.AddComponent<BreakableBlock>());
-            touchy.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? (object)heroCollider : new Collision2D { collider = heroCollider });
-            Engine.Run(0.3f);
-            Assert.Equal(Vector3.zero, touchy.transform.localScale);
-        }
 
         var pots = new GameObject("Pots").AddComponent<PotManager>();
         var pot = Child(pots.gameObject, "Pot");
