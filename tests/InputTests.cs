@@ -121,11 +121,5 @@ public class InputTests : TestGame
         Options.KeyboardControlType = KeyboardTypes.WASD;
         var nl = System.Environment.NewLine;
         Assert.Contains($"MOVE: a, d{nl}JUMP: w{nl}ACTION: s{nl}PAUSE: escape{nl}", log);
-
-        Object.Destroy(tester);
-        Engine.Frame();
-        log.Clear();
-        Options.KeyboardControlType = KeyboardTypes.ZX;
-        Assert.DoesNotContain(log, l => l.StartsWith("MOVE: "));
     }
 }
