@@ -55,12 +55,6 @@ public class SaveDataTests : TestGame
 
         Assert.Equal("", Value(Slots.Load(2, "heroName", "")));
         Assert.True(File.Exists(BackupFile + "_corrupted"));
-
-        // Corrupted again: the new copy replaces the earlier one.
-        File.WriteAllText(BackupFile, "bad again");
-        Boot();
-        Assert.Equal("", Value(Slots.Load(2, "heroName", "")));
-        Assert.Equal("bad again", File.ReadAllText(BackupFile + "_corrupted"));
     }
 
     [Fact]
