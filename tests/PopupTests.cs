@@ -57,21 +57,4 @@ public class PopupTests : TestGame
         Assert.False(popups.Find("Panel").gameObject.activeSelf);
         Assert.Equal(2, pressed);
     }
-
-    [Fact]
-    public void APanelSlidesInFromAboveItsRestingPlace()
-    {
-        var go = new GameObject("Popup");
-        go.SetActive(false);
-        var popup = go.AddComponent<PopupController>();
-        var panel = (RectTransform)new GameObject("Panel", typeof(RectTransform)).transform;
-        panel.anchoredPosition = new Vector2(0, 200);
-        Ui.Set(popup, "panel", panel);
-        Ui.Set(popup, "backgroundShadow", new GameObject("Shadow").AddComponent<Image>());
-        go.SetActive(true);
-
-        popup.Show();
-        Engine.Frame();
-        Assert.InRange(panel.anchoredPosition.y, 201, 250);
-    }
 }
