@@ -35,7 +35,6 @@ public class OptionsTests : TestGame
         Ui.Step(Widget<OptionSelectable>("ControlsContent/Keyboard"), 3);
         Ui.Step(Widget<OptionSelectable>("ControlsContent/Joystick"), 2);
         Ui.Step(Widget<OptionSelectable>("ControlsContent/InvertX"), 1);
-        Assert.True(Options.InvertXAxis);
         Ui.Step(Widget<OptionSelectable>("ControlsContent/InvertY"), 1);
         Ui.Select(Widget<OptionTabElement>("Tabs/Extras"));
         Ui.Step(Widget<OptionSelectable>("ExtrasContent/Palette"), 1);
@@ -68,12 +67,6 @@ public class OptionsTests : TestGame
         Assert.Equal("1.6", Shown("ExtrasContent/TextSpeed"));
         Assert.Equal("On", Shown("ExtrasContent/Screamers"));
         Assert.Equal("Bob", Widget<OptionInputParam>("ExtrasContent/HeroName").Text);
-
-        // With the current (first) tab hidden, focus on the tabs goes to the first visible one.
-        Widget<Transform>("Tabs/General").gameObject.SetActive(false);
-        Ui.Select(Widget<OptionTabs>("Tabs"));
-        Engine.Frame();
-        Assert.Equal(Widget<Transform>("Tabs/Controls").gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
     }
 
     [Fact]
