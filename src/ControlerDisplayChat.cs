@@ -21,19 +21,8 @@ public class ControlerDisplayChat : DisplayChat {
         input = Bridavia.Core.Get<IInputService>();
         // Dropping the cached bubble makes GetChatData rebuild it, so the text follows language
         // and layout changes.
-        localization.onLocalizeEvent += ClearChatData;
-        input.onKeyboardLayoutChange += ClearChatData;
-    }
-
-    void ClearChatData() => chatData = null;
-
-    void ClearChatData(KeyboardInputActions inputs) => chatData = null;
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-        localization.onLocalizeEvent -= ClearChatData;
-        input.onKeyboardLayoutChange -= ClearChatData;
+        localization.onLocalizeEvent += () => chatData = null;
+        input.onKeyboardLayoutChange += (KeyboardInputActions inputs) => chatData = null;
     }
 
     protected override string GetString() 

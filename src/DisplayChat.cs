@@ -122,7 +122,7 @@ public class DisplayChat : SerializedMonoBehaviour
         HideMessage();
     }
 
-    protected virtual void OnDestroy() {
+    void OnDestroy() {
         HideMessage(); 
     }
 
