@@ -236,9 +236,11 @@ public abstract class SkinLazyCollection : SkinCollection
     protected void ResolveAllRequests()
     {
         state = LoadState.Loaded;
-        // The handler list is cleared after invoking, so each queued request runs only once.
-        onLoaded?.Invoke();
+        // The handler list is cleared before invoking, so each queued request runs only once and
+        // requests queued by them wait for the load they start.
+        var queued = onLoaded;
         onLoaded = null;
+        queued?.Invoke();
     }
 
     protected override IPromise<SkinDataInfo> Get(ulong ID)

@@ -37,7 +37,7 @@ static class SkinHub
 /// <summary>
 /// The workshop a mod service reaches: mods published by others, each in a folder of its own and
 /// kept as one item, listed two per page; a download finishes when the test delivers it. The next
-/// `failures` queries fail; while `held` is set, pages are answered when the test runs them.
+/// `failures` queries fail; while `held` is set, pages and installed mods are answered when the test runs them.
 /// </summary>
 class Workshop : IModService
 {
@@ -79,16 +79,18 @@ class Workshop : IModService
         ? PromiseUtils.CreateDummyPromiseRejected<T>(new Exception("Workshop unreachable")) : PromiseUtils.CreateDummyPromise(value());
     IPromise<List<CharacterModItem>> Answer(IEnumerable<ulong> ids) => Answer(() => ids.Select(Item).ToList());
 
-    public IPromise<List<CharacterModItem>> QueryInstalledMods() => Answer(installed);
-    public IPromise<List<CharacterModItem>> QueryPublishedMods(uint page) => Answer(new ulong[0]);
-    public IPromise<List<CharacterModItem>> QueryAllPublishedMods() => Answer(new ulong[0]);
-    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(uint page)
+    IPromise<List<CharacterModItem>> Held(Func<IPromise<List<CharacterModItem>>> query)
     {
-        if (held == null) return Answer(published.Skip((int)(page - 1) * 2).Take(2));
+        if (held == null) return query();
         var answer = new Promise<List<CharacterModItem>>();
-        held.Add(() => Answer(published.Skip((int)(page - 1) * 2).Take(2)).Then(answer.Resolve, answer.Reject));
+        held.Add(() => query().Then(answer.Resolve, answer.Reject));
         return answer;
     }
+
+    public IPromise<List<CharacterModItem>> QueryInstalledMods() => Held(() => Answer(installed));
+    public IPromise<List<CharacterModItem>> QueryPublishedMods(uint page) => Answer(new ulong[0]);
+    public IPromise<List<CharacterModItem>> QueryAllPublishedMods() => Answer(new ulong[0]);
+    public IPromise<List<CharacterModItem>> QueryModsFromDatabase(uint page) => Held(() => Answer(published.Skip((int)(page - 1) * 2).Take(2)));
     public IPromise<CharacterModItem> QueryModsFromDatabase(ulong id) => Answer(() => Item(id));
     public IPromise<List<CharacterModItem>> QueryModsFromDatabase(ulong[] ids) => Answer(ids);
     public IPromise Subscribe(ulong id) { installed.Add(id); return PromiseUtils.CreateDummyPromise(); }
@@ -175,7 +177,10 @@ public class SkinTests : TestGame
         var found = Value(Skins.RandomNew);
         Assert.Equal((102ul, SkinSourceType.Unsubscribed), (found.ID, found.source));
         Assert.Equal(SkinSourceType.Subscribed, Value(Skins.Subscribe(102)).source);
+        workshop.held = new List<Action>();
         Skins.Refresh();
+        Skins.Refresh();
+        for (int i = 0; i < workshop.held.Count; i++) workshop.held[i]();
         workshop.Deliver();
         Assert.Equal(new ulong[] { 0, 101, 102 }, Skins.AllAvailable.Select(s => s.ID));
         Assert.NotNull(Skins.AllAvailable.Last().Sprites["Lonk_Damaged"].texture);
