@@ -168,6 +168,9 @@ public class CameraEndingPath : MonoBehaviour
 			// cumulatedTime is summed but never read.
 			cumulatedTime += currentStep.seqTime + currentStep.narrativeTime + letterboxController.animationTime;
 
+			// This overwrites the active flag, so ToggleAllSequences has no effect on playback.
+			currentStep.active = true;
+
 			if (currentStep.seqTime > 0 && currentStep.active)
 			{
 				if (currentStep.seqTarget != null)
