@@ -9,7 +9,7 @@ public class PaletteUnlockable : IUnlockable
     {
         get
         {
-            return (int)value == 0
+            return value == MilestoneTypes.None
                 || Bridavia.Core.Get<IProgressionService>().IsMilestoneUnlocked(this.value);
         }
     }
