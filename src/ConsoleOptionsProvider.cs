@@ -136,7 +136,7 @@ public class ConsoleOptionsProvider : IOptionsService
     /// </summary>
     public ConsoleOptionsProvider()
     {
-        OptionUtils.CurrentResourcePath = "Architecture/Options/Options";
+        OptionUtils.CurrentResourcePath = ServiceResources.OPTIONS;
 
     }
 

@@ -37,7 +37,7 @@ public class GlobalCanvasProvider : IGlobalCanvasService
 
     private static Transform InstantiateCanvas()
     {
-        var instance = Object.Instantiate(Resources.Load<Transform>("Architecture/GlobalCanvas"));
+        var instance = Object.Instantiate(Resources.Load<Transform>(ServiceResources.GLOBAL_CANVAS));
         Object.DontDestroyOnLoad(instance.gameObject);
         return instance;
     }

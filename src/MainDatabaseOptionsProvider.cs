@@ -24,13 +24,13 @@ public class MainDatabaseOptionsProvider : IMainDatabaseOptionsService
 
     private void NotifyModifiedFields(bool triggerChangedEvent)
     {
-        mainDatabase.Set("screamersAllowed", ScreamersAllowed);
+        mainDatabase.Set(MainDatabaseKeys.SCREAMERS_ALLOWED, ScreamersAllowed);
         TriggerChangedEvent(triggerChangedEvent);
     }
 
     private void Reload()
     {
-        mainDatabase.Load<bool>("screamersAllowed", false).Done(screamersAllowed =>
+        mainDatabase.Load<bool>(MainDatabaseKeys.SCREAMERS_ALLOWED, false).Done(screamersAllowed =>
         {
             ScreamersAllowed = screamersAllowed;
         });

@@ -272,9 +272,9 @@ public class OptionSelectable : Selectable
         string text = elements[currentIndex].Text;
         // Texts prefixed with "[KEY]/" are localization terms; the prefix is stripped and the term
         // is handed to the Localize component.
-        if (text.Contains("[KEY]/"))
+        if (text.Contains(OptionElement.KEY_PREFIX))
         {
-            localizedValueComponent.Term = text.Replace("[KEY]/", "");
+            localizedValueComponent.Term = text.Replace(OptionElement.KEY_PREFIX, "");
         }
         else
             this.optionSelectedText.text = elements[currentIndex].Text;

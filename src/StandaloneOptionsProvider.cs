@@ -109,7 +109,7 @@ public class StandaloneOptionsProvider : IOptionsService
     {
         // Set on construction so OptionUtils loads its options assets from this resource path;
         // creating another provider resets it to the same value.
-        OptionUtils.CurrentResourcePath = "Architecture/Options/Options";
+        OptionUtils.CurrentResourcePath = ServiceResources.OPTIONS;
     }
     /// <summary>
     /// With setDefault true the unlockable options are refreshed toward their defaults rather than
