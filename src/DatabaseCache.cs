@@ -40,8 +40,7 @@ public class DatabaseCache
         {
             try
             {
-                object value = JsonConvert.DeserializeObject<T>(this.data[id]);
-                promise.Resolve((T)value);
+                promise.Resolve(JsonConvert.DeserializeObject<T>(this.data[id]));
             }
             catch
             {
