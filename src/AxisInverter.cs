@@ -78,10 +78,10 @@ public class AxisInverter
 
     private void UpdateAxesData(bool invert)
     {
-        foreach (var actionElementMap in this.axisData)
+        foreach (var axis in this.axisData)
         {
-            actionElementMap.actionElementMap.invert = invert;
-            actionElementMap.actionElementMap.axisContribution = SelectContribution(actionElementMap.initialContribution, invert);
+            axis.actionElementMap.invert = invert;
+            axis.actionElementMap.axisContribution = SelectContribution(axis.initialContribution, invert);
         }
     }
 
