@@ -112,10 +112,10 @@ public class OptionTabElement : CustomSelectable, IPointerClickHandler
 
     private void SubscribeToOptionTabElements()
     {
-        var transformCast = content.TabContent.transform;
-        for (int i = 0; i < transformCast.childCount; i++)
+        var contentTransform = content.TabContent.transform;
+        for (int i = 0; i < contentTransform.childCount; i++)
         {
-            var optionActiveWatcher = transformCast.GetChild(i).gameObject.AddComponent<OptionActiveWatcher>();
+            var optionActiveWatcher = contentTransform.GetChild(i).gameObject.AddComponent<OptionActiveWatcher>();
             optionActiveWatcher.onEnable += OnOptionEnabled;
             optionActiveWatcher.onDisable += OnOptionDisabled;
         }
