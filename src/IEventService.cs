@@ -8,7 +8,7 @@ public interface IEventService
 
     void Subscribe<T>(GameObject subscriberObject, Action<T> action);
     void Subscribe<T>(GameObject subscriberObject, Action action);
-    void Subscribe(GameObject gameObject, Type type, Action voidAlter);
+    void Subscribe(GameObject gameObject, Type type, Action action);
 
     /// <summary>
     /// This overload needs T to have a parameterless constructor; Trigger&lt;T&gt;(T) takes the

@@ -32,6 +32,6 @@ public interface IInputService
     ButtonLayout         CurrentJoystickLayout { get; }
 
     bool GetKeyDown( KeyCode keyCode );
-    void Vibrate( float v );
+    void Vibrate( float intensity );
     void StopVibration();
 }
