@@ -4,14 +4,14 @@ using UnityEngine.EventSystems;
 public class SelectionKeeper : MonoBehaviour
 {
 	private GameObject lastSelected;
-    private IUIInputService UIInput => Bridavia.Core.Get<IUIInputService>();
+    private IUIInputService UIInputService => Bridavia.Core.Get<IUIInputService>();
 
     /// <summary>
     /// Only active in gamepad mode, where losing the selection would leave no way to navigate.
     /// </summary>
     void Awake ()
 	{
-        if (UIInput.Available)
+        if (UIInputService.Available)
         {
             IUIInputService inputService = Bridavia.Core.Get<IUIInputService>();
             enabled = inputService.Available && inputService.Mode == UIInputMode.Gamepad;
@@ -21,7 +21,7 @@ public class SelectionKeeper : MonoBehaviour
 
 	private void OnDestroy ()
 	{
-        if (UIInput.Available)
+        if (UIInputService.Available)
             Bridavia.Core.Get<IUIInputService>().OnDataChanged -= OnUIInputDataChanged;
 	}
 
