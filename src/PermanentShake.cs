@@ -20,7 +20,7 @@ public class PermanentShake : MonoBehaviour {
     /// <summary>
     /// Squared elapsed time: after 0.5 s the shake radius is 0.25, after 3 s it is 9.
     /// </summary>
-    private float multiply {
+    private float shakeRadius {
         get {
             return elapsedTime * elapsedTime;
         }
@@ -47,7 +47,7 @@ public class PermanentShake : MonoBehaviour {
     private void Update() {
         // Offsets from the stored start position rather than the current one, so the shake never
         // drifts.
-        pivot.position = initialPosition + (Vector3) Random.insideUnitCircle * multiply;
+        pivot.position = initialPosition + (Vector3) Random.insideUnitCircle * shakeRadius;
     }
 
     private void OnActivate(E_DestroyGame e) {
