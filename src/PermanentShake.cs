@@ -64,18 +64,18 @@ public class PermanentShake : MonoBehaviour {
 
         // With totalDuration 2 this gives 0.5 s zoom in, 0.5 s hold and 1.5 s zoom out with a full
         // turn.
-        float procameraZoomTime = totalDuration * 0.25f;
-        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomIn, procameraZoomTime).SetEase(Ease.OutExpo)); //Join with next
+        float zoomInTime = totalDuration * 0.25f;
+        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomIn, zoomInTime).SetEase(Ease.OutExpo)); //Join with next
         // The hero position is read once here, so the camera heads to where the hero was at
         // activation.
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveX(Hero.instance.transform.position.x, procameraZoomTime).SetEase(Ease.OutExpo));
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveY(Hero.instance.transform.position.y, procameraZoomTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveX(Hero.instance.transform.position.x, zoomInTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveY(Hero.instance.transform.position.y, zoomInTime).SetEase(Ease.OutExpo));
 
         float waitTime = totalDuration * 0.25f;
         sequence.AppendInterval(waitTime);
 
-        float procameraZoomTime2 = totalDuration * 0.75f;
-        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomOut, procameraZoomTime2).SetEase(Ease.OutExpo));
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DORotate(Vector3.forward * 360f, procameraZoomTime2).SetRelative());
+        float zoomOutTime = totalDuration * 0.75f;
+        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomOut, zoomOutTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DORotate(Vector3.forward * 360f, zoomOutTime).SetRelative());
     }
 }
