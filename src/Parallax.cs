@@ -61,10 +61,10 @@ public class Parallax : MonoBehaviour
             foreach (Transform item in folder)
             {
                 var fullString = LayerMask.LayerToName(item.gameObject.layer);
-                int weight;
+                int layerIndex;
                 var c = fullString[fullString.Length - 1];
-                weight = int.Parse(c.ToString());
-                var go = Instantiate(item.gameObject, item.position, item.rotation, layers[weight].layer);
+                layerIndex = int.Parse(c.ToString());
+                var go = Instantiate(item.gameObject, item.position, item.rotation, layers[layerIndex].layer);
                 // Copies go to the default layer and lose the clone suffix.
                 go.layer = 0;
                 go.name = go.gameObject.name.Replace("(Clone)", "");

@@ -85,12 +85,12 @@ public class Parallax1 : MonoBehaviour
             foreach(Transform item in folder)
             {
                 var fullString = LayerMask.LayerToName(item.gameObject.layer);
-                int speed;
+                int layerIndex;
                 // The last digit of the layer name picks the destination layer, so it must be
                 // below the layer count.
                 var c = fullString[fullString.Length-1];
-                speed = int.Parse(c.ToString());
-                var go = Instantiate(item.gameObject, item.position, item.rotation, layers[speed].layer);
+                layerIndex = int.Parse(c.ToString());
+                var go = Instantiate(item.gameObject, item.position, item.rotation, layers[layerIndex].layer);
                 go.layer = 0;
                 go.name = go.gameObject.name.Replace("(Clone)", "");
             }
