@@ -81,7 +81,7 @@ public class CharacterItem_MrHugs : CharacterItem
 
         if (foundTarget != null)
         {
-            IHuggable huggable = (IHuggable)foundTarget;
+            IHuggable huggable = foundTarget;
             huggable.hugTarget.SendMessage("OnHugStart", SendMessageOptions.DontRequireReceiver);
             Debug.Log("Found hug target: " + huggable.ToString());
 
