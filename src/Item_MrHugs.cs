@@ -39,7 +39,6 @@ public class CharacterItem_MrHugs : CharacterItem
     protected override void OnUse(object data)
     {
         Transform target = Hero.instance.transform;
-        BoxCollider2D coll = Hero.instance.GetComponent<BoxCollider2D>();
 
         // +1 when the hero's x scale is positive or zero, -1 when negative.
         float huggingDir = Mathf.Sign(Hero.instance.transform.localScale.x);
