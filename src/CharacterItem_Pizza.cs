@@ -46,7 +46,7 @@ public class CharacterItem_Pizza : CharacterItem
     private void DestroyPizza()
     {
         RemoveItem();
-        Rigidbody2D rottenPizza = Instantiate(rottenPizzaPrefab, Hero.instance.transform.transform.position, Quaternion.identity).GetComponent<Rigidbody2D>();
+        Rigidbody2D rottenPizza = Instantiate(rottenPizzaPrefab, Hero.instance.transform.position, Quaternion.identity).GetComponent<Rigidbody2D>();
         // The cast truncates the hero's x scale; with scale ±1 this is the throw direction.
         int dir = (int)Hero.instance.transform.localScale.x;
         HideTimer();
