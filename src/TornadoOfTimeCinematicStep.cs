@@ -20,12 +20,12 @@ public class TornadoOfTimeCinematicStep : CinematicStepBase
         events.Trigger(new E_ActivateTornado()
         {
             point = Hero.instance.transform.position,
-            tornadoOnPointAction = new Action(() =>
+            tornadoOnPointAction = () =>
             {
                 Hero.instance.Visible = true;
                 events.Trigger(new E_DeactivateCurrentPedestal());
                 completed = true;
-            })
+            }
         });
     }
 }

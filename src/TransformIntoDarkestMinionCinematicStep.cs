@@ -11,10 +11,10 @@ public class TransformIntoDarkestMinionCinematicStep : CinematicStepBase
 
     public override void RunStep(CinematicManager manager)
     {
-        DarkestMinion.instance.InitialBossAnimation().Done(new Action(() =>
+        DarkestMinion.instance.InitialBossAnimation().Done(() =>
         {
             DarkestMinion.instance.SetToAttackMode();
             done = true;
-        }));
+        });
     }
 }
