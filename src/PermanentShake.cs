@@ -20,7 +20,7 @@ public class PermanentShake : MonoBehaviour {
     /// <summary>
     /// Squared elapsed time: after 0.5 s the shake radius is 0.25, after 3 s it is 9.
     /// </summary>
-    private float multiply {
+    private float shakeRadius {
         get {
             return elapsedTime * elapsedTime;
         }
@@ -47,7 +47,7 @@ public class PermanentShake : MonoBehaviour {
     private void Update() {
         // Offsets from the stored start position rather than the current one, so the shake never
         // drifts.
-        pivot.position = initialPosition + (Vector3) Random.insideUnitCircle * multiply;
+        pivot.position = initialPosition + (Vector3) Random.insideUnitCircle * shakeRadius;
     }
 
     private void OnActivate(E_DestroyGame e) {
@@ -64,18 +64,18 @@ public class PermanentShake : MonoBehaviour {
 
         // With totalDuration 2 this gives 0.5 s zoom in, 0.5 s hold and 1.5 s zoom out with a full
         // turn.
-        float procameraZoomTime = totalDuration * 0.25f;
-        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomIn, procameraZoomTime).SetEase(Ease.OutExpo)); //Join with next
+        float zoomInTime = totalDuration * 0.25f;
+        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomIn, zoomInTime).SetEase(Ease.OutExpo)); //Join with next
         // The hero position is read once here, so the camera heads to where the hero was at
         // activation.
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveX(Hero.instance.transform.position.x, procameraZoomTime).SetEase(Ease.OutExpo));
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveY(Hero.instance.transform.position.y, procameraZoomTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveX(Hero.instance.transform.position.x, zoomInTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DOMoveY(Hero.instance.transform.position.y, zoomInTime).SetEase(Ease.OutExpo));
 
         float waitTime = totalDuration * 0.25f;
         sequence.AppendInterval(waitTime);
 
-        float procameraZoomTime2 = totalDuration * 0.75f;
-        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomOut, procameraZoomTime2).SetEase(Ease.OutExpo));
-        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DORotate(Vector3.forward * 360f, procameraZoomTime2).SetRelative());
+        float zoomOutTime = totalDuration * 0.75f;
+        sequence.Append(ProCamera2D.Instance.GameCamera.DOOrthoSize(zoomOut, zoomOutTime).SetEase(Ease.OutExpo));
+        sequence.Join(ProCamera2D.Instance.GameCamera.transform.DORotate(Vector3.forward * 360f, zoomOutTime).SetRelative());
     }
 }
