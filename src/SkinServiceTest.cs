@@ -161,9 +161,9 @@ public class SkinServiceTest : MonoBehaviour
     /// </summary>
     void InstantiateAllSkins(IList<SkinDataInfo> skins) {
         DestroyAllGameobjects();
-        int constPos = 4;
+        int xPosition = 4;
         foreach (SkinDataInfo skin in skins) {
-            SpriteRenderer renderer = RenderSpriteAsGameobject(skin.Sprites[previewSprite], new Vector2(constPos++, 0), skin.Name, Color.white);
+            SpriteRenderer renderer = RenderSpriteAsGameobject(skin.Sprites[previewSprite], new Vector2(xPosition++, 0), skin.Name, Color.white);
             // The handler is never removed, so destroyed renderers stay referenced by the skin.
             skin.ObservableSprites.onValueChanged += (sprites) => renderer.sprite = sprites[previewSprite];
         }

@@ -17,24 +17,24 @@ public class SpriteModServiceTest : MonoBehaviour
     {
         // This separate instance is not the registered one, so components bound through Bridavia.Core
         // do not see its changes.
-        var m = new SpriteModService();
+        var service = new SpriteModService();
         // Throws ArgumentOutOfRangeException when no mods are listed.
-        m.CurrentSet = m.ModNames[0];
+        service.CurrentSet = service.ModNames[0];
     }
 
     private void TestChangeSprite()
     {
         SpriteRenderer[] renderers = FindObjectsOfType<SpriteRenderer>();
 
-        SpriteModService m = new SpriteModService();
+        SpriteModService service = new SpriteModService();
 
-        foreach(SpriteRenderer c in renderers)
+        foreach(SpriteRenderer renderer in renderers)
         {
             // Each handler writes to its own renderer.
-            SpriteRenderer current = c;
-            m[c.sprite].sprite.onValueChanged += (Sprite sprite) => current.sprite = sprite;
+            SpriteRenderer current = renderer;
+            service[renderer.sprite].sprite.onValueChanged += (Sprite sprite) => current.sprite = sprite;
         }
-        m.CurrentSet = m.ModNames[0];
+        service.CurrentSet = service.ModNames[0];
     }
 
     private void TestRandomMod()
@@ -59,25 +59,25 @@ public class SpriteModServiceTest : MonoBehaviour
     private void ChangeToModRuletile()
     {
         Tilemap[] tilemaps = FindObjectsOfType<Tilemap>();
-        foreach (Tilemap c in tilemaps)
+        foreach (Tilemap map in tilemaps)
         {
             // Covers every cell in the bounds, empty ones included, which is why null tiles are
             // checked.
-            foreach(Vector3Int pos in c.cellBounds.allPositionsWithin)
+            foreach(Vector3Int pos in map.cellBounds.allPositionsWithin)
             {
-                TileBase tile = c.GetTile(pos);
+                TileBase tile = map.GetTile(pos);
                 if(tile != null)
                 {
                     // Replacement is matched by tile asset name.
                     TileBase replacement = ruletiles.Find(current => current.name == tile.name);
                     if (replacement != null)
                     {
-                        c.SetTile(pos, replacement);
+                        map.SetTile(pos, replacement);
                     }
                 }
             }
             // Refreshed after all swaps so each rule tile sees its final neighbors.
-            c.RefreshAllTiles();
+            map.RefreshAllTiles();
         }
     }
 

@@ -16,8 +16,8 @@ namespace Proto
         /// </summary>
         [ContextMenu("Fix rooms")]
         void FixRooms() {
-            var c = GetComponent<ProCamera2DRooms>();
-            foreach (var room in c.Rooms) {
+            var cameraRooms = GetComponent<ProCamera2DRooms>();
+            foreach (var room in cameraRooms.Rooms) {
                 float width = Mathf.Round(room.Dimensions.width);
                 float height = Mathf.Round(room.Dimensions.height);
                 // Rounds the size, floors the corner and adds 0.5 for odd sizes: x 3.7, width 4.6
