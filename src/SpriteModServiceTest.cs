@@ -31,8 +31,7 @@ public class SpriteModServiceTest : MonoBehaviour
         foreach(SpriteRenderer renderer in renderers)
         {
             // Each handler writes to its own renderer.
-            SpriteRenderer current = renderer;
-            service[renderer.sprite].sprite.onValueChanged += (Sprite sprite) => current.sprite = sprite;
+            service[renderer.sprite].sprite.onValueChanged += (Sprite sprite) => renderer.sprite = sprite;
         }
         service.CurrentSet = service.ModNames[0];
     }

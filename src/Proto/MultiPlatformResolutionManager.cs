@@ -16,10 +16,9 @@ namespace Proto
 
 		void AdjustRect()
 		{
-			Camera cam = GetComponent<Camera>();
 			// Always applies pcRect: a viewport 70% tall from 15% up, leaving 15% bars top and
 			// bottom.
-			cam.rect = pcRect;
+			GetComponent<Camera>().rect = pcRect;
 		}
 	}
 }
