@@ -87,11 +87,11 @@ public class JailSpawner : MonoBehaviour
 		var prisonerID = available[index];
 		// A -1 entry is an empty slot; it gets a jail index here and the service records it
 		// through Replace(-1, ...).
-		if (prisonerID == -1)
+		if (prisonerID == SkinJailServiceUtils.NO_ID)
 		{
 			prisonerID = GetRandom();
 			available[index] = prisonerID;
-			currentJails.Replace(-1, prisonerID);
+			currentJails.Replace(SkinJailServiceUtils.NO_ID, prisonerID);
 		}
 
 		// The next jail spawns only after this skin's promise resolves, so a promise that never

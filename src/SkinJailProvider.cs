@@ -35,7 +35,7 @@ public class SkinJailProvider : ISkinJailService
 
         for (int i = 0; i < JAILS_AVAILABLE; i++)
         {
-            list.Add(-1);
+            list.Add(SkinJailServiceUtils.NO_ID);
         }
 
         positionData = new DatabaseCollection<int, IDataBase>(CURRENT_JAILS_KEY, list, false);
@@ -51,7 +51,7 @@ public class SkinJailProvider : ISkinJailService
         {
             while (positionData.Count != JAILS_AVAILABLE)
             {
-                positionData.Add(-1);
+                positionData.Add(SkinJailServiceUtils.NO_ID);
             }
         }
     }
