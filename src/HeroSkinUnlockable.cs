@@ -7,7 +7,7 @@ public class HeroSkinUnlockable : IUnlockable
     {
         get
         {
-            return (int)endingToUnlock == 0
+            return endingToUnlock == EndingTypes.None
                 || Bridavia.Core.Get<IProgressionService>().IsEndingUnlocked(this.endingToUnlock);
         }
     }
