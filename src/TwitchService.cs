@@ -197,7 +197,7 @@ public class TwitchService : IStreamerService
         {
             exception = e,
             nonLocalizedMessage = "Connection error...",
-            localizedMessageKey = "ui/options/stream/log/connectionerror"
+            localizedMessageKey = StreamerConsts.LocalizationKeys.CONNECTION_ERROR_LOCALIZATION_KEY
         });
     }
 
