@@ -25,7 +25,7 @@ public static class TwitchExtensions
 
     public static EmoteData ToEmoteData(this Emote emote)
     {
-        var emoteData = new EmoteData()
+        return new EmoteData()
         {
             id = emote.Id,
             startIndex = emote.StartIndex,
@@ -33,8 +33,6 @@ public static class TwitchExtensions
             name = emote.Name,
             imageUrl= emote.ImageUrl
         };
-
-        return emoteData;
     }
 
     /// <summary>
