@@ -4,12 +4,12 @@ using UnityEngine;
 public class DummyBouncer : MonoBehaviour
 {
     private const string bounceSprite = "Lonk_Damaged";
-    private SpriteRenderer sprite;
+    private SpriteRenderer spriteRenderer;
     private IHeroSkinsService skins;
 
     private void Awake()
     {
-        sprite = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
         skins = Bridavia.Core.Get<IHeroSkinsService>();
         // Follows skin changes so the bounce pose always uses the current skin.
         skins.onSpritesChange += SetSprite;
@@ -22,16 +22,16 @@ public class DummyBouncer : MonoBehaviour
 
     private void SetSprite(Dictionary<string, Sprite> sprites)
     {
-        if(sprite != null)
+        if(spriteRenderer != null)
         {
             // Throws if the current skin has no sprite under this key.
-            sprite.sprite = sprites[bounceSprite];
+            spriteRenderer.sprite = sprites[bounceSprite];
         }
     }
 
     private void OnDestroy()
     {
-        sprite.sprite = null;
+        spriteRenderer.sprite = null;
         skins.onSpritesChange -= SetSprite;
     }
 
