@@ -169,8 +169,8 @@ public class ChatManager : MonoBehaviour
     {
         // Equal importance counts as allowed, so a new message of the same importance replaces the
         // one on screen; only a strictly lower importance is dropped while displaying.
-        bool currentImportance = currentChat.importance <= newData.importance;
-        if (displaying && !currentImportance)
+        bool importantEnough = currentChat.importance <= newData.importance;
+        if (displaying && !importantEnough)
             return;
 
         // Looks for a sprite on the parent first, then on the object itself, then on its children;
