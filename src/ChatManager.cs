@@ -124,13 +124,13 @@ public class ChatManager : MonoBehaviour
         {
             // Anchors the line a little above the speaker and one unit in front of the camera on z
             // so it sits in the camera's view.
-            var off = lineOrigin.transform.position - Vector3.forward + Vector3.up * 0.65f;
-            off = new Vector3(off.x, off.y, mainCamera.transform.position.z + 1);
+            var anchor = lineOrigin.transform.position - Vector3.forward + Vector3.up * 0.65f;
+            anchor = new Vector3(anchor.x, anchor.y, mainCamera.transform.position.z + 1);
              
-            Vector3 first = Vector3.Lerp(off, baloonLineInit.position, lineFillAmount);
+            Vector3 first = Vector3.Lerp(anchor, baloonLineInit.position, lineFillAmount);
 
             lineRenderer.SetPosition(0, first);
-            lineRenderer.SetPosition(1, off);
+            lineRenderer.SetPosition(1, anchor);
         }
         else
         {
