@@ -49,14 +49,14 @@ public class LifeNotificationsProvider : ILifeNotificationsService
     {
         // Count of whole intervals still needed after the running countdown ends; negative means
         // lives are already full and nothing is scheduled.
-        int diff = Life.Metadata.max - Life.Current - 1;
+        int remainingIntervals = Life.Metadata.max - Life.Current - 1;
 
-        if (diff < 0)
+        if (remainingIntervals < 0)
             return;
 
         // Example: max 5, current 2, interval 600 s, 120 s left on the countdown gives 2 * 600 +
         // 120 = 1320 s.
-        int totalSeconds = diff * Life.Metadata.recoveryInterval + (int)Life.Next.SecondsRemaining;
+        int totalSeconds = remainingIntervals * Life.Metadata.recoveryInterval + (int)Life.Next.SecondsRemaining;
 
         PushNotificationRequest request = new PushNotificationRequest();
         request.color      = Color.green;
