@@ -49,16 +49,16 @@ public class JailSpawner : MonoBehaviour
 	/// </summary>
 	int GetRandom()
 	{
-		var res = nextRandoms[0];
+		var jailID = nextRandoms[0];
 		for (int i = 0; i < nextRandoms.Count; i++)
 		{
-			res = nextRandoms[0];
+			jailID = nextRandoms[0];
 			// Cycle the first element to the end of the list
 			nextRandoms.RemoveAt(0);
-			nextRandoms.Add(res);
-			if (!currentJails.Contains(res)) break;
+			nextRandoms.Add(jailID);
+			if (!currentJails.Contains(jailID)) break;
 		}
-		return res;
+		return jailID;
     }
 
     void FillJailList()
