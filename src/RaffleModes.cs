@@ -65,13 +65,13 @@ public class CurrencyRaffleMode : IRaffleMode
 	{
 		if (ranking.Count > 0)
 		{
-			var res = ranking[0];
+			var topDonor = ranking[0];
 			// Picked donors leave the ranking for good.
 			ranking.RemoveAt(0);
 
 			Events.Trigger(new E_UpdateRankDonators() { sortedDonators = ranking });
 
-			return res.username;
+			return topDonor.username;
 		}
 		else if (participants.Count > 0)
 		{
