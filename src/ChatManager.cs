@@ -124,13 +124,13 @@ public class ChatManager : MonoBehaviour
         {
             // Anchors the line a little above the speaker and one unit in front of the camera on z
             // so it sits in the camera's view.
-            var off = lineOrigin.transform.position - Vector3.forward + Vector3.up * 0.65f;
-            off = new Vector3(off.x, off.y, mainCamera.transform.position.z + 1);
+            var anchor = lineOrigin.transform.position - Vector3.forward + Vector3.up * 0.65f;
+            anchor = new Vector3(anchor.x, anchor.y, mainCamera.transform.position.z + 1);
              
-            Vector3 first = Vector3.Lerp(off, baloonLineInit.position, lineFillAmount);
+            Vector3 first = Vector3.Lerp(anchor, baloonLineInit.position, lineFillAmount);
 
             lineRenderer.SetPosition(0, first);
-            lineRenderer.SetPosition(1, off);
+            lineRenderer.SetPosition(1, anchor);
         }
         else
         {
@@ -169,8 +169,8 @@ public class ChatManager : MonoBehaviour
     {
         // Equal importance counts as allowed, so a new message of the same importance replaces the
         // one on screen; only a strictly lower importance is dropped while displaying.
-        bool currentImportance = currentChat.importance <= newData.importance;
-        if (displaying && !currentImportance)
+        bool importantEnough = currentChat.importance <= newData.importance;
+        if (displaying && !importantEnough)
             return;
 
         // Looks for a sprite on the parent first, then on the object itself, then on its children;

@@ -49,16 +49,16 @@ public class JailSpawner : MonoBehaviour
 	/// </summary>
 	int GetRandom()
 	{
-		var res = nextRandoms[0];
+		var jailID = nextRandoms[0];
 		for (int i = 0; i < nextRandoms.Count; i++)
 		{
-			res = nextRandoms[0];
+			jailID = nextRandoms[0];
 			// Cycle the first element to the end of the list
 			nextRandoms.RemoveAt(0);
-			nextRandoms.Add(res);
-			if (!currentJails.Contains(res)) break;
+			nextRandoms.Add(jailID);
+			if (!currentJails.Contains(jailID)) break;
 		}
-		return res;
+		return jailID;
     }
 
     void FillJailList()
@@ -87,11 +87,11 @@ public class JailSpawner : MonoBehaviour
 		var prisonerID = available[index];
 		// A -1 entry is an empty slot; it gets a jail index here and the service records it
 		// through Replace(-1, ...).
-		if (prisonerID == -1)
+		if (prisonerID == SkinJailServiceUtils.NO_ID)
 		{
 			prisonerID = GetRandom();
 			available[index] = prisonerID;
-			currentJails.Replace(-1, prisonerID);
+			currentJails.Replace(SkinJailServiceUtils.NO_ID, prisonerID);
 		}
 
 		// The next jail spawns only after this skin's promise resolves, so a promise that never
