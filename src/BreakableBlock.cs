@@ -98,7 +98,7 @@ public class BreakableBlock : MonoBehaviour, IBreakable {
     /// 135, 225 and 315 degrees at radius 0.7071, about one unit diagonal.
     /// </summary>
     Vector3 GetFragmentPosition (int fragmentIndex) {
-        float fragmentFactor = (float)fragmentIndex / (float)fragments.Length;
+        float fragmentFactor = (float)fragmentIndex / fragments.Length;
         float angleInRad = (baseAngle + fragmentFactor * 360) * Mathf.Deg2Rad;
         return new Vector3 (Mathf.Cos (angleInRad), Mathf.Sin (angleInRad)) * baseRadius;
     }

@@ -89,7 +89,7 @@ public class Switch : SerializedMonoBehaviour
             {
                 foreach (var extraTarget in extraTargets)
                 {
-                    extraTarget?.SendMessage("Activate_", (object)extraTarget, SendMessageOptions.DontRequireReceiver);
+                    extraTarget?.SendMessage("Activate_", extraTarget, SendMessageOptions.DontRequireReceiver);
                 }
             }
             // Deactivate gameObjects
