@@ -99,21 +99,21 @@ public class CorpseSpawner : MonoBehaviour
                     Instantiate(bloodParticles, transform.position, transform.rotation);
                 }
 
-                var t = Instantiate(corpsePrefab, transform.position, transform.rotation, transform.parent);
-                var rb = t.GetComponent<Rigidbody2D>();
+                var corpse = Instantiate(corpsePrefab, transform.position, transform.rotation, transform.parent);
+                var rb = corpse.GetComponent<Rigidbody2D>();
                 rb.AddForce(direction.normalized * horizontalLaunchPower + Vector2.up * verticalLaunchPower);
                 rb.AddTorque((UnityEngine.Random.value - 0.5f) * rotationPower);
 
                 if (weaponPrefab != null)
                 {
                     var weapon = Instantiate(weaponPrefab, transform.position, transform.rotation, transform.parent);
-                    var rb2 = weapon.GetComponent<Rigidbody2D>();
-                    if (rb2 != null)
+                    var weaponRb = weapon.GetComponent<Rigidbody2D>();
+                    if (weaponRb != null)
                     {
                         // The weapon flies the opposite horizontal way from the corpse, so the two
                         // separate.
-                        rb2.AddForce(-direction.normalized * horizontalLaunchPower + Vector2.up * verticalLaunchPower);
-                        rb2.AddTorque((UnityEngine.Random.value - 0.5f) * rotationPower);
+                        weaponRb.AddForce(-direction.normalized * horizontalLaunchPower + Vector2.up * verticalLaunchPower);
+                        weaponRb.AddTorque((UnityEngine.Random.value - 0.5f) * rotationPower);
                     }
                 }
 

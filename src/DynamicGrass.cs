@@ -112,11 +112,11 @@ public class DynamicGrass : MonoBehaviour
 
 
         //the heros velocity modified by a constant
-        Vector2 player = new Vector2(Hero.instance.character.Velocity.x, Hero.instance.character.Velocity.y * 0.25f);
+        Vector2 playerVelocity = new Vector2(Hero.instance.character.Velocity.x, Hero.instance.character.Velocity.y * 0.25f);
 
         //update the current delta speed based on the player
         //velocity and a random value
-        currentDeltaSpeed += (UnityEngine.Random.insideUnitCircle * randomAmount) + (player * pushAmount);
+        currentDeltaSpeed += (UnityEngine.Random.insideUnitCircle * randomAmount) + (playerVelocity * pushAmount);
 
     }
 

@@ -21,16 +21,16 @@ public class PrincessJumpArea : TriggerArea
             // An entrant left of this area means the jump goes rightwards, which mirrors the
             // sprite and uses the left point list.
             var toRight = collider.transform.position.x < transform.position.x;
-            var hero = Hero.instance.GetItem(ItemTypes.Princess);
+            var princess = Hero.instance.GetItem(ItemTypes.Princess);
             var princessLanded = princessJumping.transform.GetChild(0).gameObject;
             var chatData = new LinearCalulatedTimeReadingChatData(princessLanded, princessMessaje, 1f, 0.15f, false, ChatImportances.Undefined);
 
             // The carried sprite is hidden so the jumping copy, placed at the hero's position,
             // stands in for it during the flight.
-            hero.GetComponent<SpriteRenderer>().enabled = false;
+            princess.GetComponent<SpriteRenderer>().enabled = false;
             princessJumping.transform.localScale = new Vector3(toRight ? -1 : 1, 1, 1);
             princessJumping.SetActive(true);
-            princessJumping.transform.position = hero.transform.position;
+            princessJumping.transform.position = princess.transform.position;
             ChatManager.DisplayMessage(chatData);
             // Speed-based, so velocity is units per second and the flight time grows with the path
             // length.

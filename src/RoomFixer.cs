@@ -15,12 +15,12 @@ public class RoomFixer : MonoBehaviour
 
     private void ApplyRoomTemplate()
     {
-        var pc2d = GetComponent<ProCamera2DRooms>();
+        var rooms = GetComponent<ProCamera2DRooms>();
         
-        foreach(var r in pc2d.Rooms)
+        foreach(var room in rooms.Rooms)
         {
-            r.TransitionDuration = roomTemplate.TransitionDuration;
-            r.TransitionEaseType = roomTemplate.TransitionEaseType;
+            room.TransitionDuration = roomTemplate.TransitionDuration;
+            room.TransitionEaseType = roomTemplate.TransitionEaseType;
         }
     }
 }

@@ -132,16 +132,16 @@ public class SacrificeAltar : MonoBehaviour
             // Capped at maxSacrifices: with 3 of 5 already done and 4 more items, only markers 3
             // and 4 light up.
             int newSacrifices = Mathf.Min(maxSacrifices, sacrificedItems + itemsToSacrifice);
-            Transform t;
+            Transform marker;
             int order = 0;
             Sequence showSequence = DOTween.Sequence();
             for (int i = sacrificedItems; i < newSacrifices; i++)
             {
-                t = sacrificeEmblem.GetChild(i);
+                marker = sacrificeEmblem.GetChild(i);
                 sacrificeEmblem.GetChild(i).gameObject.SetActive(true);
-                t.localScale = Vector3.zero;
+                marker.localScale = Vector3.zero;
                 // Markers pop in 0.2 s apart, each taking 0.3 s.
-                showSequence.Insert(order * 0.2f, t.DOScale(1f, 0.3f).SetEase(Ease.OutBack));
+                showSequence.Insert(order * 0.2f, marker.DOScale(1f, 0.3f).SetEase(Ease.OutBack));
                 order++;
             }
             sacrificedItems = newSacrifices;

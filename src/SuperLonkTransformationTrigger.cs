@@ -157,11 +157,11 @@ public class SuperLonkTransformationTrigger : SerializedMonoBehaviour
         // Moves the character child back to the hero root position over the armour and flash
         // phases.
         Hero.instance.character.transform.DOMove(Hero.instance.transform.position, armorColoringTime + armorPartsTime + flashHoldTime);
-        foreach (SpriteRenderer particlePart in ultimateGearParts)
+        foreach (SpriteRenderer gearPart in ultimateGearParts)
         {
-            particlePart.DOColor(Color.white, armorColoringTime);
-            particlePart.transform.DOMove(Hero.instance.transform.position, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
-            particlePart.transform.DOScale(0, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
+            gearPart.DOColor(Color.white, armorColoringTime);
+            gearPart.transform.DOMove(Hero.instance.transform.position, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
+            gearPart.transform.DOScale(0, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
         }
         Hero.instance.spriteRenderer.DOFade(0, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
         haloSpriteRenderer.DOFade(1, armorPartsTime).SetDelay(armorColoringTime).SetEase(Ease.InBack);
