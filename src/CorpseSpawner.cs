@@ -73,8 +73,7 @@ public class CorpseSpawner : MonoBehaviour
 
             // The kill event is raised once, with the corpse, so a hit that an enemy survives is
             // not counted as a kill.
-            var inst = Bridavia.Core.Get<IEventService>();
-            inst.Trigger<E_MinionKilled>(new E_MinionKilled());
+            Bridavia.Core.Get<IEventService>().Trigger<E_MinionKilled>(new E_MinionKilled());
 
             if (Hero.instance.isSuperLonk)
             {
