@@ -28,7 +28,7 @@ public class SwitchArea : TriggerArea
 
     protected override void OnTriggerEnterAction(Collider2D collision)
     {
-        if ((TriggerType.EnterAndExit == triggerType))
+        if (TriggerType.EnterAndExit == triggerType)
         {
             UseSwitch();
         }
@@ -36,7 +36,7 @@ public class SwitchArea : TriggerArea
 
     protected override void OnTriggerStayAction(Collider2D collider)
     {
-        if (((TriggerType.Stay == triggerType)))
+        if (TriggerType.Stay == triggerType)
         {
             UseSwitch();
         }
