@@ -146,7 +146,7 @@ public class EndingCellController : Selectable
         }
     }
 
-    public void Setup(EndingTypes ending, GalleryController gridController, CellStatus cellStatus)
+    public void Setup(EndingTypes ending, GalleryController gallery, CellStatus cellStatus)
     {
         Ending = ending;
         // Endings already discovered in this session count as fallen, so they appear in place and
@@ -154,7 +154,7 @@ public class EndingCellController : Selectable
         fallComplete = session.IsDiscovered(ending);
         EndingData = progression.GetEndingData(ending);
 
-        this.galleryController = gridController;
+        this.galleryController = gallery;
 
         this.cellStatus = cellStatus;
 
@@ -173,7 +173,7 @@ public class EndingCellController : Selectable
         // when queued, so they fall only once.
         if (!fallComplete && cellStatus == CellStatus.Unlocked)
         {
-            gridController.AddCellToSequence(this);
+            gallery.AddCellToSequence(this);
         }
 
         if (shouldDisplayCell)

@@ -16,7 +16,7 @@ public class EndingsGridController : MonoBehaviour, IBeginDragHandler
 
     private readonly Dictionary<EndingTypes, EndingCellController> cells = new Dictionary<EndingTypes, EndingCellController>();
 
-    private GalleryController gridController;
+    private GalleryController galleryController;
     private bool initialized = false;
 
     private EndingTypes lastHintEnding;
@@ -42,9 +42,9 @@ public class EndingsGridController : MonoBehaviour, IBeginDragHandler
         }
     }
 
-    public void Setup(GalleryController gridController)
+    public void Setup(GalleryController galleryController)
     {
-        this.gridController = gridController;
+        this.galleryController = galleryController;
     }
 
     public void FillEndingsGrid(List<EndingData> endings)
@@ -76,7 +76,7 @@ public class EndingsGridController : MonoBehaviour, IBeginDragHandler
 
                     EndingCellController cell = Instantiate(cellPrefab, gridLayout.transform, false);
                     cell.Setup(endingType,
-                                       gridController,
+                                       galleryController,
                                        CellStatus.Unlocked);
 
                     // A repeated ending type replaces the dictionary entry, but the earlier cell
@@ -92,13 +92,13 @@ public class EndingsGridController : MonoBehaviour, IBeginDragHandler
                     if (!endingData.enabled)
                     {
                         cell.Setup(endingType,
-                                   gridController,
+                                   galleryController,
                                    CellStatus.ComingSoon);
                     }
                     else if (isUnlocked)
                     {
                         cell.Setup(endingType,
-                                   gridController,
+                                   galleryController,
                                    CellStatus.Unlocked);
                     }
                     else
@@ -106,13 +106,13 @@ public class EndingsGridController : MonoBehaviour, IBeginDragHandler
                         if (progression.HasHint(endingType))
                         {
                             cell.Setup(endingType,
-                                   gridController,
+                                   galleryController,
                                    CellStatus.Hint);
                         }
                         else
                         {
                             cell.Setup(endingType,
-                                   gridController,
+                                   galleryController,
                                    CellStatus.Locked);
                         }
                     }
