@@ -75,11 +75,11 @@ public class EndingBehaviour : MonoBehaviour
 
 
         int ItemsPerRow = EndingDirector.instance.itemsPerRow;
-        var myY = Mathf.Abs(index) % ItemsPerRow;
+        var column = Mathf.Abs(index) % ItemsPerRow;
 
-        var myX = -Mathf.FloorToInt((float)index / ItemsPerRow);
+        var row = -Mathf.FloorToInt((float)index / ItemsPerRow);
 
-        return new Vector3(myY - 1, myX) * spacing;
+        return new Vector3(column - 1, row) * spacing;
     }
 
     void OnDrawGizmos()
