@@ -194,9 +194,9 @@ public class GalleryController : MonoBehaviour
         endingToPlay = EndingTypes.None;
     }
 
-    private void SetSelectedState(EndingData endingType, CellStatus status)
+    private void SetSelectedState(EndingData ending, CellStatus status)
     {
-        endingSelected = endingType;
+        endingSelected = ending;
         statusSelected = status;
     }
 
@@ -240,13 +240,13 @@ public class GalleryController : MonoBehaviour
                 : lockedMessage;
     }
 
-    private string GetEndingTitleText(string endingTitle, CellStatus cellStatus)
+    private string GetEndingTitleText(string titleText, CellStatus cellStatus)
     {
         return (cellStatus == CellStatus.ComingSoon)
             ? comingSoonMessage.ToString()
             : (cellStatus != CellStatus.Unlocked)
             ? lockedMessage
-            : endingTitle;
+            : titleText;
     }
 
     private void SetEndingToPlay()
