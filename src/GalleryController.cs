@@ -160,7 +160,7 @@ public class GalleryController : MonoBehaviour
 
         session.SetDiscovered(endingType);
 
-        Sequence scrollAndFallSequence = DOTween.Sequence().
+        return DOTween.Sequence().
             AppendInterval(0.5f).
             AppendCallback(() =>
               {
@@ -173,8 +173,6 @@ public class GalleryController : MonoBehaviour
                             pitchTester.PlayPitch();
                         });
               });
-
-        return scrollAndFallSequence;
     }
 
     public void SelectEnding(EndingData ending, CellStatus cellStatus)
