@@ -42,8 +42,8 @@ public class LoadingInformationController : MonoBehaviour
     {
         // The replace makes a comma decimal separator print as a point in any culture, e.g. 12,35
         // becomes 12.35.
-        var percentaje = Math.Round(Bridavia.Core.Get<IStatisticService>().PlayersEndingsUnlockedPercentage(progression.UnlockedEndingsCount),2).ToString().Replace(',','.');
-        var percentage = $"<color=#{ColorUtility.ToHtmlStringRGB(percentageColor)}>{percentaje}%</color>";
+        var roundedPercentage = Math.Round(Bridavia.Core.Get<IStatisticService>().PlayersEndingsUnlockedPercentage(progression.UnlockedEndingsCount),2).ToString().Replace(',','.');
+        var percentage = $"<color=#{ColorUtility.ToHtmlStringRGB(percentageColor)}>{roundedPercentage}%</color>";
         // With no endings unlocked, the loading text is shown instead of a percentage.
         if(progression.UnlockedEndingsCount == 0)
         {
