@@ -32,7 +32,7 @@ public class SavePanelController : MonoBehaviour
 	private void LoadSlots()
 	{
 		IProgressionService progression = Bridavia.Core.Get<IProgressionService>();
-		var hasSomeSlotWithSecretOrHardestEnding = false;
+		var hasSomeSlotWithAllEndings = false;
 		// Slot indices follow the order of the children in the hierarchy.
 		var slotControllers = GetComponentsInChildren<SaveSlotController>();
 
@@ -41,10 +41,10 @@ public class SavePanelController : MonoBehaviour
 			var slotController = slotControllers[i];
 			slotController.Setup(i);
 
-			hasSomeSlotWithSecretOrHardestEnding |= slotController.HasAllEndings;
+			hasSomeSlotWithAllEndings |= slotController.HasAllEndings;
 			// The button stays visible once any slot has all endings, since the flag is only
 			// OR-ed.
-			heroToolButton.gameObject.SetActive(hasSomeSlotWithSecretOrHardestEnding);
+			heroToolButton.gameObject.SetActive(hasSomeSlotWithAllEndings);
 		}
 
 		// The extra slot gets the index after the last child, so it never shares a number with a
