@@ -56,7 +56,7 @@ public class ErrorPopupController : PopupController<E_PopupError>
         button.onClick.AddListener(OnPopupTap);
     }
 
-    protected override void UnsubscribeOnCloseAction(Action onClick)
+    protected override void UnsubscribeOnCloseAction(Action onClose)
     {
         this.onClick = null;
         button.onClick.RemoveListener(OnPopupTap);
