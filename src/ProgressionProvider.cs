@@ -168,8 +168,7 @@ public class ProgressionProvider : IProgressionService
         {
             TotalDaysPassed += GetEndingData(ending).amountOfDaysPassed;
             unlockedEndingsCache.Add(ending);
-            // Same key as unlockedEndingsKey.
-            saveService.Save(saveService.CurrentSlot, "unlockedEndingsList", unlockedEndingsCache);
+            saveService.Save(saveService.CurrentSlot, unlockedEndingsKey, unlockedEndingsCache);
             achievements.UnlockAchievement(ending);
             onEndingUnlocked?.Invoke(GetEndingData(ending));
             TriggerProgressionValueChanged();
