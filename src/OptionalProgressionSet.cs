@@ -56,12 +56,12 @@ public abstract class OptionalProgressionSet : ScriptableObject
     private int SumUnlocked()
     {
         int result = 0;
-        int target;
+        int value;
         foreach (var element in unlocked)
         {
-            if (dataDictionary.TryGetValue(element, out target))
+            if (dataDictionary.TryGetValue(element, out value))
             {
-                result += target;
+                result += value;
             }
         }
 
