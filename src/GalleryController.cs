@@ -160,7 +160,7 @@ public class GalleryController : MonoBehaviour
 
         session.SetDiscovered(endingType);
 
-        Sequence scrollAndFallSequence = DOTween.Sequence().
+        return DOTween.Sequence().
             AppendInterval(0.5f).
             AppendCallback(() =>
               {
@@ -173,8 +173,6 @@ public class GalleryController : MonoBehaviour
                             pitchTester.PlayPitch();
                         });
               });
-
-        return scrollAndFallSequence;
     }
 
     public void SelectEnding(EndingData ending, CellStatus cellStatus)
@@ -194,9 +192,9 @@ public class GalleryController : MonoBehaviour
         endingToPlay = EndingTypes.None;
     }
 
-    private void SetSelectedState(EndingData endingType, CellStatus status)
+    private void SetSelectedState(EndingData ending, CellStatus status)
     {
-        endingSelected = endingType;
+        endingSelected = ending;
         statusSelected = status;
     }
 
@@ -240,13 +238,13 @@ public class GalleryController : MonoBehaviour
                 : lockedMessage;
     }
 
-    private string GetEndingTitleText(string endingTitle, CellStatus cellStatus)
+    private string GetEndingTitleText(string titleText, CellStatus cellStatus)
     {
         return (cellStatus == CellStatus.ComingSoon)
             ? comingSoonMessage.ToString()
             : (cellStatus != CellStatus.Unlocked)
             ? lockedMessage
-            : endingTitle;
+            : titleText;
     }
 
     private void SetEndingToPlay()

@@ -1,55 +1,58 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
 
-/// <summary>
-/// Base class for a popup driven by an event of type T. Each event is queued in PopupManager and
-/// shown only once earlier popups have hidden.
-/// </summary>
-public abstract class PopupController<T> : MonoBehaviour where T : IPopupEvent, new()
+public class PopupController : MonoBehaviour
 {
-    protected abstract void UnsubscribeOnCloseAction(Action onClose);
-    protected abstract void SubscribeOnCloseAction(Action onClose);
+    [SerializeField]
+    private Image backgroundShadow;
+    [SerializeField]
+    private RectTransform panel;
 
-    protected virtual void Awake()
-    {
-        // Starts inactive while still subscribed, so the popup gets its events even while hidden.
-        gameObject.SetActive(false);
-        Events.Subscribe<T>(gameObject, OnPopupEventReceived);
-    }
-    protected abstract void OnEventReceived(T e);
+    private Vector2 originalPanelPosition;
+    private CanvasGroup panelCanvasGroup;
 
-    void OnPopupEventReceived(T e)
+    /// <summary>
+    /// Records the resting position once, because Show and Hide both move the panel relative to it.
+    /// </summary>
+    private void Awake()
     {
-        Action onClose = null;
-        // Declared first so the lambda can pass itself on for unsubscribing. It unhooks before
-        // calling the event's callback, so a second close does nothing.
-        onClose = () =>
+        originalPanelPosition = panel.anchoredPosition;
+        panelCanvasGroup = panel.GetComponent<CanvasGroup>();
+
+        if (panelCanvasGroup == null)
         {
-            UnsubscribeOnCloseAction(onClose);
-            e.OnClose?.Invoke();
-            Hide();
-        };
-        RequestShow(() => {
-            // Deferred until the manager dispatches this request; it runs only after earlier
-            // popups close.
-            SubscribeOnCloseAction(onClose);
-            gameObject.SetActive(true);
-            OnEventReceived(e);
-        });
+            // Adds a CanvasGroup when the panel has none, so the panel can always fade as a whole.
+            panelCanvasGroup = panel.gameObject.AddComponent<CanvasGroup>();
+        }
     }
 
-    void RequestShow(Action onCommandFinish)
+    public void Show()
     {
-        Events.Trigger(new E_PopupManagerShowRequest
-        {
-            onDispached = onCommandFinish
-        });
+        panel.gameObject.SetActive(true);
+        panel.anchoredPosition = originalPanelPosition;
+        backgroundShadow.gameObject.SetActive(true);
+
+        // The panel slides in from 50 units above its resting Y while the shadow fades to 0.75
+        // alpha and the panel to full opacity.
+        DOTween.Sequence()
+            .Join(backgroundShadow.DOFade(0.75f, 0.5f))
+            .Join(panel.DOAnchorPosY(originalPanelPosition.y + 50, 0.7f)
+                       .From()
+                       .SetEase(Ease.OutExpo))
+            .Join(panelCanvasGroup.DOFade(1, 0.5f));
     }
-    void Hide()
+
+    public void Hide()
     {
-        Events.Trigger(new E_PopupManagerHide
-        {
-            onHidden = () => gameObject.SetActive(false)
-        });
+        DOTween.Sequence()
+            .Join(panel.DOAnchorPos(originalPanelPosition + Vector2.up * 50, 0.3f))
+            .Join(backgroundShadow.DOFade(0, 0.3f))
+            .Join(panelCanvasGroup.DOFade(0, 0.3f))
+            .OnComplete(() =>
+            {
+                panel.gameObject.SetActive(false);
+                backgroundShadow.gameObject.SetActive(false);
+            });     
     }
 }
